@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class ShopVipItemInit : MonoBehaviour
+{
+	public UISprite ItemSprite;
+
+	public UISprite ItemFrame;
+
+	public UILabel NameLabel;
+
+	public UILabel NumLabel;
+
+	public void Datainit(int id, int num)
+	{
+		PropTable propTable = TableManager.GetTableData(30002, id) as PropTable;
+		if (propTable != null)
+		{
+			ItemSprite.spriteName = propTable.icon;
+			ItemFrame.spriteName = CommonMethodMgr.GetItemFrameFromColor(propTable.color);
+			NameLabel.text = propTable.name;
+			NumLabel.text = num.ToString();
+		}
+	}
+}

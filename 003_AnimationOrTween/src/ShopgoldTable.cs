@@ -1,0 +1,29 @@
+using UnityEngine;
+using System;
+using System.Collections.Generic;
+
+/// <summary>
+/// This row has the same layout as the diamond shop row, but is for the gold page of the shop.
+/// </summary>
+[Serializable]
+public class ShopgoldTable : TableBaseData
+{
+    public int PlaceID;                                                 //位置ID
+    public int CurrencyType;                                            //获取货币类型
+    public int CurrencyNum;                                             //获取货币数量
+    public int FeedbackNum;                                             //是否有优惠
+    public int BuyCurrencyType;                                         //购买货币类型
+    public int BuyCurrencyNum;                                          //购买货币数量
+}
+
+public struct ShopgoldTableStruct
+{
+    public static string SheetName = "商城金币表"; //数据表名称
+    public static string KeyWords = "位置";//导出key标识
+    public static string DataTablePath = "/Table/商城表.xls";//数据表路径 
+}
+
+public class ShopgoldTableDataFile : TableDataFile {
+
+    public List<ShopgoldTable> ShopgoldTableList = new List<ShopgoldTable>();
+}

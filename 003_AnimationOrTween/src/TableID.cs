@@ -1,0 +1,42 @@
+using UnityEngine;
+
+/// <summary>
+/// One id per data table, running without gaps from 30001 to 30035, which makes 35 tables.
+/// </summary>
+public enum TableID : int {
+    ModelResTableID = 30001,
+    PropTableID = 30002,
+    EquipTableID = 30003,
+    EquippowerupTableID = 30004,
+    RolepropertyTableID = 30005,
+    SkillTableID = 30006,
+    BulletTableID = 30007,
+    BuffTableID = 30008,
+    BuffereffectTableID = 30009,
+    SkilldamageTableID = 30010,
+    MechaSkillTableID = 30011,
+    RoleskillTableID = 30012,
+    WeaponpowerupTableID = 30013,
+    WeaponrefineTableID = 30014,
+    WeaponrefinecostTableID = 30015,
+    SkillupTableID = 30016,
+    SectionTableID = 30017,
+    LevelTableID = 30018,
+    EnemysTableID = 30019,
+    DropTableID = 30020,
+    SubdropTableID = 30021,
+    ShopdiamondTableID = 30022,
+    ShopgoldTableID = 30023,
+    ShopvipTableID = 30024,
+    ShopfashionTableID = 30025,
+    ShopcharacterTableID = 30026,
+    ShopitemTableID = 30027,
+    GiftbagTableID = 30028,
+    CameraTableID = 30029,
+    SignTableID = 30030,
+    VipTableID = 30031,
+    GuideTableID = 30032,
+    EffectconfigTableID = 30033,
+    ItemgetTableID = 30034,
+    OperationitemTableID = 30035,
+}
