@@ -18,10 +18,10 @@ public sealed class CmdSerializer : ProtoBuf.Meta.TypeModel {
 		// A field header is (field << 3) | wire type. Field 1 as Varint gives the single byte 8,
 		// and field 3 as String (length-prefixed) gives 26. A value of 150 then follows as the two
 		// bytes 0x96 0x01.
-		global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, dest);
+		global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
 		global::ProtoBuf.ProtoWriter.WriteInt32(num, dest);
 		int num2 = obj.curLevel;
-		global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, dest);
+		global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
 		global::ProtoBuf.ProtoWriter.WriteInt32(num2, dest);
 		// A null list and an empty list both write nothing for field 3, so a reader cannot tell
 		// them apart.
@@ -96,7 +96,7 @@ public sealed class CmdSerializer : ProtoBuf.Meta.TypeModel {
 					System.Collections.Generic.List<global::Cmd.SectionDat> local = list;
 					global::ProtoBuf.SubItemToken token = global::ProtoBuf.ProtoReader.StartSubItem(source);
 					// Each entry is read into a fresh SectionDat, never into an existing one.
-					global::Cmd.SectionDat item = Read(null, source);
+					global::Cmd.SectionDat item = Read((global::Cmd.SectionDat)null, source);
 					global::ProtoBuf.ProtoReader.EndSubItem(token, source);
 					local.Add(item);
 				} while (source.TryReadFieldHeader(fieldNumber));
@@ -127,18 +127,18 @@ public sealed class CmdSerializer : ProtoBuf.Meta.TypeModel {
 			global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::Cmd.EquipBase), type);
 		}
 		int itemID = obj.ItemID;
-		global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, dest);
+		global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
 		global::ProtoBuf.ProtoWriter.WriteInt32(itemID, dest);
 		int powerUpLevel = obj.PowerUpLevel;
-		global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, dest);
+		global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
 		global::ProtoBuf.ProtoWriter.WriteInt32(powerUpLevel, dest);
 		int refineLevel = obj.RefineLevel;
-		global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Varint, dest);
+		global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Variant, dest);
 		global::ProtoBuf.ProtoWriter.WriteInt32(refineLevel, dest);
 		// A negative TimeOut is written as a 10-byte varint, because an int32 is sign-extended to
 		// 64 bits on the wire.
 		int timeOut = obj.TimeOut;
-		global::ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Varint, dest);
+		global::ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Variant, dest);
 		global::ProtoBuf.ProtoWriter.WriteInt32(timeOut, dest);
 		global::ProtoBuf.ProtoWriter.AppendExtensionData(obj, dest);
 	}
@@ -237,7 +237,7 @@ public sealed class CmdSerializer : ProtoBuf.Meta.TypeModel {
 				do {
 					System.Collections.Generic.List<global::Cmd.guideItem> local = list;
 					global::ProtoBuf.SubItemToken token = global::ProtoBuf.ProtoReader.StartSubItem(source);
-					global::Cmd.guideItem item = Read(null, source);
+					global::Cmd.guideItem item = Read((global::Cmd.guideItem)null, source);
 					global::ProtoBuf.ProtoReader.EndSubItem(token, source);
 					local.Add(item);
 				} while (source.TryReadFieldHeader(fieldNumber));
@@ -266,11 +266,11 @@ public sealed class CmdSerializer : ProtoBuf.Meta.TypeModel {
 			global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::Cmd.guideItem), type);
 		}
 		int guideId = obj.guideId;
-		global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, dest);
+		global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
 		global::ProtoBuf.ProtoWriter.WriteInt32(guideId, dest);
 		// A bool is written as a varint of 0 or 1.
 		bool isFinish = obj.isFinish;
-		global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, dest);
+		global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
 		global::ProtoBuf.ProtoWriter.WriteBoolean(isFinish, dest);
 		global::ProtoBuf.ProtoWriter.AppendExtensionData(obj, dest);
 	}
@@ -318,21 +318,21 @@ public sealed class CmdSerializer : ProtoBuf.Meta.TypeModel {
 			global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::Cmd.HeroAttrInfo), type);
 		}
 		int heroId = obj.heroId;
-		global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, dest);
+		global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
 		global::ProtoBuf.ProtoWriter.WriteInt32(heroId, dest);
 		int heroAttrID = obj.heroAttrID;
-		global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, dest);
+		global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
 		global::ProtoBuf.ProtoWriter.WriteInt32(heroAttrID, dest);
 		// Here isEnable is an int, unlike the bool in heroSkillBaseAttr. Both use the Varint wire
 		// type.
 		int isEnable = obj.isEnable;
-		global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Varint, dest);
+		global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Variant, dest);
 		global::ProtoBuf.ProtoWriter.WriteInt32(isEnable, dest);
 		int battleSequence = obj.battleSequence;
-		global::ProtoBuf.ProtoWriter.WriteFieldHeader(5, global::ProtoBuf.WireType.Varint, dest);
+		global::ProtoBuf.ProtoWriter.WriteFieldHeader(5, global::ProtoBuf.WireType.Variant, dest);
 		global::ProtoBuf.ProtoWriter.WriteInt32(battleSequence, dest);
 		int curFaishonID = obj.curFaishonID;
-		global::ProtoBuf.ProtoWriter.WriteFieldHeader(6, global::ProtoBuf.WireType.Varint, dest);
+		global::ProtoBuf.ProtoWriter.WriteFieldHeader(6, global::ProtoBuf.WireType.Variant, dest);
 		global::ProtoBuf.ProtoWriter.WriteInt32(curFaishonID, dest);
 		global::ProtoBuf.ProtoWriter.AppendExtensionData(obj, dest);
 	}
@@ -407,7 +407,7 @@ public sealed class CmdSerializer : ProtoBuf.Meta.TypeModel {
 			global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::Cmd.heroJobSkillInfo), type);
 		}
 		int jobID = obj.jobID;
-		global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, dest);
+		global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
 		global::ProtoBuf.ProtoWriter.WriteInt32(jobID, dest);
 		System.Collections.Generic.List<global::Cmd.heroSkillBaseAttr> list = obj.heroSkillBaseList;
 		if (list != null) {
@@ -453,7 +453,7 @@ public sealed class CmdSerializer : ProtoBuf.Meta.TypeModel {
 					System.Collections.Generic.List<global::Cmd.heroSkillBaseAttr> local = list;
 					global::ProtoBuf.SubItemToken token = global::ProtoBuf.ProtoReader.StartSubItem(source);
 					// Each skill entry is read into a new heroSkillBaseAttr.
-					global::Cmd.heroSkillBaseAttr item = Read(null, source);
+					global::Cmd.heroSkillBaseAttr item = Read((global::Cmd.heroSkillBaseAttr)null, source);
 					global::ProtoBuf.ProtoReader.EndSubItem(token, source);
 					local.Add(item);
 				} while (source.TryReadFieldHeader(fieldNumber));
@@ -482,13 +482,13 @@ public sealed class CmdSerializer : ProtoBuf.Meta.TypeModel {
 			global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::Cmd.heroSkillBaseAttr), type);
 		}
 		int skillId = obj.skillId;
-		global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, dest);
+		global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
 		global::ProtoBuf.ProtoWriter.WriteInt32(skillId, dest);
 		int skillLevel = obj.skillLevel;
-		global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, dest);
+		global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
 		global::ProtoBuf.ProtoWriter.WriteInt32(skillLevel, dest);
 		bool isEnable = obj.isEnable;
-		global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Varint, dest);
+		global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Variant, dest);
 		global::ProtoBuf.ProtoWriter.WriteBoolean(isEnable, dest);
 		global::ProtoBuf.ProtoWriter.AppendExtensionData(obj, dest);
 	}
@@ -544,10 +544,10 @@ public sealed class CmdSerializer : ProtoBuf.Meta.TypeModel {
 			global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::Cmd.ItemBase), type);
 		}
 		int itemID = obj.ItemID;
-		global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, dest);
+		global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
 		global::ProtoBuf.ProtoWriter.WriteInt32(itemID, dest);
 		int itemCount = obj.ItemCount;
-		global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, dest);
+		global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
 		global::ProtoBuf.ProtoWriter.WriteInt32(itemCount, dest);
 		global::ProtoBuf.ProtoWriter.AppendExtensionData(obj, dest);
 	}
@@ -596,13 +596,13 @@ public sealed class CmdSerializer : ProtoBuf.Meta.TypeModel {
 			global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::Cmd.PlayAttrInfo), type);
 		}
 		int vipLevel = obj.vipLevel;
-		global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, dest);
+		global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
 		global::ProtoBuf.ProtoWriter.WriteInt32(vipLevel, dest);
 		int buyCount = obj.buyCount;
-		global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, dest);
+		global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
 		global::ProtoBuf.ProtoWriter.WriteInt32(buyCount, dest);
 		int mainShowAvatar = obj.mainShowAvatar;
-		global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Varint, dest);
+		global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Variant, dest);
 		global::ProtoBuf.ProtoWriter.WriteInt32(mainShowAvatar, dest);
 		// A null string leaves field 4 out entirely, while an empty string is still written as a
 		// zero-length field.
@@ -612,7 +612,7 @@ public sealed class CmdSerializer : ProtoBuf.Meta.TypeModel {
 			global::ProtoBuf.ProtoWriter.WriteString(buyStaminaTime, dest);
 		}
 		int staminaRecoveryTime = obj.staminaRecoveryTime;
-		global::ProtoBuf.ProtoWriter.WriteFieldHeader(5, global::ProtoBuf.WireType.Varint, dest);
+		global::ProtoBuf.ProtoWriter.WriteFieldHeader(5, global::ProtoBuf.WireType.Variant, dest);
 		global::ProtoBuf.ProtoWriter.WriteInt32(staminaRecoveryTime, dest);
 		System.Collections.Generic.List<global::Cmd.HeroAttrInfo> list = obj.heroAttrList;
 		if (list != null) {
@@ -698,7 +698,7 @@ public sealed class CmdSerializer : ProtoBuf.Meta.TypeModel {
 					global::ProtoBuf.SubItemToken token = global::ProtoBuf.ProtoReader.StartSubItem(source);
 					// Each hero entry is read into a new HeroAttrInfo, whose field numbers apply
 					// only inside its own length prefix.
-					global::Cmd.HeroAttrInfo item = Read(null, source);
+					global::Cmd.HeroAttrInfo item = Read((global::Cmd.HeroAttrInfo)null, source);
 					global::ProtoBuf.ProtoReader.EndSubItem(token, source);
 					local.Add(item);
 				} while (source.TryReadFieldHeader(fieldNumber));
@@ -762,7 +762,7 @@ public sealed class CmdSerializer : ProtoBuf.Meta.TypeModel {
 				do {
 					System.Collections.Generic.List<global::Cmd.heroJobSkillInfo> local = list;
 					global::ProtoBuf.SubItemToken token = global::ProtoBuf.ProtoReader.StartSubItem(source);
-					global::Cmd.heroJobSkillInfo item = Read(null, source);
+					global::Cmd.heroJobSkillInfo item = Read((global::Cmd.heroJobSkillInfo)null, source);
 					global::ProtoBuf.ProtoReader.EndSubItem(token, source);
 					local.Add(item);
 				} while (source.TryReadFieldHeader(fieldNumber));
@@ -792,7 +792,7 @@ public sealed class CmdSerializer : ProtoBuf.Meta.TypeModel {
 			global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::Cmd.SectionDat), type);
 		}
 		int sectionId = obj.sectionId;
-		global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, dest);
+		global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
 		global::ProtoBuf.ProtoWriter.WriteInt32(sectionId, dest);
 		System.Collections.Generic.List<int> list = obj.getAwards;
 		if (list != null) {
@@ -800,7 +800,7 @@ public sealed class CmdSerializer : ProtoBuf.Meta.TypeModel {
 			using (enumerator) {
 				while (enumerator.MoveNext()) {
 					int current = enumerator.Current;
-					global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, dest);
+					global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
 					global::ProtoBuf.ProtoWriter.WriteInt32(current, dest);
 				}
 			}
@@ -811,7 +811,7 @@ public sealed class CmdSerializer : ProtoBuf.Meta.TypeModel {
 			using (enumerator2) {
 				while (enumerator2.MoveNext()) {
 					int current2 = enumerator2.Current;
-					global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Varint, dest);
+					global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Variant, dest);
 					global::ProtoBuf.ProtoWriter.WriteInt32(current2, dest);
 				}
 			}
@@ -822,7 +822,7 @@ public sealed class CmdSerializer : ProtoBuf.Meta.TypeModel {
 			using (enumerator3) {
 				while (enumerator3.MoveNext()) {
 					int current3 = enumerator3.Current;
-					global::ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Varint, dest);
+					global::ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Variant, dest);
 					global::ProtoBuf.ProtoWriter.WriteInt32(current3, dest);
 				}
 			}
@@ -863,7 +863,7 @@ public sealed class CmdSerializer : ProtoBuf.Meta.TypeModel {
 					global::ProtoBuf.SubItemToken token = global::ProtoBuf.ProtoReader.StartSubItem(source);
 					// HasSubValue returns false at the end of the packed block, so an empty block
 					// adds nothing.
-					while (global::ProtoBuf.ProtoReader.HasSubValue(global::ProtoBuf.WireType.Varint, source)) {
+					while (global::ProtoBuf.ProtoReader.HasSubValue(global::ProtoBuf.WireType.Variant, source)) {
 						list.Add(source.ReadInt32());
 					}
 					global::ProtoBuf.ProtoReader.EndSubItem(token, source);
@@ -887,7 +887,7 @@ public sealed class CmdSerializer : ProtoBuf.Meta.TypeModel {
 					} while (source.TryReadFieldHeader(fieldNumber2));
 				} else {
 					global::ProtoBuf.SubItemToken token2 = global::ProtoBuf.ProtoReader.StartSubItem(source);
-					while (global::ProtoBuf.ProtoReader.HasSubValue(global::ProtoBuf.WireType.Varint, source)) {
+					while (global::ProtoBuf.ProtoReader.HasSubValue(global::ProtoBuf.WireType.Variant, source)) {
 						list2.Add(source.ReadInt32());
 					}
 					global::ProtoBuf.ProtoReader.EndSubItem(token2, source);
@@ -911,7 +911,7 @@ public sealed class CmdSerializer : ProtoBuf.Meta.TypeModel {
 					} while (source.TryReadFieldHeader(fieldNumber3));
 				} else {
 					global::ProtoBuf.SubItemToken token3 = global::ProtoBuf.ProtoReader.StartSubItem(source);
-					while (global::ProtoBuf.ProtoReader.HasSubValue(global::ProtoBuf.WireType.Varint, source)) {
+					while (global::ProtoBuf.ProtoReader.HasSubValue(global::ProtoBuf.WireType.Variant, source)) {
 						list3.Add(source.ReadInt32());
 					}
 					global::ProtoBuf.ProtoReader.EndSubItem(token3, source);
@@ -941,13 +941,13 @@ public sealed class CmdSerializer : ProtoBuf.Meta.TypeModel {
 			global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::Cmd.SigninDate), type);
 		}
 		int vIPLevel = obj.VIPLevel;
-		global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, dest);
+		global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
 		global::ProtoBuf.ProtoWriter.WriteInt32(vIPLevel, dest);
 		int lastSigninDay = obj.LastSigninDay;
-		global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, dest);
+		global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
 		global::ProtoBuf.ProtoWriter.WriteInt32(lastSigninDay, dest);
 		int lastSigninPos = obj.LastSigninPos;
-		global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Varint, dest);
+		global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Variant, dest);
 		global::ProtoBuf.ProtoWriter.WriteInt32(lastSigninPos, dest);
 		global::ProtoBuf.ProtoWriter.AppendExtensionData(obj, dest);
 	}
