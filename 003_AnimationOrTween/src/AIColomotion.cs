@@ -29,7 +29,7 @@ public class AIColomotion : Vehicle {
 
     void OnDisable() {
         if (m_enemy != null) {
-            m_enemy.SwitchToState(MyProject.ActStateType.Idle);
+            m_enemy.SwitchToState(ActStateType.Idle);
         }
         // Pending attack timers are stopped so they cannot fire on a disabled enemy and leave
         // m_actionType non-zero.
@@ -49,10 +49,10 @@ public class AIColomotion : Vehicle {
         // While the hero is dead or mid shape-change skill, enemies freeze; the later dead-hero
         // branch runs only if Dead turns true after this check.
         if (Player.Instance.CurHero.Dead || Player.Instance.CurHero.ISShapeChangeUseSkill) return;
-        if (m_enemy.CurrentStateType == MyProject.ActStateType.StandUP ||
-            m_enemy.CurrentStateType == MyProject.ActStateType.FallDown ||
-            m_enemy.CurrentStateType ==MyProject.ActStateType.BeHit ||
-            m_enemy.CurrentStateType == MyProject.ActStateType.Dead)
+        if (m_enemy.CurrentStateType == ActStateType.StandUP ||
+            m_enemy.CurrentStateType == ActStateType.FallDown ||
+            m_enemy.CurrentStateType ==ActStateType.BeHit ||
+            m_enemy.CurrentStateType == ActStateType.Dead)
         {
             return;
         }
@@ -64,18 +64,18 @@ public class AIColomotion : Vehicle {
         //逃跑结束取消
         if (m_enemy.CharacterNavMeshAgent.isActiveAndEnabled && m_enemy.CharacterNavMeshAgent.remainingDistance <= 0.0f && m_actionType == 2) {
             m_actionType = 0;
-            m_enemy.SwitchToState(MyProject.ActStateType.Idle);
+            m_enemy.SwitchToState(ActStateType.Idle);
         } else if (!m_enemy.CharacterNavMeshAgent.isActiveAndEnabled && m_actionType == 2) {
             m_actionType = 0;
-            m_enemy.SwitchToState(MyProject.ActStateType.Idle);
+            m_enemy.SwitchToState(ActStateType.Idle);
         }
 
         if (m_enemy.CharacterNavMeshAgent.isActiveAndEnabled && m_enemy.CharacterNavMeshAgent.remainingDistance <= 0.0f && m_actionType == 4) {
             m_actionType = 0;
-            m_enemy.SwitchToState(MyProject.ActStateType.Idle);
+            m_enemy.SwitchToState(ActStateType.Idle);
         } else if (!m_enemy.CharacterNavMeshAgent.isActiveAndEnabled && m_actionType == 4) {
             m_actionType = 0;
-            m_enemy.SwitchToState(MyProject.ActStateType.Idle);
+            m_enemy.SwitchToState(ActStateType.Idle);
         }
 
         m_distance = GameCommon.Instance.GetDistance(Player.Instance.CurHero.CatchedTrans.position, m_Cache_transform.position);

@@ -61,11 +61,11 @@ public class AttackBtn : MonoBehaviour
 				{
 					if(Singleton<NewGuideManager>.Instance.IsGuiding)
 					{
-						Messenger.Broadcast<int>(MessengerEventDefine.NewGuideTouch, GuideClickEvent.AttackSkill);
+						Messenger.Broadcast<int>(MessageID.MSG_GUIDE_SEQ_SHOULD_CONTINUE, (int)GuideEnum.BATTLE_OP);
 					}
                     // A Buff-type mecha skill starts a transformation. It needs the hero not
                     // already a phantom and isChanage still true.
-                    if(m_skill.mechaSkillTable != null && m_skill.mechaSkillTable.MechaSkillType == (int)MechaSkillType.Buff)
+                    if(m_skill.mechaSkillTable != null && m_skill.mechaSkillTable.MechaSkillType == (int)SkillType.Shape)
                     {
                        if(!Player.Instance.CurHero.IsPhantom && isChanage)
                        {
@@ -129,7 +129,7 @@ public class AttackBtn : MonoBehaviour
 		Player.Instance.CurHero.IsShapeChangeing = true;
         MainCamera.Instance.Camera.enabled = true;
         WindowManager.Instance.CommonPannel.gameObject.SetActive(true);
-        WindowManager.OpenWindow(WindowID.UIObjectSelectPanel,typeof(GameObject),true);
+        WindowManager.OpenWindow((int)WindowType.GameBattleWin,typeof(GameObject),true);
         Player.Instance.CurHero.ChangePhantom(m_skill.mechaSkillTable.MechaRepleaceCharacterID,m_skill.mechaSkillTable.MechaRepleaceMode);
         Player.Instance.CurHero.ChangePhantomSkill(m_skill);
         if(m_coolSpr != null)m_coolSpr.fillAmount = 1;
@@ -145,7 +145,7 @@ public class AttackBtn : MonoBehaviour
         // panel back on.
         if(Singleton<BattleManager>.Instance.IsOver())
         {
-        	Messenger.Broadcast(MessengerEventDefine.GameOver);
+        	Messenger.Broadcast(MessageID.MSG_BATTLE_GAME_OVER);
         }
 	}
 
@@ -197,7 +197,7 @@ public class AttackBtn : MonoBehaviour
 					// is short.
 					if (m_skill.skillTable.CostType == 1)
 					{
-						if(Player.Instance.CurHero.CharacterAttribute.AttrMap[EquipAttributeId.MP]<m_skill.skillTable.CostValue)
+						if(Player.Instance.CurHero.CharacterAttribute.AttrMap[(int)ACTOR_ATTR_ID.ACTOR_ATTR_MP]<m_skill.skillTable.CostValue)
 						{
 							if(m_skill.Enable)
 							{
@@ -217,7 +217,7 @@ public class AttackBtn : MonoBehaviour
 				{
 					// The particle system is shared through AttackBtnMgr. It plays while the
 					// energy pool covers MechaConsumeCount and stops otherwise.
-					if(Player.Instance.CurHero.CharacterAttribute.AttrMap[EquipAttributeId.EnergyStoragePool] < m_skill.mechaSkillTable.MechaConsumeCount)
+					if(Player.Instance.CurHero.CharacterAttribute.AttrMap[(int)ACTOR_ATTR_ID.ACTOR_ATTR_RAGE] < m_skill.mechaSkillTable.MechaConsumeCount)
 					{
 						if(m_skill.Enable)
 						{
@@ -275,13 +275,13 @@ public class AttackBtn : MonoBehaviour
 		if (ids == null)
 			return;
 
-		SkillTable data = TableManager.GetTableData(SkillTable.data_name, ids.SkillID) as SkillTable;
+		SkillTable data = TableManager.GetTableData((int)TableID.SkillTableID, ids.SkillID) as SkillTable;
 		if(data!=null)
 		{
 			m_iconSpr.spriteName = data.normal_icon_id;
 		}
 		// When both tables have the skill, the mecha icon replaces the normal one.
-		MechaSkillTable mechadata = TableManager.GetTableData(MechaSkillTable.data_name, ids.SkillID) as MechaSkillTable;
+		MechaSkillTable mechadata = TableManager.GetTableData((int)TableID.MechaSkillTableID, ids.SkillID) as MechaSkillTable;
 
 		if(mechadata!=null)
 		{

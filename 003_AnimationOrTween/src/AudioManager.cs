@@ -148,7 +148,7 @@ public class AudioManager
     /// <param name="ae">音效资源表ID</param>
     /// <param name="loop">是否循环</param>
     /// <returns>音频源</returns>
-    public static AudioSource PlaySound(AudioSource source, AudioEnum ae, bool loop)
+    public static AudioSource PlaySound(AudioSource source, AudioEnum ae, bool loop = false)
     {
         return PlaySound(source, (int)ae, 0, SoundVolume, loop, 1f, SoundEnabled);
     }

@@ -1,4 +1,4 @@
-using swap;using System;
+using System;
 using UnityEngine;
 
 /// <summary>
@@ -128,9 +128,9 @@ public class BattleHeroDiePanel : MonoBehaviour
                 }
                 
                 // If no non-null character is left within positions 1 to 3, hero is null here.
-                HeadSprites[i].spriteName = CommonMethodMgr.GetSquareHeadSprite(hero.JobID, (int)SpriteStatus.Normal);
+                HeadSprites[i].spriteName = CommonMethodMgr.GetSquareHeadSprite(hero.JobID, 1);
                 DieSprites[i].enabled = true;
-                NameLabels[i].text = "Lv." + hero.CharacterAttribute.GetValue((int)PropertyEnum.Level) + hero.RoleProperAttrTable.name;
+                NameLabels[i].text = "Lv." + hero.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_LEVEL) + hero.RoleProperAttrTable.name;
             }
             else
             {

@@ -31,7 +31,7 @@ public class BattleHurtBanner : MonoBehaviour {
 
     private void InitWindow()
     {
-        Head.spriteName = CommonMethodMgr.GetSquareHeadSprite(mHero.CharacterAttribute.GetValue((int)PropertyEnum.JOB), 1);
+        Head.spriteName = CommonMethodMgr.GetSquareHeadSprite(mHero.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_JOB), 1);
         Name.text = Index + "." + mHero.CharacterAttribute.CharacterName;
         HurtNum.text = ((int)mSelfHurt).ToString();
         // Example: selfHurt 250 and total 1000 give 0.25, shown as "25.00%" with the bar a quarter

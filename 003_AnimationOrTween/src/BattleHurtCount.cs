@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
-using swap;
 
 /// <summary>
 /// Damage ranking shown from the win panel; hiding it resumes the win panel's effect.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using swap;
 
 /// <summary>
 /// Runs one level: timer, healing food, stars, rewards and end-of-level analytics, passing UI
@@ -60,6 +59,9 @@ public class BattleManager : Singleton<BattleManager>{
         //战斗失败
         Messenger.RemoveListener(120011u, BattleLose);
         Messenger.AddListener(120011u, BattleLose);
+        //英雄阵亡
+        Messenger.RemoveListener(MessageID.MSG_BATTLE_HERO_DEAD, HeroDead);
+        Messenger.AddListener(MessageID.MSG_BATTLE_HERO_DEAD, HeroDead);
         //血量改变
         Messenger.RemoveListener(120012u, ChangeHp);
         Messenger.RemoveListener(120013u, ChangeMp);
@@ -192,6 +194,20 @@ public class BattleManager : Singleton<BattleManager>{
         
     }
 
+    //英雄阵亡：换上下一个存活的出战英雄，全队阵亡才算失败
+    void HeroDead()
+    {
+        foreach (GameObject head in m_window.ChararcterBattleChange.Heros)
+        {
+            if (head.activeSelf && !Player.Instance.GetSpecificHero(int.Parse(head.name)).Dead)
+            {
+                m_window.ChararcterBattleChange.HeadsClick(head);
+                return;
+            }
+        }
+        Messenger.Broadcast(120011u);
+    }
+
     private void FinshLevelEvent(string res)
     {
 
@@ -256,8 +272,8 @@ public class BattleManager : Singleton<BattleManager>{
             {
                 Percent = GameCoreController.Instance.HerosHurtValue[hero.RoleID] / allHurt;
             }
-            var hpResult = hero.CharacterAttribute.GetValue((int)PropertyEnum.HP);
-            var hpOriginalResult = hero.CharacterAttribute.GetValue((int)PropertyEnum.HPORIGINAL);
+            var hpResult = hero.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_ATTR_HP);
+            var hpOriginalResult = hero.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_ATTR_HEALTH_MAX);
             // Negative HP counts as 0, so the remaining-HP ratio falls between 0 and the
             // full-health ratio.
             if (hpResult <= 0)
@@ -677,8 +693,8 @@ public class BattleManager : Singleton<BattleManager>{
     //使用血食
     public void UseBloodFood()
     {
-        int HP = Player.Instance.CurHero.CharacterAttribute.GetValue((int)PropertyEnum.HP);
-        int HPORIGINAL = Player.Instance.CurHero.CharacterAttribute.GetValue((int)PropertyEnum.HPORIGINAL);
+        int HP = Player.Instance.CurHero.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_ATTR_HP);
+        int HPORIGINAL = Player.Instance.CurHero.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_ATTR_HEALTH_MAX);
 
         // Food is used only while some remain and the current hero is below full HP. The count
         // drops even when there is no food item or the item fails to be used.

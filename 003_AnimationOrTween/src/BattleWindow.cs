@@ -385,7 +385,7 @@ public class BattleWindow : WindowBase
     /// </summary>
    public void ChangeHeadLevel()
    {
-        roleLevel.text = Player.Instance.CurHero.CharacterAttribute.GetValue((int)AttributeType.LEVEL).ToString();
+        roleLevel.text = Player.Instance.CurHero.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_LEVEL).ToString();
    }
 
     /// <summary>
@@ -393,8 +393,8 @@ public class BattleWindow : WindowBase
     /// </summary>
    public void ChangeHp()
    {
-        int nowHp = Player.Instance.CurHero.CharacterAttribute.GetValue((int)AttributeType.FIXED_HP_CURR);
-        int maxHp = Player.Instance.CurHero.CharacterAttribute.GetValue((int)AttributeType.FIXED_HP);
+        int nowHp = Player.Instance.CurHero.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_ATTR_HP);
+        int maxHp = Player.Instance.CurHero.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_ATTR_HEALTH_MAX);
 
         if (nowHp <= 0)
         {
@@ -422,8 +422,8 @@ public class BattleWindow : WindowBase
     /// </summary>
    public void ChangeMp()
    {
-        int now = Player.Instance.CurHero.CharacterAttribute.GetValue((int)AttributeType.FIXED_MP_CURR);
-        int max = Player.Instance.CurHero.CharacterAttribute.GetValue((int)AttributeType.FIXED_MP);
+        int now = Player.Instance.CurHero.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_ATTR_MP);
+        int max = Player.Instance.CurHero.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_ATTR_MANA_MAX);
 
         roleMpLabel.text = now*0.1f + "/" + max * 0.1f;
         roleMp.fillAmount = (float)now / (float)max;
@@ -434,8 +434,8 @@ public class BattleWindow : WindowBase
     /// </summary>
    public void ChangeRage()
    {
-        int now = Player.Instance.CurHero.CharacterAttribute.GetValue((int)AttributeType.FIXED_RAGE_CURR);
-        int max = Player.Instance.CurHero.CharacterAttribute.GetValue((int)AttributeType.FIXED_RAGE);
+        int now = Player.Instance.CurHero.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_ATTR_RAGE);
+        int max = Player.Instance.CurHero.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_ATTR_ANGER_MAX);
 
         if (now >= max)
         {
@@ -468,8 +468,8 @@ public class BattleWindow : WindowBase
     //改变英雄当前怒气值
    public void ChangeHeroRage()
    {
-        int now = Player.Instance.CurHero.CharacterAttribute.GetValue((int)AttributeType.FIXED_RAGE_CURR);
-        int max = Player.Instance.CurHero.CharacterAttribute.GetValue((int)AttributeType.FIXED_RAGE);
+        int now = Player.Instance.CurHero.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_ATTR_RAGE);
+        int max = Player.Instance.CurHero.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_ATTR_ANGER_MAX);
 
         roleRage.fillAmount = (float)now / (float)max;
    }
@@ -495,9 +495,9 @@ public class BattleWindow : WindowBase
    {
        if (GameCoreController.Instance.IsHasBoss())
        {
-            int curHp = GameCoreController.Instance.BossEnemy.CharacterAttribute.GetValue((int)AttributeType.FIXED_HP_CURR);
+            int curHp = GameCoreController.Instance.BossEnemy.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_ATTR_HP);
             var oneSingleHP = GameCoreController.Instance.BossEnemy.MonsterTable.SingleHPLimit;
-            var baseSingleHP = GameCoreController.Instance.BossEnemy.CharacterAttribute.GetValue((int)AttributeType.FIXED_HP);
+            var baseSingleHP = GameCoreController.Instance.BossEnemy.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_ATTR_HEALTH_MAX);
 
             // Integer division splits the boss's max HP into SingleHPLimit equal bars. This needs
             // FIXED_HP to be at least SingleHPLimit, or singleHP is 0 and the next line divides by

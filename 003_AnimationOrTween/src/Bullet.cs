@@ -78,7 +78,7 @@ public class Bullet : MonoBehaviour
 			{
 				m_bulletAttr = value;
 			}
-			if(m_bulletAttr != null && m_bulletAttr.ColliderType == BulletColliderType.Cube)
+			if(m_bulletAttr != null && m_bulletAttr.ColliderType == BulletColliderType.Box)
 			{
 				// The prefab is loaded by collider type, so the cast is expected to match; a
 				// mismatched prefab gives null and throws here.
@@ -314,7 +314,7 @@ public class Bullet : MonoBehaviour
 
 	void OnDrawGizmosSelected()
 	{
-		if(m_bulletAttr.ColliderType == BulletColliderType.Cube)
+		if(m_bulletAttr.ColliderType == BulletColliderType.Box)
 		{
 			Gizmos.color = new Color(0f, 0.5f, 0.5f, 0.3f);
 			Gizmos.DrawCube(this.transform.position, m_bulletAttr.ColliderSize);

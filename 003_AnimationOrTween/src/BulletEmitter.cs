@@ -71,7 +71,7 @@ public class BulletEmitter
                     tmpInfo.Attribute = _info;
                     m_bulletsOnceByTime.Add(tmpInfo);
                 }
-                else if (_info.CreateType == CreateBulletType.Loop)
+                else if (_info.CreateType == CreateBulletType.TimeInterval)
                 {
                     BulletWithTimeInfo tmpInfo = new BulletWithTimeInfo();
                     tmpInfo.TimeLapsed = 0.0f;
@@ -362,7 +362,7 @@ public class BulletEmitter
         {
             // DestroyType is a bit mask; a collision ends only bullets that have the OnCollide
             // flag set.
-            if ((bullet.Attribute.DestroyType & Bullet.EBulletDestroyCondition.OnCollide) != 0)
+            if ((bullet.Attribute.DestroyType & (int)BulletDestroyType.WhenCollide) != 0)
             {
                 bullet.DestoryProcessByCondition();
             }

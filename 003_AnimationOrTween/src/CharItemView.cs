@@ -39,13 +39,13 @@ public class CharItemView : MonoBehaviour {
 	
 	public void UpdateView()
 	{
-		bool flag = m_hero.CharacterAttribute.GetValue(TableManager.AttrSet.IsActive) == 1;
+		bool flag = m_hero.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_ATTR_ISENABLE) == 1;
 		if (flag)
 		{
-			Level.text = "lv."+m_hero.CharacterAttribute.GetValue(TableManager.AttrSet.Level);
+			Level.text = "lv."+m_hero.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_LEVEL);
 			Name.text = m_hero.CharacterAttribute.CharacterName;
 			PowerLabel.text = Localization.Get("Fighting");
-			PowerValue.text = (m_hero.CharacterAttribute.GetValue(TableManager.AttrSet.Fight)/10).ToString();
+			PowerValue.text = (m_hero.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_ATTR_FIGHTING)/10).ToString();
 			Level.color = BROWN;
 			PowerLabel.color = ORANGE;
 		}

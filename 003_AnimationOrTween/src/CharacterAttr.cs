@@ -40,15 +40,15 @@ public class CharacterAttr
     {
         if (Singleton<NewGuideManager>.Instance.IsLevel_Zero_Finish)
         {
-            if (id == (int)AttrCalculateType.PF_Hp && AttrMap.ContainsKey(id) && value > AttrMap[id])
+            if (id == (int)ACTOR_ATTR_ID.ACTOR_ATTR_HEALTH_MAX && AttrMap.ContainsKey(id) && value > AttrMap[id])
             {
                 Singleton<AnimationTipManager>.Instance.CreateTipHp(Player.Instance.GetAllHP());
             }
-            if (id == (int)AttrCalculateType.PF_AP && AttrMap.ContainsKey(id) && value > AttrMap[id])
+            if (id == (int)ACTOR_ATTR_ID.ACTOR_ATTR_ATTACK && AttrMap.ContainsKey(id) && value > AttrMap[id])
             {
                 Singleton<AnimationTipManager>.Instance.CreateTipGJ(Player.Instance.GetAllGJ());
             }
-            if (id == (int)AttrCalculateType.PF_Def && AttrMap.ContainsKey(id) && value > AttrMap[id])
+            if (id == (int)ACTOR_ATTR_ID.ACTOR_ATTR_DEFENCE && AttrMap.ContainsKey(id) && value > AttrMap[id])
             {
                 Singleton<AnimationTipManager>.Instance.CreateTipFY(Player.Instance.GetAllFY());
             }

@@ -849,7 +849,7 @@ public abstract class CharacterBase : ActStateMachine, CharacterAppearanceNotify
                     int nextSkillID = m_nextSkillID;
                     //当前技能还未结束,并且一个攻击周期已经完成
                     m_character.SwitchToState(ActStateType.Empty);
-                    SkillTable skillTable = (SkillTable)TableManager.GetTableData((int)TableDefine.SKILLTABLE, nextSkillID);
+                    SkillTable skillTable = (SkillTable)TableManager.GetTableData((int)TableID.SkillTableID, nextSkillID);
                     if (skillTable != null && skillTable.isChangeSkill == 0)
                     {
                         if (!m_character.Attack(nextSkillID))
@@ -879,7 +879,7 @@ public abstract class CharacterBase : ActStateMachine, CharacterAppearanceNotify
                     int nextSkillID = m_nextSkillID;
                     //当前技能还未结束,并且一个攻击周期已经完成
                     m_character.SwitchToState(ActStateType.Empty);
-                    SkillTable skillTable = (SkillTable)TableManager.GetTableData((int)TableDefine.SKILLTABLE, nextSkillID);
+                    SkillTable skillTable = (SkillTable)TableManager.GetTableData((int)TableID.SkillTableID, nextSkillID);
                     if (skillTable != null && skillTable.isChangeSkill == 0)
                     {
                         if (!m_character.Attack(nextSkillID))
@@ -1674,7 +1674,7 @@ public abstract class CharacterBase : ActStateMachine, CharacterAppearanceNotify
         {
             // Normal attack IDs are derived from the body resource: BaseResID 5 gives 6105001.
             m_normalSkillID = BaseResID * 1000 + 6100001;
-            SkillTable skillTable1 = (SkillTable)TableManager.GetTableData((int)TableDefine.SKILLTABLE, m_normalSkillID);
+            SkillTable skillTable1 = (SkillTable)TableManager.GetTableData((int)TableID.SkillTableID, m_normalSkillID);
             if (skillTable1 != null)
             {
                 m_NormalAttackDistance = skillTable1.AttackDistance;
@@ -1807,7 +1807,7 @@ public abstract class CharacterBase : ActStateMachine, CharacterAppearanceNotify
 
         //切换技能
         m_normalSkillID = BaseResID * 1000 + 6100001;
-        SkillTable skillTable1 = (SkillTable)TableManager.GetTableData((int)TableDefine.SKILLTABLE, m_normalSkillID);
+        SkillTable skillTable1 = (SkillTable)TableManager.GetTableData((int)TableID.SkillTableID, m_normalSkillID);
         // This assumes a table entry exists for the derived normal skill ID.
         m_NormalAttackDistance = skillTable1.AttackDistance;
         SwitchToState(ActStateType.Idle);
@@ -2113,19 +2113,19 @@ public abstract class CharacterBase : ActStateMachine, CharacterAppearanceNotify
         int tempSkillLevel = 1;
 
         SkillBaseAttr tempSkillAttr = SkillControl.Instance.GetSkillById(m_attackCharacter.CurrentSkillID);
-        tempSkillLevel = tempSkillAttr != null ? tempSkillAttr.SkillLevel : ((SkillTable)TableManager.GetTableData((int)TableDefine.SKILLTABLE, m_attackCharacter.CurrentSkillID)).defaultLevel;
+        tempSkillLevel = tempSkillAttr != null ? tempSkillAttr.SkillLevel : ((SkillTable)TableManager.GetTableData((int)TableID.SkillTableID, m_attackCharacter.CurrentSkillID)).defaultLevel;
         CommonMethodMgr.CalculateCharacterHurt(m_attackCharacter.CharacterAttribute, m_attribute, bulletAttr, pos, tempSkillLevel);
 
         if (RoleType == CharacterType.Enemy)
         {
-            Hud.SetPercent(m_attribute.AttrMap[(int)CharacterRuntimeAttr.HP], m_attribute.AttrMap[(int)CharacterRuntimeAttr.HP_UP_LIMIT]);
+            Hud.SetPercent(m_attribute.AttrMap[(int)ACTOR_ATTR_ID.ACTOR_ATTR_HP], m_attribute.AttrMap[(int)ACTOR_ATTR_ID.ACTOR_ATTR_HEALTH_MAX]);
         }
-        if (m_attribute.AttrMap[(int)CharacterRuntimeAttr.HP] <= 0)
+        if (m_attribute.AttrMap[(int)ACTOR_ATTR_ID.ACTOR_ATTR_HP] <= 0)
         {
             ConfirmBehitDir(bulletAttr, pos, bulletDir);
             Deading();
         }
-        Messenger.Broadcast((uint)WindowEvent.CHARACTER_TARGET_REFRESH);
+        Messenger.Broadcast((uint)MessageID.MSG_BATTLE_TARGET_REFRESH);
     }
 
     /// <summary>
@@ -2160,7 +2160,7 @@ public abstract class CharacterBase : ActStateMachine, CharacterAppearanceNotify
             nextStateType = (int)BeHitState.BeHitType.Vertigo;
             return nextStateType;
         }
-        float hitRate = attacker.CharacterAttribute.AttrMap[(int)CharacterRuntimeAttr.HIT] / (attacker.CharacterAttribute.AttrMap[(int)CharacterRuntimeAttr.HIT] + m_attribute.AttrMap[(int)CharacterRuntimeAttr.APPO] * 3.0f);
+        float hitRate = attacker.CharacterAttribute.AttrMap[(int)ACTOR_ATTR_ID.ACTOR_ATTR_HITREC] / (attacker.CharacterAttribute.AttrMap[(int)ACTOR_ATTR_ID.ACTOR_ATTR_HITREC] + m_attribute.AttrMap[(int)ACTOR_ATTR_ID.ACTOR_ATTR_HIT_DEF] * 3.0f);
         int calacHitRate = (int)(hitRate * 10000);
         int randomIntegerHitRate = UnityEngine.Random.Range(1, 10000);
         nextStateType = UnityEngine.Random.Range(1, 10000) < calacHitRate ? attr.HitType : 0;
@@ -2175,7 +2175,7 @@ public abstract class CharacterBase : ActStateMachine, CharacterAppearanceNotify
     {
         if (m_currentSkill != null)
         {
-            SkillTable skillTable = (SkillTable)TableManager.GetTableData((int)TableDefine.SKILLTABLE, m_currentSkill.SkillID);
+            SkillTable skillTable = (SkillTable)TableManager.GetTableData((int)TableID.SkillTableID, m_currentSkill.SkillID);
             if (skillTable != null)
             {
                 if (skillTable.IsNormalAttack == 1)
@@ -2203,7 +2203,7 @@ public abstract class CharacterBase : ActStateMachine, CharacterAppearanceNotify
     /// </summary>
     public void CanTriggerBuffer(int skillID)
     {
-        SkillTable skillTable = (SkillTable)TableManager.GetTableData((int)TableDefine.SKILLTABLE, skillID);
+        SkillTable skillTable = (SkillTable)TableManager.GetTableData((int)TableID.SkillTableID, skillID);
         if (skillTable == null)
             return;
         for (int i = 0, len = skillTable.buffOnself.Length; i < len; i++)
@@ -2215,7 +2215,7 @@ public abstract class CharacterBase : ActStateMachine, CharacterAppearanceNotify
             int random = UnityEngine.Random.Range(1, 10000);
             if (random <= skillTable.buffOnself[i].rate)
             {
-                BuffTable table = (BuffTable)TableManager.GetTableData((int)TableDefine.BUFFTABLE, skillTable.buffOnself[i].id);
+                BuffTable table = (BuffTable)TableManager.GetTableData((int)TableID.BuffTableID, skillTable.buffOnself[i].id);
                 if (table.targetType == 1)
                 {
                     AddBuffer(table.buffID, (float)(table.duration * 0.001f), this);
@@ -2230,7 +2230,7 @@ public abstract class CharacterBase : ActStateMachine, CharacterAppearanceNotify
     /// </summary>
     public void CanTriggerBuffer(BulletAttr attr, CharacterBase attacker)
     {
-        BulletTable bulletTable = (BulletTable)TableManager.GetTableData((int)TableDefine.BULLETTABLE, attr.ID);
+        BulletTable bulletTable = (BulletTable)TableManager.GetTableData((int)TableID.BulletTableID, attr.ID);
         if (bulletTable == null || bulletTable.buffOnTarget == null) return;
         // 受击buff触发
         if (bulletTable.isDirectBullet == 0)
@@ -2251,7 +2251,7 @@ public abstract class CharacterBase : ActStateMachine, CharacterAppearanceNotify
                 {
                     continue;
                 }
-                BuffTable table = (BuffTable)TableManager.GetTableData((int)TableDefine.BUFFTABLE, bulletTable.buffOnTarget[i].id);
+                BuffTable table = (BuffTable)TableManager.GetTableData((int)TableID.BuffTableID, bulletTable.buffOnTarget[i].id);
                 if (table == null)
                 {
                     continue;
@@ -2261,7 +2261,7 @@ public abstract class CharacterBase : ActStateMachine, CharacterAppearanceNotify
                 // 100 and APPO 300 give 2500 of 10000.
                 if (table.buffType == 5 || table.buffType == 6 || table.buffType == 11)
                 {
-                    if (attacker.CharacterAttribute.AttrMap[(int)CharacterRuntimeAttr.HIT] > m_attribute.AttrMap[(int)CharacterRuntimeAttr.APPO])
+                    if (attacker.CharacterAttribute.AttrMap[(int)ACTOR_ATTR_ID.ACTOR_ATTR_HITREC] > m_attribute.AttrMap[(int)ACTOR_ATTR_ID.ACTOR_ATTR_HIT_DEF])
                     {
                         // Target type 1 goes to the local hero instead of the hit character.
                         if (table.targetType == 1)
@@ -2275,7 +2275,7 @@ public abstract class CharacterBase : ActStateMachine, CharacterAppearanceNotify
                     }
                     else
                     {
-                        int hitRate = 10000 * attacker.CharacterAttribute.AttrMap[(int)CharacterRuntimeAttr.HIT] / (attacker.CharacterAttribute.AttrMap[(int)CharacterRuntimeAttr.HIT] + m_attribute.AttrMap[(int)CharacterRuntimeAttr.APPO] * 1);
+                        int hitRate = 10000 * attacker.CharacterAttribute.AttrMap[(int)ACTOR_ATTR_ID.ACTOR_ATTR_HITREC] / (attacker.CharacterAttribute.AttrMap[(int)ACTOR_ATTR_ID.ACTOR_ATTR_HITREC] + m_attribute.AttrMap[(int)ACTOR_ATTR_ID.ACTOR_ATTR_HIT_DEF] * 1);
                         int randomIntegerHitRate = UnityEngine.Random.Range(1, 10000);
                         if (randomIntegerHitRate <= hitRate)
                         {
@@ -2653,7 +2653,7 @@ public abstract class CharacterBase : ActStateMachine, CharacterAppearanceNotify
             {
                 Player.Instance.StartAutoFight();
             }
-            SetNavmeshAgent((float)CharacterAttribute.AttrMap[(int)CharacterRuntimeAttr.MOVE_SPEED] * 7 / 1000, -1);
+            SetNavmeshAgent((float)CharacterAttribute.AttrMap[(int)ACTOR_ATTR_ID.ACTOR_ATTR_MOVESPEED] * 7 / 1000, -1);
         }
 
 

@@ -139,7 +139,7 @@ public class CharacterWin : WindowBase {
 		//buy
 		if(m_buttonStates == ButtonStates.BuyCharacter)
 		{
-			RoleskillTable t = TableManager.GetTableData(TableManager.RoleSkillAndLevelUp,m_focusCharItemView.JobID) as RoleskillTable;
+			RoleskillTable t = TableManager.GetTableData((int)TableID.RoleskillTableID,m_focusCharItemView.JobID) as RoleskillTable;
 		    SDKManager.Instance.PayWay = "hero";
 
 			if(t.buyCurrencyType == (int)MoneyType.RMB || CommonMethodMgr.UseCoin((MoneyType)t.buyCurrencyType,t.buyCurrencyNum)) 
@@ -152,7 +152,7 @@ public class CharacterWin : WindowBase {
 				UpdateButton();
 				UpdateAttr();
 
-				WindowManager.OpenWindow(WindowID.NewCharacter, m_focusCharItemView.JobID);
+				WindowManager.OpenWindow((int)WindowType.BuyCharacterSucessWindow, m_focusCharItemView.JobID);
 
 			    SDKManager.Takes.Clear();
 			    SDKManager.Takes.Add(AnalyticsEvent.HEROS[m_focusCharItemView.JobID], 1);
@@ -162,8 +162,8 @@ public class CharacterWin : WindowBase {
 		//upgrades
 		else if(m_buttonStates == ButtonStates.UpgradeCharacter)
 		{
-			int cointype = m_focusCharItemView.HeroData.CharacterAttribute.GetValue(TableManager.AttrSet.CostType);
-			int coinnum = m_focusCharItemView.HeroData.CharacterAttribute.GetValue(TableManager.AttrSet.Cost);
+			int cointype = m_focusCharItemView.HeroData.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_ATTR_LVL_UP_COSTTYPE);
+			int coinnum = m_focusCharItemView.HeroData.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_ATTR_LVL_UP_COSTNUM);
             SDKManager.Instance.PayWay = "hero";
 			if (CommonMethodMgr.UseCoin((MoneyType)cointype,coinnum))
 			{
@@ -183,7 +183,7 @@ public class CharacterWin : WindowBase {
 		        SDKManager.Takes.Add(AnalyticsEvent.BUY_LEVEL_Up, 1);
 
                 string cointype2 = AnalyticsEvent.BUY_COIN;
-				if (cointype == (int)MoneyType.Diamond)
+				if (cointype == (int)MoneyType.Zuan)
 				cointype2 = AnalyticsEvent.BUY_DIAM;
                 SDKManager.Instance.BuyEventDic(cointype2, coinnum, SDKManager.Instance.BuyWay);
             }
@@ -215,8 +215,8 @@ public class CharacterWin : WindowBase {
 
     void doPay()
     {
-        Messenger.RemoveListener<string, bool>((int)GameEventID.SDK_PayFinished, relivePayRuc);
-        Messenger.AddListener<string, bool>((int)GameEventID.SDK_PayFinished, relivePayRuc);
+        Messenger.RemoveListener<string, bool>((int)MessageID.MSG_PAY_RESULT_SUC, relivePayRuc);
+        Messenger.AddListener<string, bool>((int)MessageID.MSG_PAY_RESULT_SUC, relivePayRuc);
         SDKManager.Instance.doPay("fulllv");
 
     }
@@ -225,11 +225,11 @@ public class CharacterWin : WindowBase {
     {
         if (product == "fulllv")
         {
-            Messenger.RemoveListener<string, bool>((int)GameEventID.SDK_PayFinished, relivePayRuc);
+            Messenger.RemoveListener<string, bool>((int)MessageID.MSG_PAY_RESULT_SUC, relivePayRuc);
             SDKManager.Instance.DoFullLevelEvent(m_focusCharItemView.HeroData.JobID, suc);
             if (!suc)
                 return;
-            int curLevel = Player.Instance.GetSpecificHero(m_focusCharItemView.HeroData.JobID).CharacterAttribute.GetValue(TableManager.AttrSet.Level);
+            int curLevel = Player.Instance.GetSpecificHero(m_focusCharItemView.HeroData.JobID).CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_LEVEL);
             Player.Instance.HeroUpdateLevel(m_focusCharItemView.HeroData.JobID, 50 - curLevel);
 
             UpdateCharItems();
@@ -245,9 +245,9 @@ public class CharacterWin : WindowBase {
     }
 	void sendMsg()
 	{
-        Messenger.Broadcast<int>((int)GameEventID.MAIN_UI_CLOSE, (int)WinType.ChangeJob1);
-        Messenger.Broadcast<int>((int)GameEventID.MAIN_UI_CLOSE, (int)WinType.ChangeJob2);
-        Messenger.Broadcast<int>((int)GameEventID.MAIN_UI_CLOSE,(int)WinType.ChangeJob3);
+        Messenger.Broadcast<int>((int)MessageID.MSG_COMMON_MAIN_UI_CLOSE, (int)WinType.ChangeJob1);
+        Messenger.Broadcast<int>((int)MessageID.MSG_COMMON_MAIN_UI_CLOSE, (int)WinType.ChangeJob2);
+        Messenger.Broadcast<int>((int)MessageID.MSG_COMMON_MAIN_UI_CLOSE,(int)WinType.ChangeJob3);
 	}
 	
 	public void UpdateCharItems()
@@ -260,7 +260,7 @@ public class CharacterWin : WindowBase {
 	
 	public void UpdateButton()
 	{
-		bool isActive = m_focusCharItemView.HeroData.CharacterAttribute.GetValue(TableManager.AttrSet.IsActive)>0;
+		bool isActive = m_focusCharItemView.HeroData.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_ATTR_ISENABLE)>0;
 		
 		MaxLabel.SetActive(false);
 		//buy
@@ -270,11 +270,11 @@ public class CharacterWin : WindowBase {
 			UpgradeButton.SetActive(true);
 			UpgradeOrBuyLabel.text = Localization.Get("Buy");
 			
-			RoleskillTable t = TableManager.GetTableData(TableManager.RoleSkillAndLevelUp,m_focusCharItemView.JobID) as RoleskillTable;
+			RoleskillTable t = TableManager.GetTableData((int)TableID.RoleskillTableID,m_focusCharItemView.JobID) as RoleskillTable;
 			CoinNeed.text = t.buyCurrencyNum.ToString();
 			int cointype = t.buyCurrencyType;
 			
-			if(cointype == (int)MoneyType.Diamond)
+			if(cointype == (int)MoneyType.Zuan)
 				CoinSpr.spriteName = "commmon_img_zuan";
 			else if(cointype == (int)MoneyType.Gold) 
 				CoinSpr.spriteName = "commmon_img_gold";
@@ -295,7 +295,7 @@ public class CharacterWin : WindowBase {
 		//upgrades
 		else
 		{
-			int level = m_focusCharItemView.HeroData.CharacterAttribute.GetValue(TableManager.AttrSet.Level);
+			int level = m_focusCharItemView.HeroData.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_LEVEL);
 			
 			if(level<50)  //Level
 			{	
@@ -304,11 +304,11 @@ public class CharacterWin : WindowBase {
 				UpgradeOrBuyLabel.text = Localization.Get("Upgrade");
 				
 				
-				int cost = m_focusCharItemView.HeroData.CharacterAttribute.GetValue(TableManager.AttrSet.Cost);
+				int cost = m_focusCharItemView.HeroData.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_ATTR_LVL_UP_COSTNUM);
 				CoinNeed.text = cost.ToString();
 				
-				int cointype = m_focusCharItemView.HeroData.CharacterAttribute.GetValue(TableManager.AttrSet.CostType);
-				if(cointype == (int)MoneyType.Diamond)
+				int cointype = m_focusCharItemView.HeroData.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_ATTR_LVL_UP_COSTTYPE);
+				if(cointype == (int)MoneyType.Zuan)
 					CoinSpr.spriteName = "commmon_img_zuan";
 				else if(cointype == (int)MoneyType.Gold) 
 					CoinSpr.spriteName = "commmon_img_gold";
@@ -321,7 +321,7 @@ public class CharacterWin : WindowBase {
 				else{CoinNeed.color = Color.white;}
 
 
-				RoleskillTable t = TableManager.GetTableData(TableManager.RoleSkillAndLevelUp,m_focusCharItemView.JobID) as RoleskillTable;
+				RoleskillTable t = TableManager.GetTableData((int)TableID.RoleskillTableID,m_focusCharItemView.JobID) as RoleskillTable;
 				UpgradeFullCost.text = t.oneKeyLvlUpCurrencyNum.ToString();
 
 
@@ -348,11 +348,11 @@ public class CharacterWin : WindowBase {
 	public void UpdateAttr()
 	{
 		CharNameLabel.text = m_focusCharItemView.HeroData.CharacterAttribute.CharacterName;
-		CharCurLevel.text = "lv."+m_focusCharItemView.HeroData.CharacterAttribute.GetValue(TableManager.AttrSet.Level).ToString();
+		CharCurLevel.text = "lv."+m_focusCharItemView.HeroData.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_LEVEL).ToString();
 		
-		int att = m_focusCharItemView.HeroData.CharacterAttribute.GetValue(TableManager.AttrSet.Attack);
-        int def = m_focusCharItemView.HeroData.CharacterAttribute.GetValue(TableManager.AttrSet.Defence);
-		int life = m_focusCharItemView.HeroData.CharacterAttribute.GetValue(TableManager.AttrSet.Hp);
+		int att = m_focusCharItemView.HeroData.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_ATTR_ATTACK);
+        int def = m_focusCharItemView.HeroData.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_ATTR_DEFENCE);
+		int life = m_focusCharItemView.HeroData.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_ATTR_HEALTH_MAX);
 		
 		CharAttackValue.text = Mathf.Floor(att/10.0f).ToString();
 		CharDefenceValue.text = Mathf.Floor(def/10.0f).ToString();
@@ -361,7 +361,7 @@ public class CharacterWin : WindowBase {
 		int job = m_focusCharItemView.HeroData.JobID;
         for (int i = 0; i < EquipIconList.Count; ++i)
 		{
-            EquipmentPart part = i < 4 ? (EquipmentPart)(i + 1) : EquipmentPart.Moedral;
+            EquipmentPart part = i < 4 ? (EquipmentPart)(i + 1) : EquipmentPart.Weapon;
 			Equipment equipment = ItemDataManager.Instance.GetCharacterEquip(job,part);
 			
 			EquipIconList[i].spriteName = equipment.Icon;
@@ -389,9 +389,9 @@ public class CharacterWin : WindowBase {
 		Hero a = CA.HeroData, b = CB.HeroData;
         if (a == null || b == null)
 			return 0;
-        if (a.CharacterAttribute.GetValue(TableManager.AttrSet.IsActive) > b.CharacterAttribute.GetValue(TableManager.AttrSet.IsActive))
+        if (a.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_ATTR_ISENABLE) > b.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_ATTR_ISENABLE))
 			return -1;
-        else if (a.CharacterAttribute.GetValue(TableManager.AttrSet.IsActive) < b.CharacterAttribute.GetValue(TableManager.AttrSet.IsActive))
+        else if (a.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_ATTR_ISENABLE) < b.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_ATTR_ISENABLE))
 			return 1;
 		else if(a.JobID > b.JobID)
 			return -1;

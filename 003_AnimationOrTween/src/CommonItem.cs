@@ -17,7 +17,7 @@ public class CommonItem : ItemBase
 
     public CommonItem(int id, int num = 1)
     {
-        PropTable t = TableManager.GetTableData(TableManager.ItemMaterial,id) as PropTable;
+        PropTable t = TableManager.GetTableData((int)TableID.PropTableID,id) as PropTable;
         ItemID = id;
         ItemCount = num;
         m_ItemName = t.name;

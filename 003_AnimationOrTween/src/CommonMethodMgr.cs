@@ -579,7 +579,7 @@ public static class CommonMethodMgr
         string szItemTips = string.Empty;
         // Only the two item-related tip types fill the "{0}" placeholder with the coloured item
         // text; every other type shows the VIP-level message.
-        if (type == TipsType.HavePutIn)
+        if (type == TipsType.GetNewItem)
         {
             szText = Localization.Get("TIPS_GetNewItem");
             szItemTips = GetItemTipsFromID(id, num);
@@ -803,10 +803,10 @@ public static class CommonMethodMgr
         #region 如果已激活，穿上时装
         // The outfit is put on only for an already active hero, and this happens before the
         // duration is stored.
-        if (attrhero.CharacterAttribute.GetValue((int)AttrType.AttrType_IsActive) == 1)
+        if (attrhero.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_ATTR_ISENABLE) == 1)
         {
             attrhero.AddOrUpdateEquipment(EquipmentPart.Body, data.modelresource);
-            attrhero.CharacterAttribute.SetAttribute((int)AttrType.AttrType_BodyModleId, data.id);
+            attrhero.CharacterAttribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_CUR_FASHION_ID, data.id);
         }
         #endregion
 
@@ -875,23 +875,23 @@ public static class CommonMethodMgr
         }
         // This random starting value is always overwritten by the damage formula below.
         float Damage = UnityEngine.Random.Range(500, 1000);
-        float defense = beHitAttr.AttrMap[(int)AttrType.AttrType_MagicDefense];
-        float FinalCritDef = beHitAttr.AttrMap[(int)AttrType.AttrType_CritRecover];
-        float Attack = attackerAttr.AttrMap[(int)AttrType.AttrType_MagicAttack];
+        float defense = beHitAttr.AttrMap[(int)ACTOR_ATTR_ID.ACTOR_ATTR_DEFENCE];
+        float FinalCritDef = beHitAttr.AttrMap[(int)ACTOR_ATTR_ID.ACTOR_ATTR_CRIT_DEFENSE];
+        float Attack = attackerAttr.AttrMap[(int)ACTOR_ATTR_ID.ACTOR_ATTR_ATTACK];
 
         // The scaled attack uses percentages from the rule, growing per skill level above 1:
         // attack 1000 at 120% plus 5% per level at level 3 gives 1000 * 1.30, plus the flat skill
         // damage.
         Attack = Attack * (tableRule.attackAddPct*0.01f + tableRule.attackAddPctUpPerLv *0.01f* (skillLevel - 1)) +
                  tableRule.skillBasedDamage + tableRule.skillBasedDamageUpPerLv *(skillLevel - 1);
-        float Critical_Strike = attackerAttr.AttrMap[(int)AttrType.AttrType_Crit];
+        float Critical_Strike = attackerAttr.AttrMap[(int)ACTOR_ATTR_ID.ACTOR_ATTR_CRIT];
 
         // For example, crit 5000 against crit defense 10000 gives 5000 / 20000 = 0.25. The chance
         // is capped at 0.75.
         float critical_probability = Critical_Strike / (FinalCritDef + 10000);
         critical_probability = critical_probability >= 0.75f ? 0.75f : critical_probability;
         //伤害公式修改
-        if (attackerAttr.AttrMap[(int)AttrType.AttrType_Profession] >= 1 && attackerAttr.AttrMap[(int)AttrType.AttrType_Profession] <= 4)
+        if (attackerAttr.AttrMap[(int)ACTOR_ATTR_ID.ACTOR_JOB] >= 1 && attackerAttr.AttrMap[(int)ACTOR_ATTR_ID.ACTOR_JOB] <= 4)
         {
             
             // Below 1.25 times defense, damage falls to 20% of attack, so a weak attack still does
@@ -922,16 +922,16 @@ public static class CommonMethodMgr
         if (UnityEngine.Random.Range(1f, 10000f) <= critical_probability * 10000)
         {
             // A critical hit multiplies damage by the RateOfAttack attribute divided by 10.
-            Damage = Damage * attackerAttr.AttrMap[(int)AttrType.AttrType_RateOfAttack] * 0.1f;
+            Damage = Damage * attackerAttr.AttrMap[(int)ACTOR_ATTR_ID.ACTOR_ATTR_CRIT_TIMES] * 0.1f;
             isStrike = true;
         }
             
         // Damage gets a random factor of 95% to 105% and is then divided by 10: 1000 becomes
         // between 95 and 105.
         int ResultDamage = (int)((UnityEngine.Random.Range(0f, 1f) * 10.0f + 95.0f) * 0.01f * Damage*0.1f);  //单个子弹攻击力
-        int oldHP = beHitAttr.AttrMap[(int)AttrType.AttrType_HP];
+        int oldHP = beHitAttr.AttrMap[(int)ACTOR_ATTR_ID.ACTOR_ATTR_HP];
         // HP is clamped at 0.
-        beHitAttr.SetAttribute((int)AttrType.AttrType_HP, oldHP - ResultDamage > 0 ? oldHP - ResultDamage : 0);
+        beHitAttr.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_HP, oldHP - ResultDamage > 0 ? oldHP - ResultDamage : 0);
         // From here on ResultDamage holds only the overflow beyond the remaining HP, which is 0 on
         // a non-lethal hit. This is the number displayed and added to the damage totals.
         ResultDamage = ResultDamage > oldHP ? ResultDamage - oldHP : 0;
@@ -946,11 +946,11 @@ public static class CommonMethodMgr
         BattleWordAttr wordAttr2 = new BattleWordAttr();
         wordAttr2.pos = Player.Instance.CurHero.CatchedTrans.position + Player.Instance.CurHero.HitComboPosition;
 
-        int value = (int)((beHitAttr.AttrMap[(int)AttrType.AttrType_Rage] * 0.1f) - ResultDamage);
+        int value = (int)((beHitAttr.AttrMap[(int)ACTOR_ATTR_ID.ACTOR_ATTR_RAGE] * 0.1f) - ResultDamage);
         wordAttr2.type = WordType.Combo;
         // Rage is stored as ten times the displayed value, so it is divided by 10, reduced by
         // ResultDamage and multiplied by 10 again.
-        beHitAttr.SetAttribute((int)AttrType.AttrType_Rage, value * 10);
+        beHitAttr.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_RAGE, value * 10);
         //判断是否是怪物
         if (beHitAttr.Character.RoleType == CharacterType.Enemy)
         {
@@ -967,6 +967,7 @@ public static class CommonMethodMgr
             // seconds apart.
             TimerManager.StopTimer(Player.Instance.CurHero.ClearHitCombo);
             Player.Instance.CurHero.HitCombo++;
+            Player.Instance.CurHero.NormalAttackAdd();
             TimerManager.StartTimer(Player.Instance.CurHero.ClearHitCombo, 2.0f);
             wordAttr2.value = Player.Instance.CurHero.HitCombo;
 
@@ -985,7 +986,7 @@ public static class CommonMethodMgr
             }
         }
         //受伤者为玩家
-        else if (beHitAttr.Character.RoleType == CharacterType.Main)
+        else if (beHitAttr.Character.RoleType == CharacterType.Hero)
         {
             wordAttr.type = WordType.CharacterDecrease;
 
@@ -1045,7 +1046,7 @@ public static class CommonMethodMgr
             int size = TempHero.Count;
             for (int i = 0; i < size; i++)
             {
-                if (TempHero[i].CharacterAttribute.GetValue((int)AttrType.AttrType_IsActive) == 1)
+                if (TempHero[i].CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_ATTR_ISENABLE) == 1)
                 {
                     TempListHero.Add(TempHero[i]);
                 }
@@ -1074,7 +1075,7 @@ public static class CommonMethodMgr
         {
             return 0;
         }
-        if (A.CharacterAttribute.GetValue((int)AttrType.AttrType_Fc) > B.CharacterAttribute.GetValue((int)AttrType.AttrType_Fc))
+        if (A.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_ATTR_FIGHTING) > B.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_ATTR_FIGHTING))
         {
             return -1;
         }

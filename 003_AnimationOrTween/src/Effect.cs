@@ -124,7 +124,7 @@ public class Effect : MonoBehaviour
     /// <param name="lifeTime">特效生命周期，最好是附在角色身上的特效不设置生命周期</param>
     /// <returns></returns>
     public static Effect CreateEffect(int effectID, Vector3 position, Vector3 scale,
-        Vector3 rotation, GameObject parentGo, bool isAttached, bool isRelative, float lifeTime = 0,
+        Vector3 rotation, GameObject parentGo, bool isAttached = true, bool isRelative = true, float lifeTime = 0,
         string boneName = null)
     {
         GameObject prefabGo = null;

@@ -40,11 +40,11 @@ public class EffectPoolMgr : Singleton<EffectPoolMgr> {
 						effectIds.AddRange(GetEffectIdsBySkill(s));
 					}
 					
-					RoleskillTable rt = (RoleskillTable)TableManager.GetTableData(TableFieldName.RoleskillTable, t.JobID);
+					RoleskillTable rt = (RoleskillTable)TableManager.GetTableData((int)TableID.RoleskillTableID, t.JobID);
 					// Index 3 of the role's skill list is read as the mecha skill id, so every
 					// job's table row needs at least four entries.
 					int mechaSkillsId = rt.roleSkillID[3];
-					MechaSkillTable mt = (MechaSkillTable)TableManager.GetTableData(TableFieldName.MechaSkillTable, mechaSkillsId);
+					MechaSkillTable mt = (MechaSkillTable)TableManager.GetTableData((int)TableID.MechaSkillTableID, mechaSkillsId);
 					
 					// All six replacement skills are preloaded; a missing config makes the
 					// SkillAttr overload throw on its EffectAttrs.
@@ -77,7 +77,7 @@ public class EffectPoolMgr : Singleton<EffectPoolMgr> {
 	
 	public void CreatePoolsByMonster(int monsterId)
 	{
-		EnemysTable et = TableManager.GetTableData (TableFieldName.EnemysTable, monsterId) as EnemysTable;
+		EnemysTable et = TableManager.GetTableData ((int)TableID.EnemysTableID, monsterId) as EnemysTable;
 		List<int> ids = new List<int> ();
 		if (et != null) {
 			ids.AddRange (GetEffectIdsBySkill (et.SkillID1));
@@ -156,7 +156,7 @@ public class EffectPoolMgr : Singleton<EffectPoolMgr> {
 	
 	private List<int> GetEffectIdsByBullet(int skillId)
 	{
-		SkillTable t = TableManager.GetTableData (TableFieldName.SkillTable, skillId) as SkillTable;
+		SkillTable t = TableManager.GetTableData ((int)TableID.SkillTableID, skillId) as SkillTable;
 		List<int> ids = new List<int> ();
 		if (t != null) {
 			for (int i = 0; i < t.BulletIdNo.Length;i++)
@@ -200,7 +200,7 @@ public class EffectPoolMgr : Singleton<EffectPoolMgr> {
 	
 	private List<int> GetEffectIdsByCreateBullet(int bulletId)
 	{
-		BulletTable bt = TableManager.GetTableData (TableFieldName.BulletTable, bulletId) as BulletTable;
+		BulletTable bt = TableManager.GetTableData ((int)TableID.BulletTableID, bulletId) as BulletTable;
 		List<int> ids = new List<int> ();
 		if (bt != null) {
 			for (int i = 0,max = bt.bulletByBulletNo.Length; i < max; i++) {

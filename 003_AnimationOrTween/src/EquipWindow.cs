@@ -305,7 +305,7 @@ public class EquipWindow : WindowBase {
 			CurLevelLabel.text = Localization.Get("PowerUpLv") + equip.PowerUpLevel;
 			NextLevelLabel.text = CurLevelLabel.text;
 		}
-		else if(hero.CharacterAttribute.GetValue((int)CharacterProperty.PLAYER_LEVEL) <= equip.PowerUpLevel && hero.CharacterAttribute.GetValue((int)CharacterProperty.CHARACTERACTIVED) == 1)
+		else if(hero.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_LEVEL) <= equip.PowerUpLevel && hero.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_ATTR_ISENABLE) == 1)
 		{
 			NotEnoughLevelLabel.gameObject.SetActive(true);
 			PowerUpButton.SetActive(false);
@@ -326,7 +326,7 @@ public class EquipWindow : WindowBase {
 			NextLevelLabel.text = Localization.Get("PowerUpLv") + (equip.PowerUpLevel + 1);
 
 			// Button info
-			EquippowerupTable pwrup = TableManager.GetTableData(ETableType.TABLE_EQUIP_POWERUP, equip.PowerUpLevel+1) as EquippowerupTable;
+			EquippowerupTable pwrup = TableManager.GetTableData((int)TableID.EquippowerupTableID, equip.PowerUpLevel+1) as EquippowerupTable;
 
 			// Type 1 is priced in gold. Any other type is treated as diamonds.
 			if(pwrup.type == 1)
@@ -360,7 +360,7 @@ public class EquipWindow : WindowBase {
 			}
 
 			// A locked hero overrides the upgrade with a buy action, whatever the currency state.
-			if(hero.CharacterAttribute.GetValue((int)CharacterProperty.CHARACTERACTIVED) == 0)
+			if(hero.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_ATTR_ISENABLE) == 0)
 			{
 				ButtonState |= ButtonStates.NotActived;
 			}
@@ -373,7 +373,7 @@ public class EquipWindow : WindowBase {
 		// Attack, row 2 is cleared, Defense goes to row 0 and HP to row 1.
 		int attrIndex = 0;
         int attrsize = CurAttrName.Count;
-	    EquipTable singleEquip=	 TableManager.GetTableData(ETableType.TABLE_EQUIP, Equipid) as EquipTable;
+	    EquipTable singleEquip=	 TableManager.GetTableData((int)TableID.EquipTableID, Equipid) as EquipTable;
 		if(attrs.Attack > 0)
 		{
 			CurAttrName[attrIndex].text = Localization.Get("Attack");
@@ -391,7 +391,7 @@ public class EquipWindow : WindowBase {
 			{
 				if(equip.NextID != 0)
 				{
-					EquipTable NextTable = TableManager.GetTableData(ETableType.TABLE_EQUIP, equip.NextID) as EquipTable;
+					EquipTable NextTable = TableManager.GetTableData((int)TableID.EquipTableID, equip.NextID) as EquipTable;
 						NextAttrValue[attrIndex].text = "+" + ((NextTable.baseAtt+NextTable.addAtt)/10);
 				}
 				else
@@ -424,7 +424,7 @@ public class EquipWindow : WindowBase {
 			{
 				if(equip.NextID != 0)
 				{
-					EquipTable NextTable = TableManager.GetTableData(ETableType.TABLE_EQUIP, equip.NextID) as EquipTable;
+					EquipTable NextTable = TableManager.GetTableData((int)TableID.EquipTableID, equip.NextID) as EquipTable;
 						NextAttrValue[attrIndex].text = "+" + ((NextTable.baseDef+NextTable.addDef)/10);
 				}
 				else
@@ -457,7 +457,7 @@ public class EquipWindow : WindowBase {
 			{
 				if(equip.NextID != 0)
 				{
-					EquipTable NextTable = TableManager.GetTableData(ETableType.TABLE_EQUIP, equip.NextID) as EquipTable;
+					EquipTable NextTable = TableManager.GetTableData((int)TableID.EquipTableID, equip.NextID) as EquipTable;
 						NextAttrValue[attrIndex].text = "+" + ((NextTable.baseHp+NextTable.addHp)/10);
 				}
 				else
@@ -500,7 +500,7 @@ public class EquipWindow : WindowBase {
 		// replacing the upgrade price set earlier.
 		if((ButtonState & ButtonStates.NotActived) == ButtonStates.NotActived)
 		{
-			RoleskillTable info = TableManager.GetTableData( ETableType.TABLE_ROLE_SKILL,FocusProfession ) as RoleskillTable;
+			RoleskillTable info = TableManager.GetTableData( (int)TableID.RoleskillTableID,FocusProfession ) as RoleskillTable;
 			if(info.buyCurrencyNum > ItemDataManager.Instance.GetPlayerMoneyNum (info.buyCurrencyType))
 			{
 				NumLabel.color = Color.red;
@@ -652,7 +652,7 @@ public class EquipWindow : WindowBase {
 			if((ButtonState & ButtonStates.NotActived) == ButtonStates.NotActived)
 			{
 				//buy active
-				RoleskillTable info = TableManager.GetTableData( ETableType.TABLE_ROLE_SKILL,FocusProfession ) as RoleskillTable;
+				RoleskillTable info = TableManager.GetTableData( (int)TableID.RoleskillTableID,FocusProfession ) as RoleskillTable;
                 Singleton<SDKManager>.Instance.PayWay = "equip";
 				// The hero is unlocked only if the coins were spent. JumpProfession makes this
 				// hero the centred one when the window becomes active again.
@@ -661,7 +661,7 @@ public class EquipWindow : WindowBase {
 					Player.Instance.UpdateCharacterActive(FocusProfession);
 					JumpProfession = FocusProfession;
                     Singleton<SDKManager>.Instance.DoHeroEvent(FocusProfession);
-					WindowManager.OpenWindow(WindowID.WindowID_HeroUnlockWindow, FocusProfession);
+					WindowManager.OpenWindow((int)WindowType.BuyCharacterSucessWindow, FocusProfession);
                     SDKManager.Takes.Clear();
                     SDKManager.Takes.Add(AnalyticsEvent.HEROS[FocusProfession], 1);
                     Singleton<SDKManager>.Instance.BuyEventDic(AnalyticsEvent.BUY_DIAM, info.buyCurrencyNum, Singleton<SDKManager>.Instance.BuyWay);
@@ -672,7 +672,7 @@ public class EquipWindow : WindowBase {
                 if (Singleton<SDKManager>.Instance.ShowPopup())
                 {
                     Singleton<SDKManager>.Instance.PayWay = "equip";
-                    WindowManager.OpenWindow(WindowID.WindowID_OpenPayMentWindow, MoneyType.Gold);
+                    WindowManager.OpenWindow((int)WindowType.NotEnoughCoinWindow, MoneyType.Gold);
                 }
                 else
                 {
@@ -684,7 +684,7 @@ public class EquipWindow : WindowBase {
                 if (Singleton<SDKManager>.Instance.ShowPopup())
                 {
                     Singleton<SDKManager>.Instance.PayWay = "equip";
-                    WindowManager.OpenWindow(WindowID.WindowID_OpenPayMentWindow, MoneyType.Zuan);
+                    WindowManager.OpenWindow((int)WindowType.NotEnoughCoinWindow, MoneyType.Zuan);
                 }
                 else
                 {

@@ -165,23 +165,23 @@ public class GameCoreController : MonoBehaviour
 	// event agreement monitor
 	void MonitorAgreement()
 	{
-		Messenger.AddListener<int>(eMessageType.ePID_MONSTER_VIEW_STATE, EnterViewMonster, true, MessengerMask.SCENE_LEVEL);
-		Messenger.AddListener<int>(eMessageType.ePID_SHOW_WALL, OnShowWall, true, MessengerMask.SCENE_LEVEL);
-		Messenger.AddListener<int>(eMessageType.ePID_HIDE_WALL, OnHideWall, true, MessengerMask.SCENE_LEVEL);
+		Messenger.AddListener<int>(MessageID.MSG_BATTLE_SPAWN_MONSTER, EnterViewMonster, true, 8u);
+		Messenger.AddListener<int>(MessageID.MSG_BATTLE_DOOR_APPEAR, OnShowWall, true, 8u);
+		Messenger.AddListener<int>(MessageID.MSG_BATTLE_DOOR_DISAPPEAR, OnHideWall, true, 8u);
 		
-		Messenger.AddListener<Transform>(eMessageType.ePID_SHOW_PORTAL, OnShowPortal, true, MessengerMask.SCENE_LEVEL);
-		Messenger.AddListener<int>(eMessageType.ePID_MONSTER_ALL_DEAD, AllEnemyDead, true, MessengerMask.SCENE_LEVEL);
+		Messenger.AddListener<Transform>(MessageID.MSG_BATTLE_WAYPOINT_SHOW, OnShowPortal, true, 8u);
+		Messenger.AddListener<int>(MessageID.MSG_BATTLE_KILL_MONSTER, AllEnemyDead, true, 8u);
 	}
 	
 	// event agreement remove
 	void RemoveAgreement()
 	{
-		Messenger.RemoveListener<int>(eMessageType.ePID_MONSTER_VIEW_STATE, EnterViewMonster);
-		Messenger.RemoveListener<int>(eMessageType.ePID_SHOW_WALL, OnShowWall);
-		Messenger.RemoveListener<int>(eMessageType.ePID_HIDE_WALL, OnHideWall);
+		Messenger.RemoveListener<int>(MessageID.MSG_BATTLE_SPAWN_MONSTER, EnterViewMonster);
+		Messenger.RemoveListener<int>(MessageID.MSG_BATTLE_DOOR_APPEAR, OnShowWall);
+		Messenger.RemoveListener<int>(MessageID.MSG_BATTLE_DOOR_DISAPPEAR, OnHideWall);
 		
-		Messenger.RemoveListener<Transform>(eMessageType.ePID_SHOW_PORTAL, OnShowPortal);
-		Messenger.RemoveListener<int>(eMessageType.ePID_MONSTER_ALL_DEAD, AllEnemyDead);
+		Messenger.RemoveListener<Transform>(MessageID.MSG_BATTLE_WAYPOINT_SHOW, OnShowPortal);
+		Messenger.RemoveListener<int>(MessageID.MSG_BATTLE_KILL_MONSTER, AllEnemyDead);
 	}
 	#endregion
 	
@@ -308,7 +308,7 @@ public class GameCoreController : MonoBehaviour
 				m_enemyTips.Add(tip);
 			}
 			
-			Messenger.Broadcast(eMessageType.ePID_CREATE_ENEMEY_FINISH);
+			Messenger.Broadcast(MessageID.MSG_BATTLE_CREATE_ENEMY_FINISH);
 		}	
 	}
 	
@@ -481,7 +481,7 @@ public class GameCoreController : MonoBehaviour
 	
 	public void AllEnemyDead( int enemylID )
 	{
-		EnemysTable enemyInfo = (EnemysTable)TableManager.GetTableData(TableFieldName.EnemysTable, enemylID);
+		EnemysTable enemyInfo = (EnemysTable)TableManager.GetTableData((int)TableID.EnemysTableID, enemylID);
 		if( enemyInfo == null )
 		{
 			return;
@@ -505,8 +505,8 @@ public class GameCoreController : MonoBehaviour
 				continue;
 			}
 			
-			m_enemyList[i].CharacterAttribute.SetAttribute((int)eAttributeType.AT_HEALTH, 0);	
-    		m_enemyList[i].Hud.SetPercent(m_enemyList[i].CharacterAttribute.AttrMap[(int)eAttributeType.AT_HEALTH], m_enemyList[i].CharacterAttribute.AttrMap[(int)eAttributeType.AT_MAX_HEALTH]);		
+			m_enemyList[i].CharacterAttribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_HP, 0);	
+    		m_enemyList[i].Hud.SetPercent(m_enemyList[i].CharacterAttribute.AttrMap[(int)ACTOR_ATTR_ID.ACTOR_ATTR_HP], m_enemyList[i].CharacterAttribute.AttrMap[(int)ACTOR_ATTR_ID.ACTOR_ATTR_HEALTH_MAX]);		
     		m_enemyList[i].Deading();  
 		}
   	}

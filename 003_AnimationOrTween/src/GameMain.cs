@@ -208,8 +208,8 @@ public class GameMain : MonoBehaviour
         SceneSwitcher.SwitchToScene("Login");
 
         // Both level events route to the quit-to-login confirmation.
-        Messenger.AddListener((uint)LocalEvents.Local_Level_Gaming, ConfirmQuitToLogin, true, 8);
-        Messenger.AddListener((uint)LocalEvents.Local_Level_Choose, ConfirmQuitToLogin, true, 8);
+        Messenger.AddListener((uint)MessageID.MSG_LOCAL_LEVEL_GAMING, ConfirmQuitToLogin, true, 8);
+        Messenger.AddListener((uint)MessageID.MSG_LOCAL_LEVEL_CHOOSE, ConfirmQuitToLogin, true, 8);
     }
 
     void OnLevelWasLoaded()

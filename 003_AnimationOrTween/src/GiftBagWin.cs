@@ -301,15 +301,15 @@ public class GiftBagWin : WindowBase
         m_closeCb = null;
         mIsAutoOpen = false;
         Singleton<MainWindowManager>.Instance.SetTopState(false);
-        if (args.Length > 0)
+        if (args != null && args.Length > 0)
         {
             SetGiftType((GiftType)(int)args[0]);
         }
-        if (args.Length > 1)
+        if (args != null && args.Length > 1)
         {
             mIsAutoOpen = (bool)args[1];
         }
-        if (args.Length > 2)
+        if (args != null && args.Length > 2)
         {
             m_closeCb = (Callback)args[2];
         }

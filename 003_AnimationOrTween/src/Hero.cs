@@ -243,9 +243,9 @@ public class Hero : CharacterBase
             int bodyResId = 0;
             // An equipped body item supplies its model resource. Without one, the job's default
             // body ID is used instead.
-            if (m_attribute.AttrMap.ContainsKey((int)(CharacterAttr.Attr.Character_attr_EquipID)))
+            if (m_attribute.AttrMap.ContainsKey((int)(ACTOR_ATTR_ID.ACTOR_ATTR_CUR_FASHION_ID)))
             {
-                EquipTable curBodyEquipInfo = TableManager.GetTableData(30003, m_attribute.AttrMap[(int)(CharacterAttr.Attr.Character_attr_EquipID)]) as EquipTable;
+                EquipTable curBodyEquipInfo = TableManager.GetTableData(30003, m_attribute.AttrMap[(int)(ACTOR_ATTR_ID.ACTOR_ATTR_CUR_FASHION_ID)]) as EquipTable;
                 bodyResId = curBodyEquipInfo.modelresource;
             }
             else
@@ -344,7 +344,7 @@ public class Hero : CharacterBase
         // 动态攻击距离设置
         if (m_attribute != null && curSkill.skillTable != null)
         {
-            m_attribute.SetAttribute((int)CharacterAttr.Attr.Character_attr_AttackDistance, (int)curSkill.skillTable.AttackDistance);
+            m_attribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_ATTACK_DISTANCE, (int)curSkill.skillTable.AttackDistance);
         }
         if (base.Attack(skillID))
         {
@@ -368,22 +368,22 @@ public class Hero : CharacterBase
             {
                 // Cost is taken only when enough is on hand. The skill still runs when it is not,
                 // since base.Attack already succeeded.
-                if (curSkill.skillTable.CostType == 1 && m_attribute.AttrMap[(int)CharacterAttr.Attr.Character_attr_MP] >= curSkill.skillTable.CostValue)
+                if (curSkill.skillTable.CostType == 1 && m_attribute.AttrMap[(int)ACTOR_ATTR_ID.ACTOR_ATTR_MP] >= curSkill.skillTable.CostValue)
                 {
-                    m_attribute.SetAttribute((int)CharacterAttr.Attr.Character_attr_MP, m_attribute.AttrMap[(int)CharacterAttr.Attr.Character_attr_MP] - curSkill.skillTable.CostValue);
-                    Messenger.Broadcast((int)MessengerEvents.HERO_MPCHANGE);
+                    m_attribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_MP, m_attribute.AttrMap[(int)ACTOR_ATTR_ID.ACTOR_ATTR_MP] - curSkill.skillTable.CostValue);
+                    Messenger.Broadcast((int)MessageID.MSG_BATTLE_UPDATE_MP);
                 }
                 // Rage cost is checked against ten times CostValue but only CostValue is
                 // subtracted. A cost of 5 needs 50 rage in hand and takes away 5.
-                if (curSkill.skillTable.CostType == 2 && m_attribute.AttrMap[(int)CharacterAttr.Attr.Character_attr_AP] >= curSkill.skillTable.CostValue * 10)
+                if (curSkill.skillTable.CostType == 2 && m_attribute.AttrMap[(int)ACTOR_ATTR_ID.ACTOR_ATTR_RAGE] >= curSkill.skillTable.CostValue * 10)
                 {
-                    m_attribute.SetAttribute((int)CharacterAttr.Attr.Character_attr_AP, m_attribute.AttrMap[(int)CharacterAttr.Attr.Character_attr_AP] - curSkill.skillTable.CostValue);
+                    m_attribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_RAGE, m_attribute.AttrMap[(int)ACTOR_ATTR_ID.ACTOR_ATTR_RAGE] - curSkill.skillTable.CostValue);
                 }
             }
-            else if (curSkill.mechaSkillTable != null && curSkill.mechaSkillTable.MechaConsumeType == 2 && m_attribute.AttrMap[(int)CharacterAttr.Attr.Character_attr_AP] >= curSkill.mechaSkillTable.MechaConsumeCount)
+            else if (curSkill.mechaSkillTable != null && curSkill.mechaSkillTable.MechaConsumeType == 2 && m_attribute.AttrMap[(int)ACTOR_ATTR_ID.ACTOR_ATTR_RAGE] >= curSkill.mechaSkillTable.MechaConsumeCount)
             {
                 // 处理卫士技能的怒气消耗
-                m_attribute.SetAttribute((int)CharacterAttr.Attr.Character_attr_AP, m_attribute.AttrMap[(int)CharacterAttr.Attr.Character_attr_AP] - curSkill.mechaSkillTable.MechaConsumeCount);
+                m_attribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_RAGE, m_attribute.AttrMap[(int)ACTOR_ATTR_ID.ACTOR_ATTR_RAGE] - curSkill.mechaSkillTable.MechaConsumeCount);
             }
 
             // The three normal-attack combo IDs are m_normalSkillID through m_normalSkillID + 2.
@@ -462,10 +462,10 @@ public class Hero : CharacterBase
         // 引导释放挂体技能
         if (Singleton<NewGuideManager>.Instance.IsGuiding && !Singleton<NewGuideManager>.Instance.IsWaitingMsg && CharacterAttribute.AttrMap.Count > 0)
         {
-            int skillRage = CharacterAttribute.AttrMap[(int)CharacterAttr.Attr.Character_attr_AP_MAX];
-            if (CharacterAttribute.AttrMap[(int)CharacterAttr.Attr.Character_attr_AP] >= skillRage && CurrentStateType != ActStateType.BeHit && CurrentStateType != ActStateType.Dead && CurrentStateType != ActStateType.Attack)
+            int skillRage = CharacterAttribute.AttrMap[(int)ACTOR_ATTR_ID.ACTOR_ATTR_ANGER_MAX];
+            if (CharacterAttribute.AttrMap[(int)ACTOR_ATTR_ID.ACTOR_ATTR_RAGE] >= skillRage && CurrentStateType != ActStateType.BeHit && CurrentStateType != ActStateType.Dead && CurrentStateType != ActStateType.Attack)
             {
-                Messenger.Broadcast<int>((int)MessengerEvents.NEW_GUIDE_PHANTOM_SKILL, 12);
+                Messenger.Broadcast<int>((int)MessageID.MSG_GUIDE_SEQ_SHOULD_CONTINUE, 12);
             }
         }
     }
@@ -641,7 +641,7 @@ public class Hero : CharacterBase
         ClearSkillBulletEffect();
         ReliveReset();
         SwitchToState(ActStateType.Idle);
-        Messenger.Broadcast((int)MessengerEvents.HERO_RELIVE);
+        Messenger.Broadcast((int)MessageID.MSG_BATTLE_HERO_RELIVE);
 
         if (Player.Instance.IsAutoFight)
         {
@@ -688,7 +688,7 @@ public class Hero : CharacterBase
         }
         // Property table key is (100 + JobID) * 10000 + level. Job 1 at level 25 gives 1010025.
         // The level must stay below 10000 or it runs into the next job's range.
-        int currId = (100 + JobID) * 10000 + m_attribute.AttrMap[(int)CharacterAttr.Attr.Character_attr_LVL];
+        int currId = (100 + JobID) * 10000 + m_attribute.AttrMap[(int)ACTOR_ATTR_ID.ACTOR_LEVEL];
         RoleProperAttrTable = (RolepropertyTable)TableManager.GetTableData(30005, currId);
         SetCharacterAttr(RoleProperAttrTable);
     }
@@ -700,7 +700,7 @@ public class Hero : CharacterBase
     public void SetCharacterAttr(RolepropertyTable roleProperAttrTable)
     {
         RoleProperAttrTable = roleProperAttrTable;
-        m_attribute.SetAttribute((int)CharacterAttr.Attr.Character_attr_ID, RoleProperAttrTable.id);
+        m_attribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_ID, RoleProperAttrTable.id);
 
         List<Equipment> equipList = ItemDataManager.Instance.GetCharacterEquipsFromProfession(JobID);
         int hp = roleProperAttrTable.hp;
@@ -727,43 +727,43 @@ public class Hero : CharacterBase
         }
 
         m_attribute.CharacterName = roleProperAttrTable.name;
-        m_attribute.SetAttribute((int)CharacterAttr.Attr.Character_attr_Job, roleProperAttrTable.job);
+        m_attribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_JOB, roleProperAttrTable.job);
 
-        m_attribute.SetAttribute((int)CharacterAttr.Attr.Character_attr_LVL, roleProperAttrTable.lv);
-        m_attribute.SetAttribute((int)CharacterAttr.Attr.Character_attr_HP, hp);
-        m_attribute.SetAttribute((int)CharacterAttr.Attr.Character_attr_MP, roleProperAttrTable.mp);
-        m_attribute.SetAttribute((int)CharacterAttr.Attr.Character_attr_AP, 0);
+        m_attribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_LEVEL, roleProperAttrTable.lv);
+        m_attribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_HP, hp);
+        m_attribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_MP, roleProperAttrTable.mp);
+        m_attribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_RAGE, 0);
 
-        m_attribute.SetAttribute((int)CharacterAttr.Attr.Character_attr_HP_MAX, hp);
-        m_attribute.SetAttribute((int)CharacterAttr.Attr.Character_attr_MP_MAX, roleProperAttrTable.mp);
-        m_attribute.SetAttribute((int)CharacterAttr.Attr.Character_attr_AP_MAX, roleProperAttrTable.ap);
+        m_attribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_HEALTH_MAX, hp);
+        m_attribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_MANA_MAX, roleProperAttrTable.mp);
+        m_attribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_ANGER_MAX, roleProperAttrTable.ap);
 
-        m_attribute.SetAttribute((int)CharacterAttr.Attr.Character_attr_HP_REC, roleProperAttrTable.hpRec);
-        m_attribute.SetAttribute((int)CharacterAttr.Attr.Character_attr_MP_REC, roleProperAttrTable.mpRec);
-        m_attribute.SetAttribute((int)CharacterAttr.Attr.Character_attr_AP_REC, roleProperAttrTable.apRec);
+        m_attribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_HP_RECOVER, roleProperAttrTable.hpRec);
+        m_attribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_MP_RECOVER, roleProperAttrTable.mpRec);
+        m_attribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_ANGER_RECOVER, roleProperAttrTable.apRec);
 
-        m_attribute.SetAttribute((int)CharacterAttr.Attr.Character_attr_ATK, atk);
+        m_attribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_ATTACK, atk);
 
-        m_attribute.SetAttribute((int)CharacterAttr.Attr.Character_attr_CRIT, crit);
-        m_attribute.SetAttribute((int)CharacterAttr.Attr.Character_attr_CRITTIMES, roleProperAttrTable.critTimes);
+        m_attribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_CRIT, crit);
+        m_attribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_CRIT_TIMES, roleProperAttrTable.critTimes);
 
-        m_attribute.SetAttribute((int)CharacterAttr.Attr.Character_attr_CRITDEF, criDef);
+        m_attribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_CRIT_DEFENSE, criDef);
 
-        m_attribute.SetAttribute((int)CharacterAttr.Attr.Character_attr_DEF, def);
-        m_attribute.SetAttribute((int)CharacterAttr.Attr.Character_attr_HITREC, hitRec);
-        m_attribute.SetAttribute((int)CharacterAttr.Attr.Character_attr_HITDEF, hitDef);
+        m_attribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_DEFENCE, def);
+        m_attribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_HITREC, hitRec);
+        m_attribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_HIT_DEF, hitDef);
 
-        m_attribute.SetAttribute((int)CharacterAttr.Attr.Character_attr_SP, roleProperAttrTable.sp);
-        m_attribute.SetAttribute((int)CharacterAttr.Attr.Character_attr_XP, 0);
+        m_attribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_MOVESPEED, roleProperAttrTable.sp);
+        m_attribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_XP, 0);
 
-        m_attribute.SetAttribute((int)CharacterAttr.Attr.Lvl_up_cost_type, roleProperAttrTable.lvlUpCostType);
-        m_attribute.SetAttribute((int)CharacterAttr.Attr.Lvl_up_cost_num, roleProperAttrTable.lvlUpCostNum);
+        m_attribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_LVL_UP_COSTTYPE, roleProperAttrTable.lvlUpCostType);
+        m_attribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_LVL_UP_COSTNUM, roleProperAttrTable.lvlUpCostNum);
 
         // Fighting capacity is the force from ATK, DEF and max HP plus the skill contribution. It
         // is computed after those attributes are written, because it reads them back from AttrMap.
-        int rolePropAttrForce = CommonMethodMgr.GetFCFromAttrs(m_attribute.AttrMap[(int)CharacterAttr.Attr.Character_attr_ATK], m_attribute.AttrMap[(int)CharacterAttr.Attr.Character_attr_DEF], m_attribute.AttrMap[(int)CharacterAttr.Attr.Character_attr_HP_MAX], 0);
+        int rolePropAttrForce = CommonMethodMgr.GetFCFromAttrs(m_attribute.AttrMap[(int)ACTOR_ATTR_ID.ACTOR_ATTR_ATTACK], m_attribute.AttrMap[(int)ACTOR_ATTR_ID.ACTOR_ATTR_DEFENCE], m_attribute.AttrMap[(int)ACTOR_ATTR_ID.ACTOR_ATTR_HEALTH_MAX], 0);
         int skillFighting = SkillControl.Instance.GetSkillFightingByHero(this);
-        m_attribute.SetAttribute((int)CharacterAttr.Attr.Character_attr_FC, rolePropAttrForce + skillFighting);
+        m_attribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_FIGHTING, rolePropAttrForce + skillFighting);
         InitCharacterBehaviorTree();
         // 重置技能表
         HeroSkillTable = TableManager.GetTableData(30012, RoleID) as RoleskillTable;
@@ -1062,35 +1062,35 @@ public class Hero : CharacterBase
     /// </summary>
     public void NormalAttackAdd()
     {
-        int maxMP = CharacterAttribute.AttrMap[(int)CharacterAttr.Attr.Character_attr_MP_MAX];
-        int maxRage = CharacterAttribute.AttrMap[(int)CharacterAttr.Attr.Character_attr_AP_MAX];
+        int maxMP = CharacterAttribute.AttrMap[(int)ACTOR_ATTR_ID.ACTOR_ATTR_MANA_MAX];
+        int maxRage = CharacterAttribute.AttrMap[(int)ACTOR_ATTR_ID.ACTOR_ATTR_ANGER_MAX];
 
         int mp = 0;
 
-        mp = CharacterAttribute.AttrMap[(int)CharacterAttr.Attr.Character_attr_MP] + RoleProperAttrTable.mpRec;
+        mp = CharacterAttribute.AttrMap[(int)ACTOR_ATTR_ID.ACTOR_ATTR_MP] + RoleProperAttrTable.mpRec;
         int rage = 0;
 
-        rage = CharacterAttribute.AttrMap[(int)CharacterAttr.Attr.Character_attr_AP] + RoleProperAttrTable.apRec;
+        rage = CharacterAttribute.AttrMap[(int)ACTOR_ATTR_ID.ACTOR_ATTR_RAGE] + RoleProperAttrTable.apRec;
 
         // While transforming, MP and rage are not refilled. Both values are capped at their
         // maxima.
         if (!IsShapeChangeing)
         {
-            CharacterAttribute.SetAttribute((int)CharacterAttr.Attr.Character_attr_MP, mp > maxMP ? maxMP : mp);
-            CharacterAttribute.SetAttribute((int)CharacterAttr.Attr.Character_attr_AP, rage > maxRage ? maxRage : rage);
-            Messenger.Broadcast((int)MessengerEvents.HERO_MPCHANGE);
-            Messenger.Broadcast((int)MessengerEvents.HERO_RAGECHANGE);
+            CharacterAttribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_MP, mp > maxMP ? maxMP : mp);
+            CharacterAttribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_RAGE, rage > maxRage ? maxRage : rage);
+            Messenger.Broadcast((int)MessageID.MSG_BATTLE_UPDATE_MP);
+            Messenger.Broadcast((int)MessageID.MSG_BATTLE_UPDATE_RAGE);
         }
 
         // On level 1, section 1, with the first guide finished and no guide running, full rage
         // triggers the guide check.
-        if (CharacterAttribute.AttrMap[(int)CharacterAttr.Attr.Character_attr_AP] >= maxRage
+        if (CharacterAttribute.AttrMap[(int)ACTOR_ATTR_ID.ACTOR_ATTR_RAGE] >= maxRage
             && Singleton<NewGuideManager>.Instance.IsLevel_Zero_Finish
             && Singleton<LevelManager>.Instance.GetMaxLevel() == 1
             && Singleton<LevelManager>.Instance.GetMaxSectin() == 1
             && !Singleton<NewGuideManager>.Instance.IsGuiding)
         {
-            Singleton<NewGuideManager>.Instance.Check((int)GuideTriggerType.Hp_lower, 0, 1);
+            Singleton<NewGuideManager>.Instance.Check((int)GuideEnum.BATTLE_ANGRY_SHAPE, 0, 1);
         }
     }
 
@@ -1111,7 +1111,7 @@ public class Hero : CharacterBase
             // returns false.
             if (skill.skillTable.CostType == 1)
             {
-                if (skill.skillTable.CostValue <= m_attribute.AttrMap[(int)CharacterAttr.Attr.Character_attr_MP])
+                if (skill.skillTable.CostValue <= m_attribute.AttrMap[(int)ACTOR_ATTR_ID.ACTOR_ATTR_MP])
                 {
                     if (!IsShapeChangeing
                         && !IsMoveSkillUsing)
@@ -1211,7 +1211,7 @@ public class Hero : CharacterBase
         // Waits one frame so the death handling of this frame finishes before the dead event is
         // broadcast.
         yield return 0;
-        Messenger.Broadcast((int)MessengerEvents.HERO_DEAD);
+        Messenger.Broadcast((int)MessageID.MSG_BATTLE_HERO_DEAD);
     }
 
     private IEnumerator WaitFrameShowTip(Enemy enemy)

@@ -130,6 +130,9 @@ public enum ACTOR_ATTR_ID
     /// 升级花费货币数量
     /// </summary>
     ACTOR_ATTR_LVL_UP_COSTNUM,
+    ACTOR_ATTR_XP,
+    ACTOR_ATTR_ATTACK_DISTANCE,
+    ACTOR_ATTR_FIGHT_PREP_WEAPON,
 }
 
 /// <summary>
@@ -772,7 +775,11 @@ public enum GuideEnum
     EQUIP_UPGRADE = 15, //装备强化引导
     SKILL_UPGRADE = 16, //技能升级引导
     AWARD_BOX = 17, //打开宝箱获取奖励
-    FOOD_BUTTON = 18 //暂停界面查看食谱
+    FOOD_BUTTON = 18, //暂停界面查看食谱
+    tupo = 19,
+    jiuren = 20,
+    hongbao = 21,
+    bobi = 22,
 }
 
 public enum GuideType
@@ -784,12 +791,6 @@ public enum GuideType
     SLIDE = 5, //滑动
     DRAG = 6,  //拖拽
     HOLE = 7,  //空洞
-}
-
-public enum HurtType
-{
-    Pet = 0, //对宠物、箱子
-    Role = 1, //对角色
 }
 
     /// <summary>
@@ -884,6 +885,8 @@ public static class MessageID
     /// ID must avoid every existing one.
     /// </summary>
     public const int MSG_LOCAL_PRE_SWITCH_SCENE = 10000001;
+    public const int MSG_LOCAL_LEVEL_GAMING = 10000002;
+    public const int MSG_LOCAL_LEVEL_CHOOSE = 10000003;
 
     public const int MSG_REMOTE_NETWORK_OFFLINE = 1001;
     public const int MSG_REMOTE_LOGIN_GAME_SERVER_FAILD = 1002;
@@ -915,12 +918,19 @@ public static class MessageID
     public const int MSG_BATTLE_NEXT_TRIGGER_CENTER = 120016;
     public const int MSG_BATTLE_CHANGE_HERO = 120017;
     public const int MSG_BATTLE_KILL_MONSTER = 120018;
+    public const int MSG_BATTLE_HERO_DEAD = 120019;
+    public const int MSG_BATTLE_SCENE_INITED = 120020;
+    public const int MSG_BATTLE_CREATE_ENEMY_FINISH = 120021;
+    public const int MSG_BATTLE_HERO_RELIVE = 120022;
+    public const int MSG_BATTLE_TARGET_REFRESH = 120023;
+    public const int MSG_BATTLE_GAME_OVER = 120024;
 
     public const int MSG_COMMON_CHANGE_SCENE = 100;
     public const int MSG_COMMON_GOTO_MAINCITY = 101;
     public const int MSG_COMMON_GOLD_CHANGE = 102;
     public const int MSG_COMMON_ZUAN_CHANGE = 103;
     public const int MSG_COMMON_POWER_CHANGE = 104;
+    public const int MSG_COMMON_MAIN_UI_CLOSE = 105;
 
     public const int MSG_GUIDE_SEQ_SHOULD_CONTINUE = 200;
     public const int MSG_GUIDE_SEQ_SHOULD_REDO = 201;

@@ -142,7 +142,7 @@ public class ItemDataManager
         int length = Equipslist.Count;
         for (int i = 0; i < length; i++)
         {
-            if(Equipslist[i].PartID==(int)EquipmentPart.Fashion)
+            if(Equipslist[i].PartID==(int)EquipmentPart.Body)
             {
                 characterEquips.Add(Equipslist[i]);
             }
@@ -405,17 +405,17 @@ public class ItemDataManager
         //金币变化
         if (type == MoneyType.Gold)
         {
-            Messenger.Broadcast((uint)Message.MsgID.EVENT_GOLD);
+            Messenger.Broadcast((uint)MessageID.MSG_COMMON_GOLD_CHANGE);
         }
         //钻石变化
         if (type == MoneyType.Zuan)
         {
-            Messenger.Broadcast((uint)Message.MsgID.EVENT_DIAMOND);
+            Messenger.Broadcast((uint)MessageID.MSG_COMMON_ZUAN_CHANGE);
         }
         //体力变化
         if (type == MoneyType.Power)
         {
-            Messenger.Broadcast((uint)Message.MsgID.EVENT_POWER);
+            Messenger.Broadcast((uint)MessageID.MSG_COMMON_POWER_CHANGE);
         }
         SaveData(SaveType.CommonItem);
     }
@@ -624,12 +624,12 @@ public class ItemDataManager
     //监听切换角色
     private void MonitorAgreement()
     {
-        Messenger.AddListener<int>((uint)Message.MsgID.EVENT_SWITCHJOB, CheckWeaponAndEquips, true, (uint)Message.MessagePriority.High);
+        Messenger.AddListener<int>((uint)MessageID.MSG_CHARACTER_UPGRADE_LEVEL, CheckWeaponAndEquips, true, 8u);
     }
 
     private void RemoveMonitorAgreement()
     {
-        Messenger.RemoveListener<int>((uint)Message.MsgID.EVENT_SWITCHJOB, CheckWeaponAndEquips);
+        Messenger.RemoveListener<int>((uint)MessageID.MSG_CHARACTER_UPGRADE_LEVEL, CheckWeaponAndEquips);
     }
 
     public void OnDestroy()
@@ -728,14 +728,14 @@ public class ItemDataManager
     private void CheckWeaponPoint()
     {
         bool Wp = CheckAllCharacterWeapon();
-        Messenger.Broadcast<WindowType, bool>((uint)Message.MsgID.EVENT_SHOWCHECKPOINT, WindowType.WeaponWindow, Wp);
+        Messenger.Broadcast<WindowType, bool>((uint)MessageID.MSG_UPDATE_SYSTEM_STATE, WindowType.WeaponWindow, Wp);
     }
 
     //检查装备提示信息
     private void CheckEquipPoint()
     {
         bool ep = ItemDataManager.Instance.CheckAllCharacterEquips();
-        Messenger.Broadcast<WindowType, bool>((uint)Message.MsgID.EVENT_SHOWCHECKPOINT, WindowType.EquipsWindow, ep);
+        Messenger.Broadcast<WindowType, bool>((uint)MessageID.MSG_UPDATE_SYSTEM_STATE, WindowType.EquipsWindow, ep);
     }
 
     //if any weapon upgradable then  return true else false;
@@ -769,7 +769,7 @@ public class ItemDataManager
     public bool CheckCharacterEquips(int profession)
     {
         Hero specificgero = Player.Instance.GetSpecificHero(profession);
-        if(specificgero == null||specificgero.CharacterAttribute.GetValue((int)Attribute.Actives) == 0)
+        if(specificgero == null||specificgero.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_ATTR_ISENABLE) == 0)
         {
             return false;
         }
@@ -785,7 +785,7 @@ public class ItemDataManager
     public bool CheckCharacterEquip(int profession, EquipmentPart part)
     {
         Hero specificgero = Player.Instance.GetSpecificHero(profession);
-        if (specificgero==null||specificgero.CharacterAttribute.GetValue((int)Attribute.Actives) == 0)
+        if (specificgero==null||specificgero.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_ATTR_ISENABLE) == 0)
         {
             return false;
         }
@@ -816,7 +816,7 @@ public class ItemDataManager
     public bool CheckWeaponPowerUp(int profession)
     {
         Hero specificgero = Player.Instance.GetSpecificHero(profession);
-        if (specificgero ==null||specificgero.CharacterAttribute.GetValue((int)Attribute.Actives) == 0)
+        if (specificgero ==null||specificgero.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_ATTR_ISENABLE) == 0)
         {
             return false;
         }
@@ -839,7 +839,7 @@ public class ItemDataManager
     public bool CheckWeaponRefine(int profession)
     {
         Hero specificgero = Player.Instance.GetSpecificHero(profession);
-        if (specificgero == null||specificgero.CharacterAttribute.GetValue((int)Attribute.Actives) == 0)
+        if (specificgero == null||specificgero.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_ATTR_ISENABLE) == 0)
         {
             return false;
         }

@@ -24,17 +24,17 @@ public class ItemUseManager
         }
         switch (item.ItemEffectType)
         {
-            case (int)Effect.GetStrength:
+            case (int)ItemEffectType.GetStrength:
                 {
                     UseReStrength(item, num);
                     break;
                 }
-            case (int)Effect.GetBigSkill:
+            case (int)ItemEffectType.GetBigSkill:
                 {
                     UseReBigSkill(item, num);
                     break;
                 }
-            case (int)Effect.GetHP:
+            case (int)ItemEffectType.GetHP:
                 {
                     UseReHP(item, num);
                     break;
@@ -61,12 +61,12 @@ public class ItemUseManager
     /// </summary>
     public static void UseReHP(CommonItem item, int num)
     {
-        int hp = Player.Instance.CurHero.CharacterAttribute.GetValue((int)Attribute.HP);
-        int maxhp = Player.Instance.CurHero.CharacterAttribute.GetValue((int)Attribute.MaxHP);
+        int hp = Player.Instance.CurHero.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_ATTR_HP);
+        int maxhp = Player.Instance.CurHero.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_ATTR_HEALTH_MAX);
         int newHP = hp + item.ItemParameterEffect * num;
         if (newHP > maxhp)
             newHP = maxhp;
 
-        Player.Instance.CurHero.CharacterAttribute.SetAttribute((int)Attribute.HP, newHP);
+        Player.Instance.CurHero.CharacterAttribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_HP, newHP);
     }
 }

@@ -137,7 +137,7 @@ public class JoyStick : MonoBehaviour
             // waiting for input.
             if (NewGuideManager.Instance.IsWaitingMsg && LevelManager.Instance.GetMaxLevel() == 1 && LevelManager.Instance.GetMaxSectin() == 1)
             {
-                Messenger.Broadcast<int>(P12EventType.UIFRAMEWORK_NEW_NEWGUIDE_INPUT_ATTACK_BUTTON, (int)NEWGUIDE_ENUM.ONE_ATTACK);
+                Messenger.Broadcast<int>(MessageID.MSG_GUIDE_SEQ_SHOULD_CONTINUE, (int)GuideEnum.BATTLE_OP);
             }
         }
     }

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Utils;
 using Cmd;
-using Protocol;
 
 /// <summary>
 /// Stage start popup: shows the cost, star condition and rewards, and on start checks energy
@@ -137,7 +135,7 @@ public class LevelStartPop : MonoBehaviour
             CommonItem pitem = ItemDataManager.Instance.GetItemFromID(levelTable.useItem);
             if(pitem == null || pitem.ItemCount < levelTable.useItemNum)
             {
-                TableDataDict shopitem = TableManager.GetTable((int)ETableType.SHOPITEM_TABLE);
+                TableDataDict shopitem = TableManager.GetTable((int)TableID.ShopitemTableID);
                 // Linear scan of the whole shop table. The last entry selling the ticket wins, and
                 // itemShop keeps its value between clicks.
                 foreach (KeyValuePair<int, TableBaseData> s in shopitem.TableDatas)

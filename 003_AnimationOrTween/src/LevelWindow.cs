@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Utils;
 using Cmd;
-using Protocol;
 
 /// <summary>
 /// Chapter selection window: owns one LevelMap per chapter, switches chapters and normal/elite
@@ -169,7 +167,7 @@ public class LevelWindow : WindowBase
         // popup is suppressed so the guide can point at the chest.
         bool isAwardCan = maps[selectSection].IsAwardCanGet();
 
-        if (isAwardCan && Singleton<NewGuideManager>.Instance.IsFinishGuide(GuideEvent.FRIST_GET_START_REWARD) == false)
+        if (isAwardCan && Singleton<NewGuideManager>.Instance.IsFinishGuide((int)GuideEnum.AWARD_BOX) == false)
         {
             // 宝箱可领 不再弹出开始关卡弹窗
             Singleton<LevelManager>.Instance.SetStartPop(false);
@@ -206,7 +204,7 @@ public class LevelWindow : WindowBase
 
             if (curleveleffect == null)
             {
-                curleveleffect = Effect.CreateEffect(EffectType.Level_on, new Vector3(0, 15, 0), Vector3.one, Vector3.zero, lni.transform.gameObject);
+                curleveleffect = Effect.CreateEffect(UIEffectType.Level_on, new Vector3(0, 15, 0), Vector3.one, Vector3.zero, lni.transform.gameObject);
             }
             curleveleffect.transform.parent = lni.transform;
             curleveleffect.transform.localPosition = new Vector3(0, 15, 0);
@@ -239,7 +237,7 @@ public class LevelWindow : WindowBase
         }
 
         if (Singleton<SDKManager>.Instance.FirstShowGift() && type != GiftType.Battle)
-            WindowManager.OpenWindow(WindowID.GiftBagOnce, new object[] { type, false, cb });
+            WindowManager.OpenWindow((int)WindowType.GiftBagWindow, new object[] { type, false, cb });
         else
             cb();
     }
@@ -254,7 +252,7 @@ public class LevelWindow : WindowBase
         // Stage ids are 5010000 + 100 * chapter + stage, e.g. chapter 2 stage 7 gives 5010207.
         int levelid = 5010000 + 100 * ms + ml;
 
-        LevelTable lt = TableManager.GetTableData((int)ETableType.LEVEL_TABLE, levelid) as LevelTable;
+        LevelTable lt = TableManager.GetTableData((int)TableID.LevelTableID, levelid) as LevelTable;
         if (lt != null)
         {
             ShowStartPop(lt, true);
@@ -263,9 +261,9 @@ public class LevelWindow : WindowBase
         if (Singleton<NewGuideManager>.Instance.IsGuiding)
         {
             //新手引导
-            Messenger.Broadcast<int>(MessengerEvent.GUIDE_UNTOUCH, 4);
+            Messenger.Broadcast<int>(MessageID.MSG_GUIDE_SEQ_SHOULD_CONTINUE, 4);
             // Guide steps 4 and 5 are released once the popup is up.
-            Messenger.Broadcast<int>(MessengerEvent.GUIDE_UNTOUCH, 5);
+            Messenger.Broadcast<int>(MessageID.MSG_GUIDE_SEQ_SHOULD_CONTINUE, 5);
         }
     }
 
@@ -275,7 +273,7 @@ public class LevelWindow : WindowBase
         bool isAwardCan = maps[selectSection].IsAwardCanGet();
         if (isAwardCan)
         {
-            Singleton<NewGuideManager>.Instance.Check(GuideEvent.FRIST_GET_START_REWARD, 0.2f);
+            Singleton<NewGuideManager>.Instance.Check((int)GuideEnum.AWARD_BOX, 0.2f);
         }
         else
         {
@@ -289,7 +287,7 @@ public class LevelWindow : WindowBase
                 }
                 if (hlevel <= 0)
                 {
-                    Singleton<NewGuideManager>.Instance.Check(GuideEvent.FIRST_OPEN_JINGYING, 0f, CheckTiming.LevelSetFirstLevel);
+                    Singleton<NewGuideManager>.Instance.Check((int)GuideEnum.GO_TO_ELITE, 0f, 1);
                 }
             }
         }
@@ -598,12 +596,12 @@ public class LevelWindow : WindowBase
         Vector3 pos = new Vector3(-45f, 0f, 0f);
         if (mAwardEffect == null)
         {
-            mAwardEffect = Effect.CreateEffect(EffectType.AwardBox_open_1, pos, CommonMethodMgr.UIScaleFit, Vector3.zero, AwardBtn);
+            mAwardEffect = Effect.CreateEffect(UIEffectType.AwardBox_open_1, pos, CommonMethodMgr.UIScaleFit, Vector3.zero, AwardBtn);
         }
 
         if (mAwardEffectInStartPop == null)
         {
-            mAwardEffectInStartPop = Effect.CreateEffect(EffectType.AwardBox_open_1, pos, CommonMethodMgr.UIScaleFit, Vector3.zero, AwardBtnInStartPop);
+            mAwardEffectInStartPop = Effect.CreateEffect(UIEffectType.AwardBox_open_1, pos, CommonMethodMgr.UIScaleFit, Vector3.zero, AwardBtnInStartPop);
         }
 
         if (isShow)

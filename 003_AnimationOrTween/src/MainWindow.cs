@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using MS.Utility;
 using Cmd;
 /// <summary>
 /// 主窗口界面
@@ -141,7 +140,7 @@ public class MainWindow : WindowBase
         int num = herolist.Count;
         for (int i = 0; i < num; i++)
         {
-            herolist[i].CharacterAttribute.SetAttribute(AttributeType.FightPrepWeapon, 0);
+            herolist[i].CharacterAttribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_FIGHT_PREP_WEAPON, 0);
         }
     }
 
@@ -343,7 +342,7 @@ public class MainWindow : WindowBase
     /// </summary>
     private void openGiftBagAfterLevel1()
     {
-        WindowManager.OpenWindow(WindowID.PlayerBuy,
+        WindowManager.OpenWindow((int)WindowType.GiftBagWindow,
             new object[] { GiftBagControl.Instance.GetNextAvailableGiftType, false, (Callback)voidCheckGuide});
     }
 
@@ -451,7 +450,7 @@ public class MainWindow : WindowBase
                     // active. It opens only when there is at least one.
                     if (clothItems.Count > 0)
                     {
-                        WindowManager.OpenWindow(WindowID.SlowDurationAlert, new object[] { clothItems });
+                        WindowManager.OpenWindow((int)WindowType.FashionOutofDateWindow, new object[] { clothItems });
                     }
                 }
             }
@@ -463,7 +462,7 @@ public class MainWindow : WindowBase
         Hero hero = Player.Instance.GetSpecificHero(jobid);
         // Only Mimi is checked here. When that hero's ActiveState is not 1, the buy panel is shown
         // for it.
-        if (jobid == (int)JobType.JobType_Mimi && hero.CharacterAttribute.GetValue(AttributeType.ActiveState) != 1)
+        if (jobid == (int)JobType.JobType_Mimi && hero.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_ATTR_ISENABLE) != 1)
         {
             this.SetBuyButtonState(true, (int)JobType.JobType_Mimi);
         }
@@ -521,7 +520,7 @@ public class MainWindow : WindowBase
 
     private void openSigninWin()
     {
-        WindowManager.OpenWindow(WindowID.SigninPage);
+        WindowManager.OpenWindow((int)WindowType.SigninWindow);
     }
 
     /// <summary>
@@ -681,7 +680,7 @@ public class MainWindow : WindowBase
                         LockSprite.MakePixelPerfect();
                         LockSprite.transform.localPosition = new Vector3(0, -60, 0);
 
-                        RoleskillTable roletable = TableManager.GetTableData(TableID.TABLE_ROLESKILL, jobid) as RoleskillTable;
+                        RoleskillTable roletable = TableManager.GetTableData((int)TableID.RoleskillTableID, jobid) as RoleskillTable;
                         // The price is shown in red when it exceeds the player's balance of that
                         // currency, and in white otherwise.
                         if (roletable.buyCurrencyNum > ItemDataManager.Instance.GetPlayerMoneyNum(roletable.buyCurrencyType))
@@ -755,42 +754,42 @@ public class MainWindow : WindowBase
 
         if (objHash == this.FightBtn.GetHashCode())
         {
-            WindowManager.OpenWindow(WindowID.ChapterSelect);
+            WindowManager.OpenWindow((int)WindowType.LevelWindow);
             Singleton<SDKManager>.Instance.doClickEvent(AnalyticsEvent.CLICK_BATTLE_BUTTON);
 
         }
         else if (objHash == this.EquipBtn.GetHashCode())
         {
-            WindowManager.OpenWindow(WindowID.EquipWindow);
+            WindowManager.OpenWindow((int)WindowType.EquipsWindow);
             Singleton<SDKManager>.Instance.doClickEvent(AnalyticsEvent.CLICK_EQUIP_BUTTON);
             Singleton<SDKManager>.Instance.BuyWay = AnalyticsEvent.EQUIP_GUI;
         }
         else if (objHash == this.SkillBtn.GetHashCode())
         {
-            WindowManager.OpenWindow(WindowID.SkillWindow);
+            WindowManager.OpenWindow((int)WindowType.SkillUpgradeWindow);
             Singleton<SDKManager>.Instance.doClickEvent(AnalyticsEvent.CLICK_SKILL_BUTTON);
             Singleton<SDKManager>.Instance.BuyWay = AnalyticsEvent.SKILL_GUI;
         }
         else if (objHash == this.PlayerBtn.GetHashCode())
         {
-            WindowManager.OpenWindow(WindowID.PlayerWindow);
+            WindowManager.OpenWindow((int)WindowType.CharacterWindow);
             Singleton<SDKManager>.Instance.doClickEvent(AnalyticsEvent.CLICK_HERO_BUTTON);
             Singleton<SDKManager>.Instance.BuyWay = AnalyticsEvent.HERO_GUI;
         }
         else if (objHash == this.WeaponBtn.GetHashCode())
         {
-            WindowManager.OpenWindow(WindowID.WeaponWindow);
+            WindowManager.OpenWindow((int)WindowType.WeaponWindow);
             Singleton<SDKManager>.Instance.doClickEvent(AnalyticsEvent.CLICK_ARM_BUTTON);
             Singleton<SDKManager>.Instance.BuyWay = AnalyticsEvent.ARM_GUI;
         }
         else if (objHash == this.ShopBtn.GetHashCode())
         {
             Singleton<SDKManager>.Instance.doClickEvent(AnalyticsEvent.CLICK_SHOP_BUTTON);
-            WindowManager.OpenWindow(WindowID.ShopWindow);
+            WindowManager.OpenWindow((int)WindowType.ShopWindow);
         }
         else if (objHash == this.SettingBtn.GetHashCode())
         {
-            WindowManager.OpenWindow(WindowID.SettingWindow);
+            WindowManager.OpenWindow((int)WindowType.SettingWindow);
         }
 
         else if (objHash == this.GrowBtn.GetHashCode())
@@ -815,19 +814,19 @@ public class MainWindow : WindowBase
         }
         else if (objHash == this.ExchangeBtn.GetHashCode())
         {
-            WindowManager.OpenWindow(WindowID.CodeExchangeWin);
+            WindowManager.OpenWindow((int)WindowType.ExchangeWindow);
         }
         else if (objHash == this.WeiXinBtn.GetHashCode())
         {
-            WindowManager.OpenWindow(WindowID.WenxinWin);
+            WindowManager.OpenWindow((int)WindowType.WeiXinWindow);
         }
         else if (objHash == this.FashionBtn.GetHashCode())
         {
-            WindowManager.OpenWindow(WindowID.ShopWindow, new object[] { ShopPage.FashionPage});
+            WindowManager.OpenWindow((int)WindowType.ShopWindow, new object[] { ShopPage.FashionPage});
         }
         else if (objHash == this.VipBtn.GetHashCode())
         {
-            WindowManager.OpenWindow(WindowID.ShopWindow, new object[] { ShopPage.VipPage });
+            WindowManager.OpenWindow((int)WindowType.ShopWindow, new object[] { ShopPage.VipPage });
         }
         else if (objHash == this.AddStrenthBtn.GetHashCode())
         {
@@ -840,7 +839,7 @@ public class MainWindow : WindowBase
             if (Singleton<SDKManager>.Instance.ShowPopup())
             {
                 Singleton<SDKManager>.Instance.PayWay = "main";
-                WindowManager.OpenWindow(WindowID.Recharge, new object[] { MoneyType.Gold });
+                WindowManager.OpenWindow((int)WindowType.NotEnoughCoinWindow, new object[] { MoneyType.Gold });
             }
             else
             {
@@ -854,7 +853,7 @@ public class MainWindow : WindowBase
             if (Singleton<SDKManager>.Instance.ShowPopup())
             {
                 Singleton<SDKManager>.Instance.PayWay = "main";
-                WindowManager.OpenWindow(WindowID.Recharge, new object[] { MoneyType.Zuan });
+                WindowManager.OpenWindow((int)WindowType.NotEnoughCoinWindow, new object[] { MoneyType.Zuan });
             }
             else
             {
@@ -871,7 +870,7 @@ public class MainWindow : WindowBase
         }
         else if (objHash == this.GotoBattleBtn.GetHashCode())
         {
-            WindowManager.OpenWindow(WindowID.HeroBattleWin);
+            WindowManager.OpenWindow((int)WindowType.GotoBattleWindow);
             Singleton<SDKManager>.Instance.doClickEvent(AnalyticsEvent.CLICK_HERO_BATTLE);
         }
         else if (objHash == this.BuyCharacterButton.GetHashCode())
@@ -886,26 +885,26 @@ public class MainWindow : WindowBase
                     // Super respectively.
                     case (int)JobType.JobType_Bubu:
                         {
-                            WindowManager.OpenWindow(WindowID.PlayerBuy, new object[] { GiftType.FiveGuard });
+                            WindowManager.OpenWindow((int)WindowType.GiftBagWindow, new object[] { GiftType.FiveGuard });
                             Singleton<SDKManager>.Instance.doClickEvent(AnalyticsEvent.CLICK_MAIN_DAIDAI);
                             break;
                         }
                     case (int)JobType.JobType_Lele:
                         {
-                            WindowManager.OpenWindow(WindowID.PlayerBuy, new object[] { GiftType.Supreme });
+                            WindowManager.OpenWindow((int)WindowType.GiftBagWindow, new object[] { GiftType.Supreme });
                             Singleton<SDKManager>.Instance.doClickEvent(AnalyticsEvent.CLICK_MAIN_CHAOREN);
                             break;
                         }
                     case (int)JobType.JobType_ZhuZhuXia:
                         {
-                            WindowManager.OpenWindow(WindowID.PlayerBuy, new object[] { GiftType.Super });
+                            WindowManager.OpenWindow((int)WindowType.GiftBagWindow, new object[] { GiftType.Super });
                             Singleton<SDKManager>.Instance.doClickEvent(AnalyticsEvent.CLICK_MAIN_ZHUZHUXIA);
                             break;
                         }
                     case (int)JobType.JobType_Mimi:
                         {
                             Singleton<SDKManager>.Instance.doClickEvent(AnalyticsEvent.CLICK_MAIN_FEIFEI);
-                            RoleskillTable roletable = TableManager.GetTableData(TableID.TABLE_ROLESKILL, (int)JobType.JobType_Mimi) as RoleskillTable;
+                            RoleskillTable roletable = TableManager.GetTableData((int)TableID.RoleskillTableID, (int)JobType.JobType_Mimi) as RoleskillTable;
                             // PayWay is set before UseCoin so the purchase is attributed to the
                             // main screen.
                             Singleton<SDKManager>.Instance.PayWay = "main";
@@ -915,7 +914,7 @@ public class MainWindow : WindowBase
                             {
                                 Player.Instance.UpdateCharacterActive((int)JobType.JobType_Mimi);
                                 Singleton<SDKManager>.Instance.DoHeroEvent((int)JobType.JobType_Mimi);
-                                WindowManager.OpenWindow(WindowID.HeroUnlockWin, new object[] { (int)JobType.JobType_Mimi });
+                                WindowManager.OpenWindow((int)WindowType.BuyCharacterSucessWindow, new object[] { (int)JobType.JobType_Mimi });
                             }
                             break;
                         }

@@ -171,7 +171,7 @@ public class MonsterTrigger : MonoBehaviour
         mCurIndex++;
         yield return new WaitForSeconds(ema.DelayTime);
 
-        EnemysTable etable = (EnemysTable)TableManager.GetTableData((int)DataTableIDDefine.ENEMYS, ema.MonsterId);
+        EnemysTable etable = (EnemysTable)TableManager.GetTableData((int)TableID.EnemysTableID, ema.MonsterId);
 
         // Type 2 enemies are bosses. They spawn after the boss story if one plays.
         if (etable.Type == 2)
@@ -240,7 +240,7 @@ public class MonsterTrigger : MonoBehaviour
             if (levelTable.starType1 == 2 && levelTable.starNum1 == tmpM.MonsterId)
             {
                 isBroadCritter = true;
-                Messenger.Broadcast<int>(GameEvent.LEVEL_KILL_CRITTER, tmpM.MonsterId);
+                Messenger.Broadcast<int>(MessageID.MSG_BATTLE_KILL_MONSTER, tmpM.MonsterId);
             }
 
             //check if the next batch should be showed
@@ -325,7 +325,7 @@ public class MonsterTrigger : MonoBehaviour
                 //make sure there has boss or not
                 EditorMonsterAttr empty = Singleton<MonsterTriggerManager>.Instance.GetMonsterById(monsterId);
 
-                EnemysTable etable = (EnemysTable)TableManager.GetTableData((int)DataTableIDDefine.ENEMYS, empty.MonsterId);
+                EnemysTable etable = (EnemysTable)TableManager.GetTableData((int)TableID.EnemysTableID, empty.MonsterId);
 
                 if (etable.Type == 2)
                 {

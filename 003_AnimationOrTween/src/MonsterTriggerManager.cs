@@ -84,7 +84,7 @@ public class MonsterTriggerManager : Singleton<MonsterTriggerManager>
             SceneMapManager.ShowBuff(battr.ID);
         }
 
-        Messenger.Broadcast(GameEvent.SCENE_SHOW_NEXT_CENTER_POS);
+        Messenger.Broadcast(MessageID.MSG_BATTLE_NEXT_TRIGGER_CENTER);
     }
 
     private MonsterTrigger InitTriger(EditorTriggerAttr ta)
@@ -221,11 +221,11 @@ public class MonsterTriggerManager : Singleton<MonsterTriggerManager>
     {
         if (mNextTriggerIndex < m_triggers.Count)
         {
-            Messenger.Broadcast(GameEvent.SCENE_SHOW_NEXT_CENTER_POS);
+            Messenger.Broadcast(MessageID.MSG_BATTLE_NEXT_TRIGGER_CENTER);
         }
         else if (m_sTableData.Waypoint.IsShow)
         {
-            Messenger.Broadcast(GameEvent.SCENE_SHOW_NEXT_CENTER_POS);
+            Messenger.Broadcast(MessageID.MSG_BATTLE_NEXT_TRIGGER_CENTER);
         }
     }
    
@@ -247,7 +247,7 @@ public class MonsterTriggerManager : Singleton<MonsterTriggerManager>
 
         if (m_levelTable.section == 1 && m_levelTable.index == 2 && mNowTriggerIndex == 0)
         {
-            Singleton<NewGuideManager>.Instance.Check((int)eConditionId.UICONTROL_LEVEL_BLOCK_MOVETOBOSS);
+            Singleton<NewGuideManager>.Instance.Check((int)GuideEnum.BATTLE_AUTO);
         }
     }
 
@@ -258,7 +258,7 @@ public class MonsterTriggerManager : Singleton<MonsterTriggerManager>
         // 第一常规技能装备ID为6111010
         if (Player.Instance.CurHero.HeroSkillMgr.m_skillMap[6111010].IsReady)
         {
-            Messenger.Broadcast<int>(GameEvent.NEWGUIDE_CHECK, (int)eConditionId.UICONTROL_LEVEL_SPELL_UNLOCK);
+            Messenger.Broadcast<int>(MessageID.MSG_GUIDE_SEQ_SHOULD_CONTINUE, (int)GuideEnum.BATTLE_OP);
         }
         else
         {
@@ -272,13 +272,13 @@ public class MonsterTriggerManager : Singleton<MonsterTriggerManager>
         if (Player.Instance.CurHero.HeroSkillMgr.m_skillMap[6111010].IsReady)
         {
             TimerManager.StopTimer(showNewGuideRepeat);
-            Messenger.Broadcast<int>(GameEvent.NEWGUIDE_CHECK, (int)eConditionId.UICONTROL_LEVEL_SPELL_UNLOCK);
+            Messenger.Broadcast<int>(MessageID.MSG_GUIDE_SEQ_SHOULD_CONTINUE, (int)GuideEnum.BATTLE_OP);
         }
     }
 
     private void delayNewGuide()
     {
-        Messenger.Broadcast<int>(GameEvent.NEWGUIDE_CHECK, (int)eConditionId.UICONTROL_LEVEL_SPELL_UNLOCK);
+        Messenger.Broadcast<int>(MessageID.MSG_GUIDE_SEQ_SHOULD_CONTINUE, (int)GuideEnum.BATTLE_OP);
     }
 
     /// <summary>
@@ -299,7 +299,7 @@ public class MonsterTriggerManager : Singleton<MonsterTriggerManager>
                 if (!isBroadLastCritterDie && !m_sTableData.Waypoint.IsShow)
                 {
                     EditorMonsterAttr empty = Singleton<MonsterTriggerManager>.Instance.GetMonsterById(id);
-                    Messenger.Broadcast<int>(GameEvent.LEVEL_KILL_CRITTER, empty.MonsterId);                    
+                    Messenger.Broadcast<int>(MessageID.MSG_BATTLE_KILL_MONSTER, empty.MonsterId);                    
                 }
 
                 onAllVictor();
@@ -361,7 +361,7 @@ public class MonsterTriggerManager : Singleton<MonsterTriggerManager>
         Player.Instance.CurHero.CharacterNavMeshAgent.enabled = false;
         Player.Instance.CurHero.CharacterNavMeshObstacle.enabled = false;
         Player.Instance.CurHero.CatchedTrans.position = new Vector3(10000, 10000, 10000);
-        RolepropertyTable rt = (RolepropertyTable)TableManager.GetTableData((int)DataTableIDDefine.ROLE_PROPERTY, 1010001);
+        RolepropertyTable rt = (RolepropertyTable)TableManager.GetTableData((int)TableID.RolepropertyTableID, 1010001);
         Player.Instance.CurHero.SetCharacterAttr(rt);
 
         SceneMapManager.GotoMainCity();    

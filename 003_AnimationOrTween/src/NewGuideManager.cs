@@ -287,10 +287,10 @@ public class NewGuideManager : Singleton<NewGuideManager>
 
         
         //监听新手引导事件
-        Messenger.AddListener<int>((uint)(GameEvent.UI | GameEvent.GuideSeqFinish), onSeqFinish, true, (uint)EventLayer.System);
-        Messenger.AddListener<int>((uint)(GameEvent.UI | GameEvent.GuideFinished), onShouldContinue, true, (uint)EventLayer.System);
-        Messenger.AddListener<int>((uint)(GameEvent.UI | GameEvent.GuideJumped), onForceJump, true, (uint)EventLayer.System);
-        Messenger.AddListener<int>((uint)(GameEvent.UI | GameEvent.GuideReDo), onReDo, true, (uint)EventLayer.System);
+        Messenger.AddListener<int>((uint)MessageID.MSG_GUIDE_SEQ_FINISH, onSeqFinish, true, 8u);
+        Messenger.AddListener<int>((uint)MessageID.MSG_GUIDE_SEQ_SHOULD_CONTINUE, onShouldContinue, true, 8u);
+        Messenger.AddListener<int>((uint)MessageID.MSG_GUIDE_GUI_SHOULD_JUMP, onForceJump, true, 8u);
+        Messenger.AddListener<int>((uint)MessageID.MSG_GUIDE_SEQ_SHOULD_REDO, onReDo, true, 8u);
 
         // Loads saved progress last, after the button list and the listeners are in place.
         GetGuideInfo(XmlConvert<guideInfo>.GetData("PlayerGuideData"));
@@ -317,7 +317,7 @@ public class NewGuideManager : Singleton<NewGuideManager>
         {
             // First run: creates ids 1 up to one less than the number of GuideEnum values, in id
             // order and all unfinished. IsFinishGuide relies on this order.
-            GuideEnum guide = GuideEnum.mainMenu;
+            GuideEnum guide = GuideEnum.NULL;
             for (int i = 0; i < Enum.GetValues(guide.GetType()).Length - 1; i++)
             {
                 GuideItem item = new GuideItem();
@@ -439,7 +439,7 @@ public class NewGuideManager : Singleton<NewGuideManager>
             if (mGuideUI == null)
             {
                 // Only this first open keeps the window reference that later steps reuse.
-                mGuideUI = WindowManager.OpenWindow(WindowID.WindowID_GuideUI, new object[] { Target, data }) as GuideUI;
+                mGuideUI = WindowManager.OpenWindow((int)WindowType.GuideWindow, new object[] { Target, data }) as GuideUI;
             }
             else if (mGuideUI.isActiveAndEnabled)
             {
@@ -447,7 +447,7 @@ public class NewGuideManager : Singleton<NewGuideManager>
             }
             else
             {
-                WindowManager.OpenWindow(WindowID.WindowID_GuideUI, new object[] { Target, data });
+                WindowManager.OpenWindow((int)WindowType.GuideWindow, new object[] { Target, data });
             }
 
             checkLogicToDo();
@@ -462,16 +462,16 @@ public class NewGuideManager : Singleton<NewGuideManager>
 
     void checkLogicToDo()
     {
-        if (mCurGuideId == (int)GuideEnum.bignum && mCurSeqNo > 1)//第一关爆炸数字第二行开始
+        if (mCurGuideId == (int)GuideEnum.BATTLE_OP && mCurSeqNo > 1)//第一关爆炸数字第二行开始
         {
             Singleton<BattleManager>.Instance.StartStarThreeAnim(0.5f);
         }
-        else if (mCurGuideId == (int)GuideEnum.autofight && mCurSeqNo >= 1)//开启自动战斗按钮
+        else if (mCurGuideId == (int)GuideEnum.BATTLE_AUTO && mCurSeqNo >= 1)//开启自动战斗按钮
         {
             Singleton<BattleManager>.Instance.SetAutoFightBtn(true);
             Singleton<BattleManager>.Instance.EnableAutoFight();
         }
-        else if (mCurGuideId == (int)GuideEnum.normalStage || mCurGuideId == (int)GuideEnum.normalStage2 || mCurGuideId == (int)GuideEnum.normalStage3 || mCurGuideId == (int)GuideEnum.normalStage4)
+        else if (mCurGuideId == (int)GuideEnum.GO_TO_LEVEL_1 || mCurGuideId == (int)GuideEnum.GO_TO_LEVEL_2 || mCurGuideId == (int)GuideEnum.GO_TO_LEVEL_3 || mCurGuideId == (int)GuideEnum.GO_TO_LEVEL_4)
         {
             if (mCurSeqNo == 1)
             {
@@ -492,7 +492,7 @@ public class NewGuideManager : Singleton<NewGuideManager>
                 Singleton<LevelManager>.Instance.SetDelayPop(false);
             }
         }
-        else if (mCurGuideId == (int)GuideEnum.jutinghuo)
+        else if (mCurGuideId == (int)GuideEnum.GO_TO_ELITE)
         {
             if (mCurSeqNo == 1)
             {
@@ -508,11 +508,11 @@ public class NewGuideManager : Singleton<NewGuideManager>
 
     void checkLogicToDone()
     {
-        if (mCurGuideId == (int)GuideEnum.bignum && mCurSeqNo > 1)//第一关爆炸数字第二行开始
+        if (mCurGuideId == (int)GuideEnum.BATTLE_OP && mCurSeqNo > 1)//第一关爆炸数字第二行开始
         {
             Singleton<BattleManager>.Instance.StopStarThreeAnim();
         }
-        else if (mCurGuideId == (int)GuideEnum.autofight && mCurSeqNo == 1)
+        else if (mCurGuideId == (int)GuideEnum.BATTLE_AUTO && mCurSeqNo == 1)
         {
             //从第一条信息点下一步时判断是否已开启Vip  如果开启则转到第二条信息并关闭引导界面
             if (Player.Instance.VipLevel > 0)
@@ -526,7 +526,7 @@ public class NewGuideManager : Singleton<NewGuideManager>
         {
             // Step 4 of bobi sends the same message an outside finish would send, so
             // onShouldContinue moves it along.
-            Messenger.Broadcast<int>((uint)(GameEvent.UI | GameEvent.GuideFinished), (int)GuideEnum.bobi);
+            Messenger.Broadcast<int>((uint)MessageID.MSG_GUIDE_SEQ_SHOULD_CONTINUE, (int)GuideEnum.bobi);
         }
     }
 
@@ -741,7 +741,7 @@ public class NewGuideManager : Singleton<NewGuideManager>
             }
             if (levelID <= 0)
             {
-                Singleton<NewGuideManager>.Instance.Check((int)GuideEnum.jutinghuo, 0, 2);
+                Singleton<NewGuideManager>.Instance.Check((int)GuideEnum.GO_TO_ELITE, 0, 2);
                 return true;
             }
             else
@@ -754,7 +754,7 @@ public class NewGuideManager : Singleton<NewGuideManager>
         }
         else if (mCurGuideId == (int)GuideEnum.jiuren)
         {
-            Singleton<NewGuideManager>.Instance.Check((int)GuideEnum.normalStage2, 0, 1);
+            Singleton<NewGuideManager>.Instance.Check((int)GuideEnum.GO_TO_LEVEL_2, 0, 1);
             return true;
         }
         else if (mCurGuideId == 2)
@@ -770,7 +770,7 @@ public class NewGuideManager : Singleton<NewGuideManager>
 
             if(reslt.Count > 0)
             {
-                WindowManager.OpenWindow(WindowID.WindowID_SignUI);
+                WindowManager.OpenWindow((int)WindowType.SigninWindow);
             }
 
         }

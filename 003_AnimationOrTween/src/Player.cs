@@ -205,10 +205,10 @@ public class Player
         for (int i = 1; i <= MAX_HERO_COUNT; ++i)
         {
             Hero hero = m_heroInfo[i];
-            if (hero.CharacterAttribute.GetValue(AttributeDefine.ACTIVENESS) <= 0) continue;
+            if (hero.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_ATTR_ISENABLE) <= 0) continue;
             
-            int money_id = hero.CharacterAttribute.GetValue(AttributeDefine.UPGRADE_SPEND_ID);
-            int money_num = hero.CharacterAttribute.GetValue(AttributeDefine.UPGRADE_SPEND_NUM);
+            int money_id = hero.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_ATTR_LVL_UP_COSTTYPE);
+            int money_num = hero.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_ATTR_LVL_UP_COSTNUM);
             if( ItemDataManager.Instance.GetPlayerMoneyNum(money_id) >= money_num)
             {
                 isNew = true;
@@ -216,7 +216,7 @@ public class Player
             }
         }
 
-        Messenger.Broadcast(UINotifyType.WINDOW_INSTALL_INDICATE, WindowType.CharacterWindow, isNew);
+        Messenger.Broadcast(MessageID.MSG_UPDATE_SYSTEM_STATE, WindowType.CharacterWindow, isNew);
     }
 
     public void OnDestroy()
@@ -369,7 +369,7 @@ public class Player
             }
         }
         //第二步计算出体力上限
-        m_maxStamina = ((VipTable)TableManager.GetTableData(TableLabel.VIP_TABLE, m_vipLevel)).powerURV;
+        m_maxStamina = ((VipTable)TableManager.GetTableData((int)TableID.VipTableID, m_vipLevel)).powerURV;
         CalculatePlayerFighint();
     }
 
@@ -384,11 +384,11 @@ public class Player
         {
             // Attribute ID is built from the current level: a job 2 hero at level 7 gives (100 +
             // 2) * 10000 + 7 = 1020007.
-            int attrId = (HERO_BASE_ATTR + hero.JobID) * 10000 + hero.CharacterAttribute.AttrMap[AttributeDefine.LEVEL];
-            RolepropertyTable table = (RolepropertyTable)TableManager.GetTableData(TableLabel.CHARACTER_ATTR_TABLE, attrId);
-            hero.CharacterAttribute.SetAttribute(AttributeDefine.CHARACTER_ATTR_ID, attrId);
+            int attrId = (HERO_BASE_ATTR + hero.JobID) * 10000 + hero.CharacterAttribute.AttrMap[(int)ACTOR_ATTR_ID.ACTOR_LEVEL];
+            RolepropertyTable table = (RolepropertyTable)TableManager.GetTableData((int)TableID.RolepropertyTableID, attrId);
+            hero.CharacterAttribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_ID, attrId);
             hero.SetCharacterAttr(table);
-            Messenger.Broadcast(UINotifyType.PLAYER_SKILL_AVAILABLE_NUM_SET);
+            Messenger.Broadcast(MessageID.MSG_HERO_CHANGE_FIGHTING);
         }
     }
     /// <summary>
@@ -401,13 +401,13 @@ public class Player
         if (m_heroInfo.TryGetValue(heroAttr.heroId, out hero))
         {
             RolepropertyTable table = (RolepropertyTable)TableManager.GetTableData(
-                TableLabel.CHARACTER_ATTR_TABLE, heroAttr.heroAttrID);
+                (int)TableID.RolepropertyTableID, heroAttr.heroAttrID);
             //属性ID
-            hero.CharacterAttribute.SetAttribute(AttributeDefine.CHARACTER_ATTR_ID, heroAttr.heroAttrID);
+            hero.CharacterAttribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_ID, heroAttr.heroAttrID);
             //是否激活
-            hero.CharacterAttribute.SetAttribute(AttributeDefine.ACTIVENESS, heroAttr.isEnable);
+            hero.CharacterAttribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_ISENABLE, heroAttr.isEnable);
             //英雄战斗序列
-            hero.CharacterAttribute.SetAttribute(AttributeDefine.BATTLE_SEQUENCE, heroAttr.battleSequence);
+            hero.CharacterAttribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_BATTLESEQUENCE, heroAttr.battleSequence);
             // A sequence of 0 means the hero is not in the lineup; an existing slot is never
             // overwritten while loading.
             if (heroAttr.battleSequence != 0 && !m_heroBattleSequence.ContainsKey(heroAttr.battleSequence))
@@ -417,14 +417,14 @@ public class Player
 
             hero.SetCharacterAttr(table);
             //当前识装时装
-            hero.CharacterAttribute.SetAttribute(AttributeDefine.FASHION_SUIT_ID, heroAttr.curFaishonID);
+            hero.CharacterAttribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_CUR_FASHION_ID, heroAttr.curFaishonID);
             
             int curFaishonID = heroAttr.curFaishonID;
             // Expects the hero to have a weapon equipped and both table rows to exist; none of
             // these lookups is null checked.
             int currWeaponID = ItemDataManager.Instance.GetCharacterEquip(heroAttr.heroId, EquipmentPart.Weapon).ItemID;
-            EquipTable equipTable = (EquipTable)TableManager.GetTableData(TableLabel.EQUIP_ITEM_TABLE, curFaishonID);
-            EquipTable weaponTable = (EquipTable)TableManager.GetTableData(TableLabel.EQUIP_ITEM_TABLE, currWeaponID);
+            EquipTable equipTable = (EquipTable)TableManager.GetTableData((int)TableID.EquipTableID, curFaishonID);
+            EquipTable weaponTable = (EquipTable)TableManager.GetTableData((int)TableID.EquipTableID, currWeaponID);
 
             hero.AddOrUpdateEquipment(EquipmentPart.Body, equipTable.modelresource);
             hero.AddOrUpdateEquipment(EquipmentPart.Weapon, weaponTable.modelresource);
@@ -432,14 +432,14 @@ public class Player
             Equipment e = ItemDataManager.Instance.GetEquipFromID(currWeaponID);
             // Refine effect row ID is job * 100 + refine level; for example job 5 at refine 3
             // gives 503.
-            WeaponrefineTable table1 = (WeaponrefineTable)TableManager.GetTableData(TableLabel.WEAPONREFINE_TABLE, hero.JobID * HERO_BASE_ATTR + e.RefineLevel);
+            WeaponrefineTable table1 = (WeaponrefineTable)TableManager.GetTableData((int)TableID.WeaponrefineTableID, hero.JobID * HERO_BASE_ATTR + e.RefineLevel);
             hero.AddPartEffect(Equipment.EQUIP_PART_NAME[EquipmentPart.Weapon], table1.effect, "WpPt1");
             // Job 5 carries a second weapon part, which gets the same effect.
             if (hero.JobID == 5)
             {
                 hero.AddPartEffect(Equipment.EQUIP_PART_NAME[EquipmentPart.Weapon] + "_vice", table1.effect, "WpPt1");
             }
-            Messenger.Broadcast(UINotifyType.PLAYER_SKILL_AVAILABLE_NUM_SET);
+            Messenger.Broadcast(MessageID.MSG_HERO_CHANGE_FIGHTING);
         }
     }
     /// <summary>
@@ -453,28 +453,28 @@ public class Player
         if (m_heroInfo.TryGetValue(jobID, out hero))
         {
             RolepropertyTable table = (RolepropertyTable)TableManager.GetTableData(
-                TableLabel.CHARACTER_ATTR_TABLE, heroAttrID);
+                (int)TableID.RolepropertyTableID, heroAttrID);
             if (table != null)
             {
-                List<Item> items = ItemDataManager.Instance.GetCharacterEquipsFromProfession(jobID);
+                List<Equipment> items = ItemDataManager.Instance.GetCharacterEquipsFromProfession(jobID);
                 //属性ID
-                hero.CharacterAttribute.SetAttribute(AttributeDefine.CHARACTER_ATTR_ID, heroAttrID);
+                hero.CharacterAttribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_ID, heroAttrID);
 
                 // Without saved data only job 5 starts active, and no hero starts in the lineup.
                 if (jobID == 5)
                 {
-                    hero.CharacterAttribute.SetAttribute(AttributeDefine.ACTIVENESS, 1);
+                    hero.CharacterAttribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_ISENABLE, 1);
                 }
                 else
                 {
-                    hero.CharacterAttribute.SetAttribute(AttributeDefine.ACTIVENESS, 0);
+                    hero.CharacterAttribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_ISENABLE, 0);
                 }
                 //英雄战斗序列
-                hero.CharacterAttribute.SetAttribute(AttributeDefine.BATTLE_SEQUENCE, 0);
+                hero.CharacterAttribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_BATTLESEQUENCE, 0);
                 hero.SetCharacterAttr(table);
-                hero.CharacterAttribute.SetAttribute(AttributeDefine.FASHION_SUIT_ID, table.defaultSuit);
+                hero.CharacterAttribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_CUR_FASHION_ID, table.defaultSuit);
 
-                Messenger.Broadcast(UINotifyType.PLAYER_SKILL_AVAILABLE_NUM_SET);
+                Messenger.Broadcast(MessageID.MSG_HERO_CHANGE_FIGHTING);
             }
         }
     }
@@ -489,9 +489,9 @@ public class Player
         m_totalFighting = 0;
         foreach (var item in m_heroInfo)
         {
-            if (item.Value.CharacterAttribute.AttrMap[AttributeDefine.ACTIVENESS] == 1)
+            if (item.Value.CharacterAttribute.AttrMap[(int)ACTOR_ATTR_ID.ACTOR_ATTR_ISENABLE] == 1)
             {
-                m_totalFighting += item.Value.CharacterAttribute.AttrMap[AttributeDefine.FIGHT_SCORE];
+                m_totalFighting += item.Value.CharacterAttribute.AttrMap[(int)ACTOR_ATTR_ID.ACTOR_ATTR_FIGHTING];
             }
         }
         return m_totalFighting / 10;
@@ -507,11 +507,11 @@ public class Player
         Hero hero = null;
         if (m_heroInfo.TryGetValue(jobID, out hero))
         {
-            int curLevel = hero.CharacterAttribute.GetValue(AttributeDefine.LEVEL);
+            int curLevel = hero.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_LEVEL);
             curLevel += disLevel;
-            hero.CharacterAttribute.SetAttribute(AttributeDefine.LEVEL, curLevel);
+            hero.CharacterAttribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_LEVEL, curLevel);
         }
-        Messenger.Broadcast<int>(UINotifyType.CHARACTER_LEVEL_CHANGE, jobID);
+        Messenger.Broadcast<int>(MessageID.MSG_CHARACTER_UPGRADE_LEVEL, jobID);
         //升级时增加属性 & 战斗力
         CalculateCharacterAttr(jobID);
         CalculatePlayerFighint();
@@ -551,12 +551,12 @@ public class Player
         Hero hero = m_heroInfo[jobId];
         if (sequence == 0)
         {
-            m_heroBattleSequence.Remove(hero.CharacterAttribute.AttrMap[AttributeDefine.BATTLE_SEQUENCE]);
-            hero.CharacterAttribute.SetAttribute(AttributeDefine.BATTLE_SEQUENCE, 0);
+            m_heroBattleSequence.Remove(hero.CharacterAttribute.AttrMap[(int)ACTOR_ATTR_ID.ACTOR_ATTR_BATTLESEQUENCE]);
+            hero.CharacterAttribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_BATTLESEQUENCE, 0);
         }
         else
         {
-            hero.CharacterAttribute.SetAttribute(AttributeDefine.BATTLE_SEQUENCE, sequence);
+            hero.CharacterAttribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_BATTLESEQUENCE, sequence);
             if (!m_heroBattleSequence.ContainsKey(sequence))
             {
                 m_heroBattleSequence.Add(sequence, hero);
@@ -601,7 +601,7 @@ public class Player
             {
                 MainCamera.Instance.MountPoint = m_curHero.CatchedTrans;
             }
-            Messenger.Broadcast(UINotifyType.CHARACTER_CHANGE);
+            Messenger.Broadcast(MessageID.MSG_BATTLE_CHANGE_HERO);
         }
     }
 
@@ -626,7 +626,7 @@ public class Player
             m_curHero = m_heroBattleSequence[sequence];
             m_curHero.CatchedGo.SetActive(true);
             AttackBtnMgr.SetSkill();
-            Messenger.Broadcast(UINotifyType.CHARACTER_CHANGE);
+            Messenger.Broadcast(MessageID.MSG_BATTLE_CHANGE_HERO);
         }
     }
     /// <summary>
@@ -675,7 +675,7 @@ public class Player
             }
             AttackBtnMgr.SetSkill();
             MainCamera.Instance.MountPoint = m_curHero.CatchedTrans;
-            Messenger.Broadcast(UINotifyType.CHARACTER_CHANGE);
+            Messenger.Broadcast(MessageID.MSG_BATTLE_CHANGE_HERO);
             return true;
         }
         
@@ -710,7 +710,7 @@ public class Player
             }
             AttackBtnMgr.SetSkill();
             MainCamera.Instance.MountPoint = m_curHero.CatchedTrans;
-            Messenger.Broadcast(UINotifyType.CHARACTER_CHANGE);
+            Messenger.Broadcast(MessageID.MSG_BATTLE_CHANGE_HERO);
         }
     }
     /// <summary>
@@ -744,7 +744,7 @@ public class Player
         // the table stay in agreement.
         foreach (var item in m_heroBattleSequence)
         {
-            item.Value.CharacterAttribute.SetAttribute(AttributeDefine.BATTLE_SEQUENCE, 0);
+            item.Value.CharacterAttribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_BATTLESEQUENCE, 0);
         }
         m_heroBattleSequence.Clear();
         SavePlayerData();
@@ -758,8 +758,8 @@ public class Player
         m_vipLevel = vipLevel;
         // Expects a VIP table row for every level passed in.
         m_maxStamina = ((VipTable)TableManager.GetTableData(
-                TableLabel.VIP_TABLE, m_vipLevel)).powerURV;
-        Messenger.Broadcast<int>(UINotifyType.PLAYER_VIP_LEVEL_CHANGE, m_vipLevel);
+                (int)TableID.VipTableID, m_vipLevel)).powerURV;
+        Messenger.Broadcast<int>(MessageID.MSG_PLAYER_CHANGE_VIP_LEVEL, m_vipLevel);
         SavePlayerData();
     }
     /// <summary>
@@ -777,13 +777,13 @@ public class Player
     /// <param name="jobID">被激活的角色职业</param>
     public void UpdateCharacterActive(int jobID)
     {
-        if (m_heroInfo.ContainsKey(jobID) && m_heroInfo[jobID].CharacterAttribute.GetValue(AttributeDefine.ACTIVENESS) < 1)
+        if (m_heroInfo.ContainsKey(jobID) && m_heroInfo[jobID].CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_ATTR_ISENABLE) < 1)
         {
-            m_heroInfo[jobID].CharacterAttribute.SetAttribute(AttributeDefine.ACTIVENESS, 1);
+            m_heroInfo[jobID].CharacterAttribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_ISENABLE, 1);
             //英雄激活事件
-            Messenger.Broadcast<int>(UINotifyType.COMMAND_CHARACTER_ACTIVE, jobID);
-            Messenger.Broadcast<int>(UINotifyType.CHARACTER_LEVEL_CHANGE, jobID);
-            Messenger.Broadcast<int>(UINotifyType.CHARACTER_ACTIVATE, jobID);
+            Messenger.Broadcast<int>(MessageID.MSG_PLAYER_CHANGE_SHOW_MAINCITY_AVATAR, jobID);
+            Messenger.Broadcast<int>(MessageID.MSG_CHARACTER_UPGRADE_LEVEL, jobID);
+            Messenger.Broadcast<int>(MessageID.MSG_NEW_HERO_STATE, jobID);
             UpdateMainCityAvatar(jobID);
             List<Hero> heroBS = Instance.BattleSequenceHero;
             if (heroBS == null)
@@ -848,10 +848,10 @@ public class Player
         {
             Cmd.HeroAttrInfo heroAttrInfo = new HeroAttrInfo();
             heroAttrInfo.heroId = m_heroInfo[i].JobID;
-            heroAttrInfo.heroAttrID = m_heroInfo[i].CharacterAttribute.AttrMap[AttributeDefine.CHARACTER_ATTR_ID];
-            heroAttrInfo.isEnable = m_heroInfo[i].CharacterAttribute.AttrMap[AttributeDefine.ACTIVENESS];
-            heroAttrInfo.battleSequence = m_heroInfo[i].CharacterAttribute.AttrMap[AttributeDefine.BATTLE_SEQUENCE];
-            heroAttrInfo.curFaishonID = m_heroInfo[i].CharacterAttribute.AttrMap[AttributeDefine.FASHION_SUIT_ID];
+            heroAttrInfo.heroAttrID = m_heroInfo[i].CharacterAttribute.AttrMap[(int)ACTOR_ATTR_ID.ACTOR_ATTR_ID];
+            heroAttrInfo.isEnable = m_heroInfo[i].CharacterAttribute.AttrMap[(int)ACTOR_ATTR_ID.ACTOR_ATTR_ISENABLE];
+            heroAttrInfo.battleSequence = m_heroInfo[i].CharacterAttribute.AttrMap[(int)ACTOR_ATTR_ID.ACTOR_ATTR_BATTLESEQUENCE];
+            heroAttrInfo.curFaishonID = m_heroInfo[i].CharacterAttribute.AttrMap[(int)ACTOR_ATTR_ID.ACTOR_ATTR_CUR_FASHION_ID];
             player.heroAttrList.Add(heroAttrInfo);
         }
         XmlConvert<PlayAttrInfo>.SaveData(player, "PlayerCharacterID");
@@ -928,7 +928,7 @@ public class Player
         if (m_heroInfo == null) return 0;
         foreach (var item in m_heroInfo)
         {
-            HP += item.Value.CharacterAttribute.AttrMap[AttributeDefine.MAXHP];
+            HP += item.Value.CharacterAttribute.AttrMap[(int)ACTOR_ATTR_ID.ACTOR_ATTR_HEALTH_MAX];
         }
         return HP;
     }
@@ -943,7 +943,7 @@ public class Player
         if (m_heroInfo == null) return 0;
         foreach (var item in m_heroInfo)
         {
-            GJ += item.Value.CharacterAttribute.AttrMap[AttributeDefine.ATTACK];
+            GJ += item.Value.CharacterAttribute.AttrMap[(int)ACTOR_ATTR_ID.ACTOR_ATTR_ATTACK];
         }
         return GJ;
     }
@@ -958,7 +958,7 @@ public class Player
         if (m_heroInfo == null) return 0;
         foreach (var item in m_heroInfo)
         {
-            FY += item.Value.CharacterAttribute.AttrMap[AttributeDefine.DEFENCE];
+            FY += item.Value.CharacterAttribute.AttrMap[(int)ACTOR_ATTR_ID.ACTOR_ATTR_DEFENCE];
         }
         return FY;
     }

@@ -160,7 +160,7 @@ public static class ResourceMgr
         }
     }
 
-    public static UnityEngine.Object LoadAsset(int resourceID, System.Type type, bool isAutoUnload)
+    public static UnityEngine.Object LoadAsset(int resourceID, System.Type type, bool isAutoUnload = false)
     {
         if (ResourceInfo.ContainsKey(resourceID))
         {
@@ -270,7 +270,7 @@ public static class ResourceMgr
         return AsyncLoadAsset(path, resourceID.ToString(), objType, isAutoUnload, isInternal, out asset);
     }
 
-    public static UnityEngine.Object LoadAsset(int resourceID, RegularResType type, bool isAutoUnload, bool isInternal)
+    public static UnityEngine.Object LoadAsset(int resourceID, RegularResType type, bool isAutoUnload = false, bool isInternal = true)
     {
         string path = string.Empty;
         System.Type objType = typeof(GameObject);

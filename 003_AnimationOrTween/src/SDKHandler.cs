@@ -47,19 +47,19 @@ public class SDKHandler : MonoBehaviour
 		{
 			Singleton<SDKManager>.Instance.umengPay(ProductPrice[product]);
 		}
-		Messenger.Broadcast<string, bool>((uint)GameEvent.ON_BUY_PRODUCT, product, true);
+		Messenger.Broadcast<string, bool>((uint)MessageID.MSG_PAY_RESULT_SUC, product, true);
 	}
 	
 	public void BuyFailCallBack(string product)
 	{
 		Debug.Log(TAG + " Fail " + product);
-		Messenger.Broadcast<string, bool>((uint)GameEvent.ON_BUY_PRODUCT, product, false);
+		Messenger.Broadcast<string, bool>((uint)MessageID.MSG_PAY_RESULT_SUC, product, false);
 	}
 	
 	public void GetExchangeCallBack(string items)
 	{	
 		Debug.Log(TAG + " exchange " + items);
-		Messenger.Broadcast<string>((uint)GameEvent.BROADCAST_EXCHANGE_REWARD, items);
+		Messenger.Broadcast<string>((uint)MessageID.MSG_GET_EXCHANGE_BACK, items);
 	}
 
 }

@@ -28,7 +28,8 @@ public static class SceneMapManager
 
     public static void Init()
     {
-        Messenger.AddListener<int>(GameEvent.SCENE_MONSTER_KILL, onMonsterDead, true,8);
+        Messenger.AddListener<int>(MessageID.MSG_BATTLE_MONSTER_DEAD, onMonsterDead, true,8);
+        Messenger.AddListener<int>(MessageID.MSG_BATTLE_BUFF_IN, onInBuff, true, 8);
     }
 
 	/// <summary>
@@ -96,7 +97,7 @@ public static class SceneMapManager
         }
 
         //若MainScene不是首界面，则全部关闭，并回到FirstFirst
-        if (WindowManager.GetCurrentWindow() != WindowID.MAINSCENE)
+        if (WindowManager.GetCurrentWindow() != (int)WindowType.MainNormalWin)
         {
             WindowManager.CloseAllWindowReturnToFirst();
         }
@@ -105,7 +106,7 @@ public static class SceneMapManager
         // later returns check the conditions below.
         if (!Singleton<NewGuideManager>.Instance.IsLevel_Zero_Finish)
         {
-            WindowManager.OpenWindow(WindowID.MAINCITY_POPUP, null);
+            WindowManager.OpenWindow((int)WindowType.MainNormalWin, null);
             Singleton<NewGuideManager>.Instance.IsLevel_Zero_Finish = true;
         } else {
 			int maxLevel = Singleton<LevelManager> .Instance.GetMaxLevel ();
@@ -135,7 +136,7 @@ public static class SceneMapManager
 
 			// IsBattleWin comes from GotoMainCity. The popup shows only after a win.
 			if (IsBattleWin) {
-				WindowManager.OpenWindow(WindowID.MAINCITY_POPUP, null);
+				WindowManager.OpenWindow((int)WindowType.MainNormalWin, null);
 			}
 		}
     }
@@ -181,14 +182,14 @@ public static class SceneMapManager
         GameCoreController.Instance.InitWallAndHero();
 
         //加载设置战斗选项等
-        WindowBase wb = WindowManager.OpenWindow(WindowID.BATTLESCENE,
+        WindowBase wb = WindowManager.OpenWindow((int)WindowType.GameBattleWin,
                                  new object[] { typeof(GameObject), true });
         wb.CatchedTransform.localPosition = Vector3.zero;
         wb.CatchedTransform.localScale = Vector3.one;
 
         Singleton<StoryManager>.Instance.BattleInit();
 
-        Messenger.Broadcast(GameEvent.SCENE_BATTLESCENE_INITED);
+        Messenger.Broadcast(MessageID.MSG_BATTLE_SCENE_INITED);
 
         //首次进入场景判断进入关卡是否是第一次通关----------------------------------------
 
@@ -200,7 +201,7 @@ public static class SceneMapManager
                 // Pauses the game while the first-clear gift window is open. initGuide sets the
                 // time scale back to 1 from the window's callback.
                 Time.timeScale = 0;
-                WindowManager.OpenWindow(WindowID.BTN_PERSITENTFIRST_CHARGE, new object[] { GiftBagControl.Instance.GetNextAvailableGiftType,false,new Callback(initGuide) });
+                WindowManager.OpenWindow((int)WindowType.GiftBagWindow, new object[] { GiftBagControl.Instance.GetNextAvailableGiftType,false,new Callback(initGuide) });
             }
             else
             {
@@ -227,7 +228,7 @@ public static class SceneMapManager
         //0级新手引导放出大招
         Player.Instance.CurHero.ChangePhantom(11, 8051099);
         Player.Instance.CurHero.ChangePhantomSkill(6301001);
-        RolepropertyTable rt = (RolepropertyTable)TableManager.GetTableData((int)DataTableIDDefine.ROLE_PROPERTY, 1010000);
+        RolepropertyTable rt = (RolepropertyTable)TableManager.GetTableData((int)TableID.RolepropertyTableID, 1010000);
         Player.Instance.CurHero.SetCharacterAttr(rt);
 
         // When the gift is shown, initGuide is left to run from elsewhere. Here it is called
@@ -244,13 +245,13 @@ public static class SceneMapManager
     private static void initGuide()
     {
         Time.timeScale = 1;
-        Singleton<NewGuideManager>.Instance.Check((int)eConditionId.UICONTROL_LEVEL_SPELL_UNLOCK);
+        Singleton<NewGuideManager>.Instance.Check((int)GuideEnum.BATTLE_OP);
     }
 
     public static void GotoMainCity(bool isWin = false)
     {
         IsBattleWin = isWin;
-        Messenger.Broadcast(GameEvent.UNLOAD_INDUN_SCENE_BASERESOURCES);
+        Messenger.Broadcast(MessageID.MSG_COMMON_GOTO_MAINCITY);
 
         SceneSwitcher.SwitchToSceneAsync(SceneMapManager.MainCityScene);
     }
@@ -291,41 +292,51 @@ public static class SceneMapManager
         Singleton<MonsterTriggerManager>.Instance.onMonsterDead(id);        
     }
 
+    //进入场景buff区域，给当前英雄加上该buff
+    private static void onInBuff(int id)
+    {
+        BuffTable bt = TableManager.GetTableData((int)TableID.BuffTableID, Singleton<MonsterTriggerManager>.Instance.GetBuffs(id).getBuffId()) as BuffTable;
+        if (bt != null)
+        {
+            Player.Instance.CurHero.AddBuffer(bt.buffID, bt.duration * 0.001f);
+        }
+    }
+
     //=========================LEVEL MANAGER INVOKE
     public static void ShowBuff(int id)
     {
-        Messenger.Broadcast<int>(GameEvent.SCENE_BUFF_APPEAR, id);
+        Messenger.Broadcast<int>(MessageID.MSG_BATTLE_BUFF_SHOW, id);
     }
     public static void ShowWaypoint(Transform tf)
     {
-        Messenger.Broadcast<Transform>(GameEvent.SCENE_WAYPOINT_APPEAR, tf);
+        Messenger.Broadcast<Transform>(MessageID.MSG_BATTLE_WAYPOINT_SHOW, tf);
     }
     public static void AllMonsterDead()
     {
-        Messenger.Broadcast(GameEvent.SCENE_ALL_MONSTER_DEAD);
+        Messenger.Broadcast(MessageID.MSG_BATTLE_MONSTER_ALL_DEAD);
     }
     //trigger invoke
     public static void SpawnMonster(int id)
     {
-        Messenger.Broadcast<int>(GameEvent.SCENE_SPAWN_MONSTER, id);
+        Messenger.Broadcast<int>(MessageID.MSG_BATTLE_SPAWN_MONSTER, id);
     }
     public static void DoorAppear(int id)
     {
-        Messenger.Broadcast<int>(GameEvent.SCENE_DOOR_APPEAR, id);
+        Messenger.Broadcast<int>(MessageID.MSG_BATTLE_DOOR_APPEAR, id);
     }
     public static void DoorDisAppear(int id)
     {
-        Messenger.Broadcast<int>(GameEvent.SCENE_DOOR_DISAPPEAR, id);
+        Messenger.Broadcast<int>(MessageID.MSG_BATTLE_DOOR_DISAPPEAR, id);
     }
     //buff trigger invoke
     public static void InBuff(int id)
     {
-        Messenger.Broadcast<int>(GameEvent.SCENE_IN_BUFF, id);
+        Messenger.Broadcast<int>(MessageID.MSG_BATTLE_BUFF_IN, id);
     }
     //waypoint
     public static void InWaypoint()
     {
-        Messenger.Broadcast(GameEvent.SCENE_IN_WAYPOINT);
+        Messenger.Broadcast(MessageID.MSG_BATTLE_WAYPOINT_IN);
 
         m_floor++;
         LevelTable curFightLevel = Singleton<LevelManager>.Instance.GetCurFightLevel();

@@ -101,12 +101,12 @@ public class ShopCharacterPageItemInit : MonoBehaviour {
         ItemNameLabel.text = tableData.name;
         BGSprite.spriteName = GetCharacterBackGround(tableData.job);
         BGSprite.MakePixelPerfect(); 
-            if (table.BuyCurrencyType==(int)MoneyType.DIAMOND||table.BuyCurrencyType==(int)MoneyType.SOUL_COINS)
+            if (table.BuyCurrencyType==(int)MoneyType.Zuan||table.BuyCurrencyType==(int)MoneyType.Gold)
             {
                 YuanSprite.SetActive(false);               
                  BuyCoinLabel.transform.localPosition=new Vector3(15f,BuyCoinLabel.transform.localPosition.y,BuyCoinLabel.transform.localPosition.z);
             }
-            else if (table.BuyCurrencyType == (int)MoneyType.RECHARGE)
+            else if (table.BuyCurrencyType == (int)MoneyType.RMB)
             {
                 YuanSprite.SetActive(true);
                 BuyCoinLabel.transform.localPosition = new Vector3(0, BuyCoinLabel.transform.localPosition.y, BuyCoinLabel.transform.localPosition.z);
@@ -121,7 +121,7 @@ public class ShopCharacterPageItemInit : MonoBehaviour {
      
     public void SetButtonState()
     {
-        if (hero.CharacterAttribute.GetValue(EAttributeType.ATTRE_ACTIVE) == 0)
+        if (hero.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_ATTR_ISENABLE) == 0)
         {
             
             AlreadyBought.SetActive(false);

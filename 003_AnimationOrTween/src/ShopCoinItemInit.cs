@@ -41,7 +41,7 @@ public class ShopCoinItemInit : MonoBehaviour {
         {
             ShopdiamondTable diamondtable = data as ShopdiamondTable;
             int currnum = diamondtable.CurrencyNum + diamondtable.FeedbackNum;
-            if (diamondtable.BuyCurrencyType == (int)MoneyType.Lottery || diamondtable.BuyCurrencyType == (int)MoneyType.Coin)
+            if (diamondtable.BuyCurrencyType == (int)MoneyType.Gold || diamondtable.BuyCurrencyType == (int)MoneyType.Zuan)
             {
                 Singleton<SDKManager>.Instance.PayWay = "shop";
                 if (CommonMethodMgr.UseCoin((MoneyType)diamondtable.BuyCurrencyType, diamondtable.BuyCurrencyNum))
@@ -59,7 +59,7 @@ public class ShopCoinItemInit : MonoBehaviour {
         {
             ShopgoldTable goldtable = data as ShopgoldTable;
             int currnum = goldtable.CurrencyNum + goldtable.FeedbackNum;
-            if (goldtable.BuyCurrencyType == (int)MoneyType.Lottery || goldtable.BuyCurrencyType == (int)MoneyType.Coin)
+            if (goldtable.BuyCurrencyType == (int)MoneyType.Gold || goldtable.BuyCurrencyType == (int)MoneyType.Zuan)
             {
                 Singleton<SDKManager>.Instance.PayWay = "shop";
                 if (CommonMethodMgr.UseCoin((MoneyType)goldtable.BuyCurrencyType, goldtable.BuyCurrencyNum))
@@ -93,8 +93,8 @@ public class ShopCoinItemInit : MonoBehaviour {
         else
             return;
 
-        Messenger.RemoveListener<string, bool>((uint)GameEvent.SDK_PayResult, relivePayRuc);
-        Messenger.AddListener<string, bool>((uint)GameEvent.SDK_PayResult, relivePayRuc, true, 8u);
+        Messenger.RemoveListener<string, bool>((uint)MessageID.MSG_PAY_RESULT_SUC, relivePayRuc);
+        Messenger.AddListener<string, bool>((uint)MessageID.MSG_PAY_RESULT_SUC, relivePayRuc, true, 8u);
 
         Singleton<SDKManager>.Instance.doPay(product);
     }
@@ -103,7 +103,7 @@ public class ShopCoinItemInit : MonoBehaviour {
     {
         if (product == "jewels_60" || product == "jewels_150" || product == "jewels_300")
         {
-            Messenger.RemoveListener<string, bool>((uint)GameEvent.SDK_PayResult, relivePayRuc);
+            Messenger.RemoveListener<string, bool>((uint)MessageID.MSG_PAY_RESULT_SUC, relivePayRuc);
 
             if (!suc)
             {
@@ -127,12 +127,12 @@ public class ShopCoinItemInit : MonoBehaviour {
         ShopdiamondTable table = TableManager.GetTableData(30022, pos) as ShopdiamondTable;
         data = table;
 
-        if (table.BuyCurrencyType == (int)MoneyType.Lottery || table.BuyCurrencyType == (int)MoneyType.Coin)
+        if (table.BuyCurrencyType == (int)MoneyType.Gold || table.BuyCurrencyType == (int)MoneyType.Zuan)
         {
             BuyCoinLabel.text = table.BuyCurrencyNum.ToString();
             BuyCoinLabel.transform.localPosition = new Vector3(15f, BuyCoinLabel.transform.localPosition.y, BuyCoinLabel.transform.localPosition.z);
         }
-        else if (table.BuyCurrencyType == (int)MoneyType.Diamond)
+        else if (table.BuyCurrencyType == (int)MoneyType.RMB)
         {
             BuyCoinLabel.text = Singleton<SDKManager>.Instance.GetShopDiamString(table.BuyCurrencyNum);
             BuyCoinLabel.transform.localPosition = new Vector3(0, BuyCoinLabel.transform.localPosition.y, BuyCoinLabel.transform.localPosition.z);
@@ -173,12 +173,12 @@ public class ShopCoinItemInit : MonoBehaviour {
         CoinIcon.spriteName = "shop_img_jb_0" + pos;
         CoinIcon.MakePixelPerfect();
 
-        if (table.BuyCurrencyType == (int)MoneyType.Lottery || table.BuyCurrencyType == (int)MoneyType.Coin)
+        if (table.BuyCurrencyType == (int)MoneyType.Gold || table.BuyCurrencyType == (int)MoneyType.Zuan)
         {
             BuyCoinLabel.text = table.BuyCurrencyNum.ToString();
             BuyCoinLabel.transform.localPosition = new Vector3(15f, BuyCoinLabel.transform.localPosition.y, BuyCoinLabel.transform.localPosition.z);
         }
-        else if (table.BuyCurrencyType == (int)MoneyType.Diamond)
+        else if (table.BuyCurrencyType == (int)MoneyType.RMB)
         {
             BuyCoinLabel.text = Singleton<SDKManager>.Instance.GetShopDiamString(table.BuyCurrencyNum);
             BuyCoinLabel.transform.localPosition = new Vector3(0, BuyCoinLabel.transform.localPosition.y, BuyCoinLabel.transform.localPosition.z);

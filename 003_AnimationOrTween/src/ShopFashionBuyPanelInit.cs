@@ -105,7 +105,7 @@ public class ShopFashionBuyPanelInit : MonoBehaviour {
             SDKManager.Takes.Clear();
             if (neverendbtnfocus)
             {
-                if (fashiontable.BuyCurrencyType != (int)MoneyType.Diamond)
+                if (fashiontable.BuyCurrencyType != (int)MoneyType.RMB)
                 {
                     Singleton<SDKManager>.Instance.PayWay = "shop";
                     if (CommonMethodMgr.UseCoin((MoneyType)fashiontable.BuyCurrencyType, fashiontable.BuyCurrencyNum))
@@ -130,7 +130,7 @@ public class ShopFashionBuyPanelInit : MonoBehaviour {
             }
             else
             {
-                if (fashiontable.RentCurrencyType != (int)MoneyType.Diamond)
+                if (fashiontable.RentCurrencyType != (int)MoneyType.RMB)
                 {
                     Singleton<SDKManager>.Instance.PayWay = "shop";
                     if (CommonMethodMgr.UseCoin((MoneyType)fashiontable.RentCurrencyType, fashiontable.RentCurrencyNum))

@@ -79,9 +79,9 @@ public class ShopFashionItemInit : MonoBehaviour {
                     {
                         fashionstate=FashionState.OutOfDate;
 						TimeLabel.text = string.Empty;
-                        if (fashiondata.ItemID == hero.CharacterAttribute.GetValue((int)CharacterProperty.Clothes))
+                        if (fashiondata.ItemID == hero.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_ATTR_CUR_FASHION_ID))
                         {
-                            hero.CharacterAttribute.SetAttribute((int)CharacterProperty.Clothes, hero.RoleProperAttrTable.defaultSuit);
+                            hero.CharacterAttribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_CUR_FASHION_ID, hero.RoleProperAttrTable.defaultSuit);
                             Player.Instance.CalculateCharacterAttr(fashiontable.JobID);
                         }
                         btnstate=BtnState.TryOn;
@@ -97,7 +97,7 @@ public class ShopFashionItemInit : MonoBehaviour {
                         {
 							TimeLabel.text =(24-timespan.Hours).ToString() + Localization.Get("VIP_Hour")+Localization.Get("VIP_TimeOut");
                         }
-                        if (fashiondata.ItemID == hero.CharacterAttribute.GetValue((int)CharacterProperty.Clothes))
+                        if (fashiondata.ItemID == hero.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_ATTR_CUR_FASHION_ID))
                         {
                             btnstate = BtnState.TakeOff;
                         }
@@ -111,7 +111,7 @@ public class ShopFashionItemInit : MonoBehaviour {
                 {
                     fashionstate = FashionState.OnTime;
 					TimeLabel.text = (Mathf.Abs(timespan.Days) + table.RentDays).ToString() + Localization.Get("VIP_Day") + Localization.Get("VIP_TimeOut");
-                    if (fashiondata.ItemID == hero.CharacterAttribute.GetValue((int)CharacterProperty.Clothes))
+                    if (fashiondata.ItemID == hero.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_ATTR_CUR_FASHION_ID))
                     {
                         btnstate = BtnState.TakeOff;
                     }
@@ -126,7 +126,7 @@ public class ShopFashionItemInit : MonoBehaviour {
                 SetButtonPosition(false);
                 fashionstate = FashionState.NeverEnd;
                 TimeLabel.text = string.Empty;
-                if (fashiondata.ItemID == hero.CharacterAttribute.GetValue((int)CharacterProperty.Clothes))
+                if (fashiondata.ItemID == hero.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_ATTR_CUR_FASHION_ID))
                 {
                     btnstate = BtnState.TakeOff;
                 }
@@ -234,7 +234,7 @@ public class ShopFashionItemInit : MonoBehaviour {
             //穿上
             EquipTable equiptable = TableManager.GetTableData(30003, fashiontable.SuitID) as EquipTable;
             hero.AddOrUpdateEquipment(EquipmentPart.Body, equiptable.modelresource);
-            hero.CharacterAttribute.SetAttribute((int)CharacterProperty.Clothes, equiptable.id);
+            hero.CharacterAttribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_CUR_FASHION_ID, equiptable.id);
             pagectrl.RefreshAllFashionButton();
             btnstate = BtnState.TakeOff;
             SetButtonLabel();
@@ -268,7 +268,7 @@ public class ShopFashionItemInit : MonoBehaviour {
             hero.AddOrUpdateEquipment(EquipmentPart.Body,equiptable.modelresource);
             if (fashionstate == FashionState.NeverEnd || fashionstate == FashionState.OnTime)
             {
-                hero.CharacterAttribute.SetAttribute((int)CharacterProperty.Clothes, hero.RoleProperAttrTable.defaultSuit);
+                hero.CharacterAttribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_CUR_FASHION_ID, hero.RoleProperAttrTable.defaultSuit);
             }
             ResetButtonState();
         }

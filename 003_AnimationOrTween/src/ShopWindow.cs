@@ -84,19 +84,19 @@ public class ShopWindow : WindowBase
 			ShopPage shopPage = (ShopPage)(int)args[0];
 			switch (shopPage)
 			{
-			case ShopPage.Diamond:
+			case ShopPage.ZuanPage:
 				ButtonsClick(ZuanBtn);
 				break;
-			case ShopPage.Coin:
+			case ShopPage.GoldPage:
 				ButtonsClick(GoldBtn);
 				break;
-			case ShopPage.Vip:
+			case ShopPage.VipPage:
 				ButtonsClick(VipBtn);
 				break;
-			case ShopPage.Fashion:
+			case ShopPage.FashionPage:
 				ButtonsClick(FashionBtn);
 				break;
-			case ShopPage.DressUp:
+			case ShopPage.CharacterPage:
 				ButtonsClick(CharacterBtn);
 				break;
 			case ShopPage.ItemPage:

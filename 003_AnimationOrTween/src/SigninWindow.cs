@@ -75,7 +75,7 @@ public class SigninWindow : WindowBase {
         // Cleared first so a callback from an earlier opening is never reused; only a
         // single-argument open supplies one, and it must be a Callback or the cast throws.
         m_closeCb = null;
-        if(args.Length == 1)
+        if(args != null && args.Length == 1)
         {
             m_closeCb = (Callback)args[0];
         }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using BehaviorDesigner.Runtime;
-using XmlConfig;
 using UnityEngine.Rendering;
 /// <summary>
 /// Skill

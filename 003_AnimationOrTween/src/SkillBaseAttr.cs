@@ -18,13 +18,13 @@ public class SkillBaseAttr
     {
         m_skillID = skillId;
         m_skillLevel = 1;
-        m_skillTable = TableManager.GetTableData(TableManager.TABLE.SKILL, m_skillID) as SkillTable;
+        m_skillTable = TableManager.GetTableData((int)TableID.SkillTableID, m_skillID) as SkillTable;
         
         // A missing skill row, or one flagged isChangeSkill == 1, falls back to the mecha table,
         // whose row is copied into a fresh SkillTable.
         if (null == m_skillTable || m_skillTable.isChangeSkill == 1)
         {
-            var mechaSkillTable = TableManager.GetTableData(TableManager.TABLE.MECHASKILL, m_skillID) as MechaSkillTable;
+            var mechaSkillTable = TableManager.GetTableData((int)TableID.MechaSkillTableID, m_skillID) as MechaSkillTable;
             if (null != mechaSkillTable)
             {
                 Mecha2SkillTable(mechaSkillTable);
@@ -109,11 +109,11 @@ public class SkillBaseAttr
         m_skillID = heroSkillAttrPro.skillId;
         m_skillLevel = heroSkillAttrPro.skillLevel;
         m_isEnable = heroSkillAttrPro.isEnable;    
-        m_skillTable = TableManager.GetTableData(TableManager.TABLE.SKILL, m_skillID) as SkillTable;
+        m_skillTable = TableManager.GetTableData((int)TableID.SkillTableID, m_skillID) as SkillTable;
         // Unlike the id constructor, the mecha row is not null-checked here.
         if (null == m_skillTable || m_skillTable.isChangeSkill == 1)
         {
-            var tableMecha = TableManager.GetTableData(TableManager.TABLE.MECHASKILL, m_skillID) as MechaSkillTable;
+            var tableMecha = TableManager.GetTableData((int)TableID.MechaSkillTableID, m_skillID) as MechaSkillTable;
             Mecha2SkillTable(tableMecha);
         }
 
@@ -158,7 +158,7 @@ public class SkillBaseAttr
     public void SkillEnableStates()
     {
         Hero hero = Player.Instance.GetSpecificHero(m_skillTable.CharClass);
-        if (hero.CharacterAttribute.GetValue(CharacterPropertyEnum.Level) >= m_skillTable.OpenLevel )
+        if (hero.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_LEVEL) >= m_skillTable.OpenLevel )
         {
             m_isEnable = true;
         }
@@ -181,11 +181,11 @@ public class SkillBaseAttr
     {
         Hero hero = Player.Instance.GetSpecificHero(m_skillTable.CharClass);
 
-        int level = hero.CharacterAttribute.GetValue(CharacterPropertyEnum.Level);
+        int level = hero.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_LEVEL);
 
         // A skill can rise only while its level stays below the hero's level, so a level 10 hero
         // takes a skill to level 10 at most.
-        return (level > m_skillLevel) && !IsMaxLevel() && IsEnable && m_skillTable.SkillType != (int)SkillType.PASSIVE;
+        return (level > m_skillLevel) && !IsMaxLevel() && IsEnable && m_skillTable.SkillType != (int)SkillType.Passive;
     }
 
     private void CalcFighting()

@@ -70,7 +70,7 @@ public class SkillControl
                 break;
             }
         }
-        Messenger.Broadcast<WindowType, bool>((uint)MESSAGE.SHOW_NEW_WINDOW_SIGN, WindowType.SkillUpgradeWindow, hasNews);//发消息标识 有新进阶
+        Messenger.Broadcast<WindowType, bool>((uint)MessageID.MSG_UPDATE_SYSTEM_STATE, WindowType.SkillUpgradeWindow, hasNews);//发消息标识 有新进阶
     }
 
     public void OnDestroy()
@@ -80,12 +80,12 @@ public class SkillControl
 
     public void MonitorAgreement()
     {
-        Messenger.AddListener<int>((uint)MESSAGE.UPDATE_SKILL, UpdateSkills, true, 8u);//技能更新
+        Messenger.AddListener<int>((uint)MessageID.MSG_CHARACTER_UPGRADE_LEVEL, UpdateSkills, true, 8u);//技能更新
     }
 
     public void RemoveMonitorAgreement()
     {
-        Messenger.RemoveListener<int>((uint)MESSAGE.UPDATE_SKILL, UpdateSkills);
+        Messenger.RemoveListener<int>((uint)MessageID.MSG_CHARACTER_UPGRADE_LEVEL, UpdateSkills);
     }
 
     public void GetSkillListByNotify(playerSkillInfo playerSkillInfo)
@@ -103,7 +103,7 @@ public class SkillControl
                 }
 
                 heroJobSkillInfo heroJobSkillInfo = playerSkillInfo.playerSkillList[i];
-                RoleskillTable table = TableManager.GetTableData(TableManager.TABLE.ROLE_SKILL, heroJobSkillInfo.jobID) as RoleskillTable;
+                RoleskillTable table = TableManager.GetTableData((int)TableID.RoleskillTableID, heroJobSkillInfo.jobID) as RoleskillTable;
                 for (int j = 0, count1 = heroJobSkillInfo.heroSkillBaseList.Count; j < count1; j++)
                 {
                     heroSkillBaseAttr heroSkillAttr = heroJobSkillInfo.heroSkillBaseList[j];
@@ -120,7 +120,7 @@ public class SkillControl
         else
         {
             //初始化角色技能列表
-            TableDataDict dicts = TableManager.GetTable(TableManager.TABLE.ROLE_SKILL);
+            TableDataDict dicts = TableManager.GetTable((int)TableID.RoleskillTableID);
             foreach (var info in dicts.TableDatas)
             {
                 
@@ -231,7 +231,7 @@ public class SkillControl
     /// </summary>
     public void SetAllHeroSkill()
     {
-        for (int i = (int)PlayerRole.RoleCharacter.Archer; i <= (int)PlayerRole.RoleCharacter.Guardian; i++)
+        for (int i = 1; i <= Player.MAX_HERO_COUNT; i++)
         {
             List<int> skills = new List<int>();
             skills.Add(m_playerSkillInfo[i][0].SkillID);

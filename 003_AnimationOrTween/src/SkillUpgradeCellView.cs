@@ -47,12 +47,12 @@ public class SkillUpgradeCellView : MonoBehaviour
 
             if (m_skillBaseAttr.IsEnable)
             {
-                if (m_skillBaseAttr.SkillTable.SkillType == (int)SkillType.ACTIVE)
+                if (m_skillBaseAttr.SkillTable.SkillType == (int)SkillType.Postive)
                 {
                     Label_level.text = "Lv" +  m_skillBaseAttr.SkillLevel;
                     Label_level.fontSize = 22;
                 }
-                else if (m_skillBaseAttr.SkillTable.SkillType == (int)SkillType.PASSIVE)
+                else if (m_skillBaseAttr.SkillTable.SkillType == (int)SkillType.Passive)
                 {
                     Label_level.text = Localization.Get("NeedNotUpgrade");
                     Label_level.fontSize = 18;

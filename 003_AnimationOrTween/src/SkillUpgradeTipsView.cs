@@ -40,7 +40,7 @@ public class SkillUpgradeTipsView : MonoBehaviour
 				Hero hero = Player.Instance.GetSpecificHero(jobId);
 				// A locked skill shows its unlock level if the hero is unlocked, and otherwise
 				// asks the player to buy the character.
-				if(hero != null && hero.CharacterAttribute.GetValue(CharacterPropertyEnum.UnLock) > 0)
+				if(hero != null && hero.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_ATTR_ISENABLE) > 0)
                     Tips.text = m_cursba.SkillTable.OpenLevel + Localization.Get("WhenOpen");
                 else
                     Tips.text = Localization.Get("PleaseBuyCharacter");

@@ -58,7 +58,7 @@ public class SkillUpgradeWin : WindowBase
         // below throws.
         for (int i = 1; i <= 5; i++)
         {
-            RoleskillTable table = TableManager.GetTableData(TableEnum.TABLE_ROLESKILL, i) as RoleskillTable;
+            RoleskillTable table = TableManager.GetTableData((int)TableID.RoleskillTableID, i) as RoleskillTable;
             List<int> skinList = new List<int>();
             skinList.Add(table.beforeReplaceSuitID);
             skinList.Add(table.beforeReplaceWeaponID);
@@ -161,7 +161,7 @@ public class SkillUpgradeWin : WindowBase
     {
         // Requires a focused profession and skill index of 0 or more, or the indexer fails.
         SkillBaseAttr cmdata = SkillControl.Instance.GetHeroSkill(m_forcusProfession)[m_forcusSkillIndex];
-        CameraTable cameraData = TableManager.GetTableData(TableEnum.TABLE_CAMERA, cmdata.SkillTable.CameraID) as CameraTable;
+        CameraTable cameraData = TableManager.GetTableData((int)TableID.CameraTableID, cmdata.SkillTable.CameraID) as CameraTable;
         SkillCamera.gameObject.transform.localPosition = new Vector3(cameraData.xCoordinates, cameraData.yCoordinates, cameraData.zCoordinates);
         SkillCamera.gameObject.transform.localRotation = Quaternion.Euler(cameraData.xRotation, cameraData.yRotation, cameraData.zRotation);
         SkillCamera.fieldOfView = cameraData.depthOfField;
@@ -247,7 +247,7 @@ public class SkillUpgradeWin : WindowBase
         // Resets any transformed model back to the normal one before replaying.
         UpdateModel();
         SkillBaseAttr cmdata = SkillControl.Instance.GetHeroSkill(m_forcusProfession)[m_forcusSkillIndex];
-        SkillTable skillData = (SkillTable)TableManager.GetTableData(TableEnum.TABLE_SKILL, cmdata.SkillID);
+        SkillTable skillData = (SkillTable)TableManager.GetTableData((int)TableID.SkillTableID, cmdata.SkillID);
         characterModelDic[m_forcusProfession].PlaySkill(cmdata.SkillID);
         // Registered after PlaySkill, and removed again in stopSkill.
         characterModelDic[m_forcusProfession].RegistSkillFinish(FinishPlaySkill);
@@ -312,7 +312,7 @@ public class SkillUpgradeWin : WindowBase
         Label_power.text = Player.Instance.TotalFighting.ToString();
         // An ACTIVE value above 0 means the hero is owned, so the skill can be upgraded. Otherwise
         // the button offers to buy the hero.
-        if (hero.CharacterAttribute.GetValue((int)CharacterProp.ACTIVE) > 0)
+        if (hero.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_ATTR_ISENABLE) > 0)
         {
             int levelLimit = cmdata.SkillTable.OpenLevel;
             UpgradeBtn.SetActive(false);
@@ -338,7 +338,7 @@ public class SkillUpgradeWin : WindowBase
             else if (!cmdata.IsMaxLevel() && !cmdata.IsCanUpgrade())
             {
                 // Shows the next hero level, for example "level 8" for a level 7 hero.
-                TipsLabel.text = string.Format(Localization.Get("UpgradeWhen"), hero.CharacterAttribute.GetValue((int)CharacterProp.LEVEL) + 1);
+                TipsLabel.text = string.Format(Localization.Get("UpgradeWhen"), hero.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_LEVEL) + 1);
                 TipsLabel.fontSize = 24;
             }
             else
@@ -349,7 +349,7 @@ public class SkillUpgradeWin : WindowBase
                 TipsFrame.GetComponent<UISprite>().color = new Color(1, 1, 1, 0);
                 UpgradeNeedIcon.gameObject.SetActive(true);
                 // The cost row is keyed by the level being reached, not the current level.
-                SkillupTable skillUpTableData = TableManager.GetTableData(TableEnum.TABLE_SKILLUP, cmdata.SkillLevel + 1) as SkillupTable;
+                SkillupTable skillUpTableData = TableManager.GetTableData((int)TableID.SkillupTableID, cmdata.SkillLevel + 1) as SkillupTable;
                 UpgradeNeed.text = skillUpTableData.Moneys.ToString();
                 UpgradeNeed.gameObject.SetActive(true);
 				// Money type 2 uses the diamond icon and 1 uses the gold icon. Other types keep
@@ -383,7 +383,7 @@ public class SkillUpgradeWin : WindowBase
             UpgradeBtn.SetActive(true);
             TipsLabel.gameObject.SetActive(false);
             UpgradeOrBuyLabel.text = Localization.Get("Buy");
-			RoleskillTable roleSkillTableData = TableManager.GetTableData(TableEnum.TABLE_ROLESKILL, m_forcusProfession) as RoleskillTable;
+			RoleskillTable roleSkillTableData = TableManager.GetTableData((int)TableID.RoleskillTableID, m_forcusProfession) as RoleskillTable;
 			UpgradeNeed.text = roleSkillTableData.buyCurrencyNum.ToString();
 			int rolebuyType=roleSkillTableData.buyCurrencyType;
             if (rolebuyType == 2)
@@ -414,10 +414,10 @@ public class SkillUpgradeWin : WindowBase
     public void UpgradeBtnClick()
     {
         Hero hero = Player.Instance.GetSpecificHero(m_forcusProfession);
-        if (hero.CharacterAttribute.GetValue((int)CharacterProp.ACTIVE) > 0)
+        if (hero.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_ATTR_ISENABLE) > 0)
         {
             SkillBaseAttr skill = SkillControl.Instance.GetHeroSkill(m_forcusProfession)[m_forcusSkillIndex];
-            SkillupTable skillUp = TableManager.GetTableData(TableEnum.TABLE_SKILLUP, skill.SkillLevel + 1) as SkillupTable;
+            SkillupTable skillUp = TableManager.GetTableData((int)TableID.SkillupTableID, skill.SkillLevel + 1) as SkillupTable;
             SDKManager.Instance.PayWay = "skill";
             // IsCanUpgrade is checked first, so money is taken only when the upgrade is allowed.
             if (skill.IsCanUpgrade() && CommonMethodMgr.UseCoin((MoneyType)skillUp.MoneyType, skillUp.Moneys))
@@ -434,7 +434,7 @@ public class SkillUpgradeWin : WindowBase
         }
         else
         {
-            RoleskillTable roleSkillTableData = TableManager.GetTableData(TableEnum.TABLE_ROLESKILL, m_forcusProfession) as RoleskillTable;
+            RoleskillTable roleSkillTableData = TableManager.GetTableData((int)TableID.RoleskillTableID, m_forcusProfession) as RoleskillTable;
             SDKManager.Instance.PayWay = "skill";
             if (roleSkillTableData.buyCurrencyType == 3)
             {
@@ -451,7 +451,7 @@ public class SkillUpgradeWin : WindowBase
                 UpdateModel();
 
                 SDKManager.Instance.DoHeroEvent(m_forcusProfession);
-                WindowManager.OpenWindow(WindowID.WINDOW_ID_UNLOCKHERO, m_forcusProfession);
+                WindowManager.OpenWindow((int)WindowType.BuyCharacterSucessWindow, m_forcusProfession);
 
                 //开启角色
                     SDKManager.Takes.Clear();
@@ -553,7 +553,7 @@ public class SkillUpgradeWin : WindowBase
 			// The skill-lock guide step fires only when the highest level reached is exactly 5.
 			if(LevelManager.Instance.GetMaxLevel()==5)
 			{
-				NewGuideManager.Instance.Check(GuideStep.GUIDE_STEP_SKILL_LOCK, 0, 1);
+				NewGuideManager.Instance.Check((int)GuideEnum.SKILL_UPGRADE, 0, 1);
 			}
         }
     }

@@ -59,12 +59,12 @@ public class SteeringForEavsion : Steering {
         // A collider within 1 unit behind the enemy, cast at height 1, blocks further retreat, so
         // it turns and attacks.
         if (Physics.Raycast(m_point3, m_RaycastDircetion.normalized, out hit) && GameCommon.Instance.GetDistance(m_point3, hit.point) < 1.0f) {
-            m_vehicle.m_enemy.SwitchToState(MyProject.ActStateType.Idle);
+            m_vehicle.m_enemy.SwitchToState(ActStateType.Idle);
             m_vehicle.m_enemy.CatchedTrans.LookAt(Player.Instance.CurHero.CatchedTrans);
             m_vehicle.Attack();
             TimerManager.StopTimer(Attack);
         } else if (GameCommon.Instance.GetDistance(m_point1, m_point2) <= 0.2f || (m_vehicle.m_enemy.CharacterNavMeshAgent.isActiveAndEnabled && m_vehicle.m_enemy.CharacterNavMeshAgent.remainingDistance == 0.0f)) {
-            m_vehicle.m_enemy.SwitchToState(MyProject.ActStateType.Idle);
+            m_vehicle.m_enemy.SwitchToState(ActStateType.Idle);
             m_vehicle.m_enemy.CatchedTrans.LookAt(Player.Instance.CurHero.CatchedTrans);
             m_vehicle.Attack();
             TimerManager.StopTimer(Attack);

@@ -14,6 +14,6 @@ public class SteeringForIdle : Steering {
     }
     public override void Behavior() {
         m_vehicle.m_enemy.StopNavMeshAgent();
-        m_vehicle.m_enemy.SwitchToState(MyProject.ActStateType.Idle);
+        m_vehicle.m_enemy.SwitchToState(ActStateType.Idle);
     }
 }

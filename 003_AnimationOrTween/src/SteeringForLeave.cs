@@ -25,7 +25,7 @@ public class SteeringForLeave : Steering {
         // Within 0.2 units of the start point counts as home and frees the AI.
         if (GameCommon.Instance.GetDistance(m_point1, m_point2) < 0.2f) {
             m_vehicle.m_actionType = 0;
-            m_vehicle.m_enemy.SwitchToState(MyProject.ActStateType.Idle);
+            m_vehicle.m_enemy.SwitchToState(ActStateType.Idle);
         } else {
             // This runs once per call, so arrival is detected by the caller watching the nav
             // agent.

@@ -50,7 +50,7 @@ public class SteeringForNear : Steering {
         if (m_vehicle.m_enemy!=null && GameCommon.Instance.GetDistance(Player.Instance.CurHero.CatchedTrans.position, m_vehicle.m_enemy.CatchedTrans.position) <= 3f) {
             TimerManager.StopTimer(MoveEnd);
             m_vehicle.m_actionType = 0;
-            m_vehicle.m_enemy.SwitchToState(MyProject.ActStateType.Idle);
+            m_vehicle.m_enemy.SwitchToState(ActStateType.Idle);
         }
     }
 }

@@ -20,7 +20,7 @@ public class StrengthUsePanel : MonoBehaviour
         // This item ID is hard-coded in five places in this class, and all of them must change
         // together. The lookup result is used without a null check, so a missing Prop row throws
         // here.
-        PropTable configData = TableManager.GetTableData((int)DataTableName.Prop, 1041210) as PropTable;
+        PropTable configData = TableManager.GetTableData((int)TableID.PropTableID, 1041210) as PropTable;
         ItemDes.text = configData.detail;
         UIEventListener.Get(UseBtn).onClick += UseBtnClick;
         UIEventListener.Get(CloseBtn).onClick += CloseBtnClick;

@@ -60,8 +60,8 @@ public class WeiXinWin : WindowBase
         if(string.IsNullOrEmpty(cur)){
             return;
         }
-        Messenger.RemoveListener<string, bool>((uint)Msg.RELIVE_PAY, relivePayRuc);
-        Messenger.AddListener<string, bool>((uint)Msg.RELIVE_PAY, relivePayRuc, true, (uint)PRI.LOW);
+        Messenger.RemoveListener<string, bool>((uint)MessageID.MSG_PAY_RESULT_SUC, relivePayRuc);
+        Messenger.AddListener<string, bool>((uint)MessageID.MSG_PAY_RESULT_SUC, relivePayRuc, true, 8u);
         Singleton<SDKManager>.Instance.doWeiPay(cur);
     }
 
@@ -70,7 +70,7 @@ public class WeiXinWin : WindowBase
 
         if (product == "wx60" || product == "wx300" || product == "wx1000")
         {
-            Messenger.RemoveListener<string, bool>((uint)Msg.RELIVE_PAY, relivePayRuc);
+            Messenger.RemoveListener<string, bool>((uint)MessageID.MSG_PAY_RESULT_SUC, relivePayRuc);
             if (!suc)
             {
                 //支付失败logevent

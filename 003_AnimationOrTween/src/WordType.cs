@@ -10,4 +10,5 @@ public enum WordType {
     MonsterStrikeDecrease = 4, // 怪减血暴击
     Combo = 5, //　连击
     Drop = 6, // 掉落
+    Character = 99,
 }

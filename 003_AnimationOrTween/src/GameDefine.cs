@@ -1,0 +1,13 @@
+/// <summary>
+/// Game definitions.
+/// </summary>
+public static class GameDefine
+{
+    /// <summary>
+    /// Job ids; Berserker is the starting hero's job.
+    /// </summary>
+    public enum JOB
+    {
+        Berserker = 5,
+    }
+}

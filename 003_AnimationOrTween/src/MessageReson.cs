@@ -1,0 +1,7 @@
+/// <summary>
+/// Why a guide window finishes.
+/// </summary>
+public enum MessageReson
+{
+    FromManual = 1,
+}

@@ -1,0 +1,29 @@
+using UnityEngine;
+using System;
+using System.Collections.Generic;
+
+/// <summary>
+/// This is one row of the weapon refine cost sheet, keyed by the refine level reached. It gives
+/// the money type and amount, and the material item and count.
+/// </summary>
+[Serializable]
+public class WeaponrefinecostTable : TableBaseData
+{
+    public int level;
+    public int type;
+    public int num;
+    public int itemID;
+    public int itemNum;
+}
+
+public struct WeaponrefinecostTableStruct
+{
+    public static string SheetName = "武器洗练消耗表"; //数据表名称
+    public static string KeyWords = "洗练等级";//导出key标识
+    public static string DataTablePath = "/Table/装备表.xls";//数据表路径 
+}
+
+public class WeaponrefinecostTableDataFile : TableDataFile {
+
+    public List<WeaponrefinecostTable> WeaponrefinecostTableList = new List<WeaponrefinecostTable>();
+}

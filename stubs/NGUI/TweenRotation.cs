@@ -1,0 +1,11 @@
+// Stand-in for NGUI's TweenRotation: tweens transform.localRotation between two sets of Euler angles.
+using UnityEngine;
+
+public class TweenRotation : UITweener
+{
+	public Vector3 from;
+	public Vector3 to;
+
+	protected override void OnUpdate(float f, bool isFinished) =>
+		transform.localRotation = Quaternion.Slerp(Quaternion.Euler(from), Quaternion.Euler(to), f);
+}

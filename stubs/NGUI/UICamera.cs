@@ -1,0 +1,68 @@
+// Stand-in for NGUI's UICamera: the event source. Tap(go) does a whole touch on an object as UICamera would after
+// a raycast hit it: OnPress(true), OnPress(false), then OnClick, sent as messages to the object.
+using UnityEngine;
+
+public class UICamera : MonoBehaviour
+{
+	public class MouseOrTouch
+	{
+		public Vector2 pos;
+		public GameObject current;
+		public GameObject pressed;
+	}
+
+	public static UICamera current;
+	public static MouseOrTouch currentTouch;
+	public static Vector2 lastTouchPosition = Vector2.zero;
+	public static GameObject hoveredObject;
+	static Camera cam;
+
+	/// <summary>The camera of the UICamera that handles touches (the first enabled one).</summary>
+	public static Camera currentCamera
+	{
+		get
+		{
+			if (cam == null)
+			{
+				UICamera uc = FindObjectOfType<UICamera>();
+				cam = uc != null ? uc.GetComponent<Camera>() : null;
+			}
+			return cam;
+		}
+		set { cam = value; }
+	}
+
+	public static void Notify(GameObject go, string funcName, object obj)
+	{
+		if (go != null && go.activeInHierarchy) go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
+	}
+
+	/// <summary>A touch on go; false (nothing sent) when go is inactive or its collider or button is disabled,
+	/// as a touch would then miss it.</summary>
+	public static bool Tap(GameObject go)
+	{
+		if (go == null || !go.activeInHierarchy) return false;
+		Collider col = go.GetComponent<Collider>();
+		if (col != null && !col.enabled) return false;
+		UIButton btn = go.GetComponent<UIButton>();
+		if (btn != null && !btn.buttonEnabled) return false;
+
+		current = FindObjectOfType<UICamera>();
+		Camera c = currentCamera;
+		lastTouchPosition = c != null ? (Vector2)c.WorldToScreenPoint(go.transform.position) : Vector2.zero;
+		currentTouch = new MouseOrTouch { pos = lastTouchPosition, current = go, pressed = go };
+		hoveredObject = go;
+		try
+		{
+			Notify(go, "OnPress", true);
+			Notify(go, "OnPress", false);
+			Notify(go, "OnClick", null);
+		}
+		finally
+		{
+			currentTouch = null;
+			current = null;
+		}
+		return true;
+	}
+}

@@ -1,0 +1,11 @@
+// Stand-in for Unity's ScriptableObject: a data asset (Resources.Load reads them from JSON).
+using System;
+
+namespace UnityEngine
+{
+	public class ScriptableObject : Object
+	{
+		public static ScriptableObject CreateInstance(Type type) => (ScriptableObject)Activator.CreateInstance(type, true);
+		public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
+	}
+}
