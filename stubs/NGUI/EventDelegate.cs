@@ -28,7 +28,7 @@ public class EventDelegate
 		if (callback != null) { callback(); return; }
 		if (target == null || string.IsNullOrEmpty(methodName)) return;
 		MethodInfo m = target.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
-		if (m != null) m.Invoke(target, null);
+		if (m != null) ((Callback)Delegate.CreateDelegate(typeof(Callback), target, m))();
 		else Debug.LogError("EventDelegate: no method " + methodName + " on " + target.GetType().Name);
 	}
 

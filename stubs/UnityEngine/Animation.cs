@@ -39,7 +39,6 @@ namespace UnityEngine
 			st.time = 0f;
 			return true;
 		}
-		public bool Play(string name, PlayMode mode) => Play(name);
 		public void CrossFade(string name) => Play(name);
 		public void CrossFade(string name, float fadeLength) => Play(name);
 		public void Stop()
@@ -76,7 +75,6 @@ namespace UnityEngine
 		public float speed { get; set; } = 1f;
 		public float time { get; set; }
 		public bool enabled { get; set; }
-		public float weight { get; set; } = 1f;
 		public WrapMode wrapMode { get; set; }
 		public float normalizedTime
 		{
@@ -92,6 +90,5 @@ namespace UnityEngine
 	}
 
 	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
-	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
 	public enum AnimationCullingType { AlwaysAnimate, BasedOnRenderers, BasedOnClipBounds, BasedOnUserBounds }
 }

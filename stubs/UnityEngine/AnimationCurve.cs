@@ -5,8 +5,6 @@ namespace UnityEngine
 	{
 		public Keyframe[] keys = new Keyframe[0];
 
-		public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
-
 		public int length => keys.Length;
 
 		public float Evaluate(float t)
@@ -30,7 +28,5 @@ namespace UnityEngine
 		public float value { get; set; }
 		public float inTangent { get; set; }
 		public float outTangent { get; set; }
-
-		public Keyframe(float time, float value) : this() { this.time = time; this.value = value; }
 	}
 }

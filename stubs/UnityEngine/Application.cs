@@ -10,7 +10,6 @@ namespace UnityEngine
 		public static int targetFrameRate { get; set; } = 30;
 		public static bool isPlaying => true;
 		public static string loadedLevelName { get; private set; } = "";
-		public static bool isLoadingLevel => pending != null;
 
 		static string pending;
 		static AsyncOperation pendingOp;
@@ -56,7 +55,6 @@ namespace UnityEngine
 			List<GameObject> roots = Engine.LiveObjects().FindAll(g => (object)g.transform.parentTf == null);
 			foreach (GameObject g in roots)
 				if (!g.keepOnLoad && !g.isDestroyed) Engine.DestroyNow(g);
-			Time.LevelLoaded();
 			if (op != null) op.isDone = true;
 			foreach (GameObject g in roots)
 				if (!g.isDestroyed) g.BroadcastMessage("OnLevelWasLoaded", 0, SendMessageOptions.DontRequireReceiver);

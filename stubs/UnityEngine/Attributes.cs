@@ -29,16 +29,4 @@ namespace UnityEngine
 	{
 		public RangeAttribute(float min, float max) { }
 	}
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class TooltipAttribute : Attribute
-	{
-		public TooltipAttribute(string tooltip) { }
-	}
-
-	[AttributeUsage(AttributeTargets.Method)]
-	public sealed class ContextMenu : Attribute
-	{
-		public ContextMenu(string name) { }
-	}
 }

@@ -6,7 +6,6 @@ namespace UnityEngine
 		public AudioClip clip;
 		public bool loop;
 		public bool playOnAwake = true;
-		public bool mute;
 		public float volume = 1f;
 		public float pitch = 1f;
 		public bool isPlaying { get; private set; }

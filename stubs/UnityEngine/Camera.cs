@@ -9,7 +9,6 @@ namespace UnityEngine
 		public bool orthographic;
 		public float orthographicSize = 5f;
 		public float depth;
-		public int cullingMask = -1;
 		public RenderTexture targetTexture;
 
 		// The first enabled camera tagged MainCamera.

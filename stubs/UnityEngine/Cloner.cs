@@ -8,13 +8,13 @@ namespace UnityEngine
 {
 	static class Cloner
 	{
-		internal static Object Instantiate(Object original)
+		internal static Object Instantiate(Object original, Vector3? position, Quaternion? rotation)
 		{
-			if (original is GameObject g) return CloneLive(g, new Dictionary<object, object>());
+			if (original is GameObject g) return CloneLive(g, new Dictionary<object, object>(), position, rotation);
 			if (original is Component c)
 			{
 				Dictionary<object, object> map = new Dictionary<object, object>();
-				CloneLive(c.gameObject, map);
+				CloneLive(c.gameObject, map, position, rotation);
 				return (Object)map[c];
 			}
 			Object copy = original.Copy();
@@ -22,7 +22,7 @@ namespace UnityEngine
 			return copy;
 		}
 
-		static GameObject CloneLive(GameObject src, Dictionary<object, object> map)
+		static GameObject CloneLive(GameObject src, Dictionary<object, object> map, Vector3? position, Quaternion? rotation)
 		{
 			GameObject root;
 			bool was = Engine.MakingTemplate;
@@ -35,8 +35,8 @@ namespace UnityEngine
 			}
 			finally { Engine.MakingTemplate = was; }
 			root.name = src.name + "(Clone)";
-			root.transform.position = src.transform.position;
-			root.transform.rotation = src.transform.rotation;
+			root.transform.position = position ?? src.transform.position;
+			root.transform.rotation = rotation ?? src.transform.rotation;
 			foreach (object o in map.Values)
 				if (o is GameObject g) Engine.Register(g);
 			Engine.Refresh(root);

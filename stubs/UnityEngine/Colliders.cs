@@ -11,7 +11,6 @@ namespace UnityEngine
 			get { return on; }
 			set { on = value; }
 		}
-		public Rigidbody attachedRigidbody => GetComponent<Rigidbody>();
 
 		public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
 
@@ -69,26 +68,15 @@ namespace UnityEngine
 		public Vector3 center;
 		public float radius = 0.5f;
 		public float height = 2f;
-		public float slopeLimit = 45f;
-		public float stepOffset = 0.3f;
-		public Vector3 velocity { get; private set; }
-		public bool isGrounded => true;
 
 		public override Bounds bounds => BoxBounds(center, new Vector3(radius, Mathf.Max(height * 0.5f, radius), radius));
 
 		// Nothing blocks: the motion is applied as given.
-		public CollisionFlags Move(Vector3 motion)
-		{
-			transform.position += motion;
-			velocity = Time.deltaTime > 0f ? motion / Time.deltaTime : Vector3.zero;
-			return CollisionFlags.None;
-		}
+		public void Move(Vector3 motion) => transform.position += motion;
 		public bool SimpleMove(Vector3 speed)
 		{
 			Move(new Vector3(speed.x, 0f, speed.z) * Time.deltaTime);
 			return true;
 		}
 	}
-
-	public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
 }

@@ -13,10 +13,15 @@ namespace UnityEngine
 		// Exceptions thrown by game code during messages (logged and swallowed, as Unity does).
 		public static readonly List<Exception> Exceptions = new List<Exception>();
 
-		// Forgets every object and timer, then points the stand-in at the assets and the save folder.
+		// Forgets every object (they then compare equal to null) and timer, then points the stand-in at the assets and the save folder.
 		public static void Init(string assetsRoot, string dataDir)
 		{
 			AssetsRoot = assetsRoot;
+			foreach (GameObject g in liveObjects)
+			{
+				g.isDestroyed = true;
+				foreach (Component c in g.components) c.isDestroyed = true;
+			}
 			liveObjects.Clear();
 			destroyQueue.Clear();
 			coroutines.Clear();
@@ -79,7 +84,7 @@ namespace UnityEngine
 			ForEachBehaviour(b => b.awoken && !b.started && b.isActiveAndEnabled, b =>
 			{
 				b.started = true;
-				Messenger.Call(b, "Start", null, false, true);
+				if (Messenger.Call(b, "Start", null, false) is System.Collections.IEnumerator e) StartCoroutine(b, e, "Start");
 			});
 
 		static void ForEachBehaviour(Func<MonoBehaviour, bool> when, Action<MonoBehaviour> act)

@@ -90,9 +90,6 @@ namespace UnityEngine
 		internal static void CancelInvoke(MonoBehaviour owner, string method) =>
 			invokes.RemoveAll(i => i.owner == (object)owner && (method == null || i.method == method));
 
-		internal static bool IsInvoking(MonoBehaviour owner, string method) =>
-			invokes.Exists(i => i.owner == (object)owner && (method == null || i.method == method));
-
 		static void RunInvokes()
 		{
 			foreach (Invocation i in invokes.ToArray())

@@ -81,7 +81,7 @@ namespace UnityEngine
 				Kill(c);
 				c.gameObject.components.Remove(c);
 			}
-			else obj.isDestroyed = true;
+			else if (!(obj is Transform)) obj.isDestroyed = true;
 		}
 
 		static void Kill(Component c)

@@ -28,7 +28,6 @@ namespace UnityEngine
 		public GameObject gameObject => this;
 		public string tag { get; set; } = "Untagged";
 		public int layer { get; set; }
-		public bool isStatic { get; set; }
 
 		public bool activeSelf => selfActive;
 		public bool activeInHierarchy
@@ -40,11 +39,6 @@ namespace UnityEngine
 				return true;
 			}
 		}
-		public bool active
-		{
-			get { return activeInHierarchy; }
-			set { SetActive(value); }
-		}
 
 		public void SetActive(bool value)
 		{
@@ -53,8 +47,6 @@ namespace UnityEngine
 			Engine.Refresh(this);
 		}
 		internal void SetActiveQuiet(bool value) => selfActive = value;
-
-		public bool CompareTag(string t) => tag == t;
 
 		public Component AddComponent(Type type)
 		{
@@ -73,40 +65,26 @@ namespace UnityEngine
 			return null;
 		}
 		public T GetComponent<T>() => GetComponent(typeof(T)) is T t ? t : default(T);
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in components)
-				if (c.GetType().Name == type && !c.isDestroyed) return c;
-			return null;
-		}
 		public Component[] GetComponents(Type type) => components.FindAll(c => type.IsInstanceOfType(c) && !c.isDestroyed).ToArray();
 		public T[] GetComponents<T>() => Array.ConvertAll(GetComponents(typeof(T)), c => (T)(object)c);
 
-		public Component GetComponentInChildren(Type type) => tf.GetComponentInChildren(type);
 		public T GetComponentInChildren<T>() => tf.GetComponentInChildren<T>();
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => tf.GetComponentsInChildren<T>(includeInactive);
-		public T GetComponentInParent<T>() => tf.GetComponentInParent<T>();
 
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) =>
 			Messenger.Send(this, methodName, value, false);
-		public void SendMessage(string methodName, SendMessageOptions options) => Messenger.Send(this, methodName, null, false);
-		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			for (Transform t = tf; (object)t != null; t = t.parentTf) Messenger.Send(t.gameObject, methodName, value, false);
-		}
 		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) =>
 			Messenger.Send(this, methodName, value, true);
-		public void BroadcastMessage(string methodName, SendMessageOptions options) => Messenger.Send(this, methodName, null, true);
 
 		// Finds an active object by name, or by path "a/b" from a root.
 		public static GameObject Find(string name)
 		{
-			bool path = name.Contains("/");
 			string first = name.TrimStart('/');
+			bool path = first.Contains("/");
 			foreach (GameObject g in Engine.LiveObjects())
 			{
 				if (!g.activeInHierarchy) continue;
-				if (!path && g.name == name) return g;
+				if (!path && g.name == first && (name == first || (object)g.tf.parentTf == null)) return g;
 				if (path && (object)g.tf.parentTf == null)
 				{
 					int i = first.IndexOf('/');
@@ -117,12 +95,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public static GameObject FindWithTag(string tag)
-		{
-			GameObject[] all = FindGameObjectsWithTag(tag);
-			return all.Length > 0 ? all[0] : null;
-		}
-		public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 		{
 			List<GameObject> found = new List<GameObject>();

@@ -8,10 +8,8 @@ namespace UnityEngine
 		static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>();
 
 		public static bool compensateSensors { get; set; }
-		public static int touchCount => 0;
 
 		public static bool GetKeyDown(KeyCode key) => pressed.Contains(key);
-		public static bool GetKey(KeyCode key) => pressed.Contains(key);
 		public static string[] GetJoystickNames() => new string[0];
 
 		// Pressed between frames: down during the next frame only.

@@ -25,12 +25,14 @@ namespace UnityEngine
 
 		internal static bool Has(Component target, string name) => Find(target.GetType(), name).Length > 0;
 
-		// Calls target.name(value) or target.name(); an IEnumerator result starts as a coroutine when startCoroutine.
-		internal static object Call(Component target, string name, object value, bool hasValue, bool startCoroutine = false)
+		// Calls target.name(value) or target.name(); a message (SendMessage) may also reach name(T) with T's default.
+		// An IEnumerator result starts as a coroutine when isMessage.
+		internal static object Call(Component target, string name, object value, bool hasValue, bool isMessage = false)
 		{
 			MethodInfo[] ms = Find(target.GetType(), name);
-			if (ms.Length == 0) return null;
-			MethodInfo m = Array.Find(ms, x => x.GetParameters().Length == (hasValue ? 1 : 0)) ?? ms[0];
+			MethodInfo m = Array.Find(ms, x => x.GetParameters().Length == (hasValue ? 1 : 0));
+			if (m == null && (hasValue || isMessage) && ms.Length > 0) m = ms[0];
+			if (m == null) return null;
 			ParameterInfo[] ps = m.GetParameters();
 			object[] args = ps.Length == 0 ? null : new[] { value ?? (ps[0].ParameterType.IsValueType ? Activator.CreateInstance(ps[0].ParameterType) : null) };
 			object result = null;
@@ -46,7 +48,7 @@ namespace UnityEngine
 			{
 				Debug.LogException(e);
 			}
-			if (startCoroutine && result is IEnumerator en && target is MonoBehaviour mb) Engine.StartCoroutine(mb, en, name);
+			if (isMessage && result is IEnumerator en && target is MonoBehaviour mb) Engine.StartCoroutine(mb, en, name);
 			return result;
 		}
 

@@ -16,11 +16,6 @@ namespace UnityEngine
 
 		public bool hasPath { get; private set; }
 		public float remainingDistance => hasPath ? Vector3.Distance(transform.position, target) : 0f;
-		public Vector3 destination
-		{
-			get { return hasPath ? target : transform.position; }
-			set { SetDestination(value); }
-		}
 
 		public bool SetDestination(Vector3 point)
 		{

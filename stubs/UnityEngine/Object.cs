@@ -19,8 +19,6 @@ namespace UnityEngine
 
 		public HideFlags hideFlags { get; set; }
 
-		public int GetInstanceID() => id;
-
 		// A field-by-field copy with its own identity (Instantiate of an asset).
 		internal Object Copy()
 		{
@@ -43,15 +41,9 @@ namespace UnityEngine
 		public override int GetHashCode() => id;
 		public override string ToString() => $"{name} ({GetType().Name})";
 
-		public static Object Instantiate(Object original) => Cloner.Instantiate(original);
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			Object o = Cloner.Instantiate(original);
-			Transform t = o is GameObject g ? g.transform : (o as Component)?.transform;
-			if ((object)t != null) { t.position = position; t.rotation = rotation; }
-			return o;
-		}
-		public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Instantiate(original);
+		public static Object Instantiate(Object original) => Cloner.Instantiate(original, null, null);
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Cloner.Instantiate(original, position, rotation);
+		public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Instantiate(original, null, null);
 
 		public static void Destroy(Object obj) => Destroy(obj, 0f);
 		public static void Destroy(Object obj, float t)
@@ -68,24 +60,19 @@ namespace UnityEngine
 			if (!IsNull(g)) g.transform.root.gameObject.keepOnLoad = true;
 		}
 
-		public static Object FindObjectOfType(Type type)
-		{
-			Object[] all = FindObjectsOfType(type);
-			return all.Length > 0 ? all[0] : null;
-		}
+		// Active (and enabled) components of the type in the scene.
+		public static T[] FindObjectsOfType<T>() where T : Object => Array.ConvertAll(FindAll(typeof(T)).ToArray(), o => (T)(Object)o);
+		public static Object FindObjectOfType(Type type) => FindAll(type).Find(o => true);
 		public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
-		public static Object[] FindObjectsOfType(Type type)
+
+		static List<Component> FindAll(Type type)
 		{
-			List<Object> found = new List<Object>();
+			List<Component> found = new List<Component>();
 			foreach (GameObject g in Engine.LiveObjects())
-			{
-				if (!g.activeInHierarchy) continue;
-				if (type.IsInstanceOfType(g)) found.Add(g);
-				foreach (Component c in g.components)
-					if (type.IsInstanceOfType(c) && (!(c is Behaviour b) || b.enabled)) found.Add(c);
-			}
-			return found.ToArray();
+				if (g.activeInHierarchy)
+					foreach (Component c in g.components)
+						if (type.IsInstanceOfType(c) && !c.isDestroyed && (!(c is Behaviour b) || b.enabled)) found.Add(c);
+			return found;
 		}
-		public static T[] FindObjectsOfType<T>() where T : Object => Array.ConvertAll(FindObjectsOfType(typeof(T)), o => (T)o);
 	}
 }

@@ -18,8 +18,6 @@ namespace UnityEngine
 			Raycast(origin, direction, out hitInfo, maxDistance, -1);
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) =>
 			Raycast(origin, direction, out hitInfo, float.PositiveInfinity, -1);
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) =>
-			Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, -1);
 
 		internal static void Step()
 		{
@@ -57,19 +55,8 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Vector3 point { get; set; }
-		public Vector3 normal { get; set; }
-		public float distance { get; set; }
 		public Collider collider { get; set; }
 		public Transform transform => collider?.transform;
-	}
-
-	public struct Ray
-	{
-		public Vector3 origin { get; set; }
-		public Vector3 direction { get; set; }
-
-		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-		public Vector3 GetPoint(float distance) => origin + direction * distance;
 	}
 
 	public struct LayerMask
@@ -86,7 +73,6 @@ namespace UnityEngine
 			names.Add(layerName);
 			return names.Count - 1;
 		}
-		public static string LayerToName(int layer) => layer >= 0 && layer < names.Count ? names[layer] : "";
 		public static implicit operator int(LayerMask m) => m.value;
 		public static implicit operator LayerMask(int v) => new LayerMask { value = v };
 	}

@@ -47,8 +47,6 @@ namespace UnityEngine
 		public static string GetString(string key) => GetString(key, "");
 		public static string GetString(string key, string defaultValue) => store.strings.TryGetValue(key, out string v) ? v : defaultValue;
 		public static void SetString(string key, string value) { Remove(key); store.strings[key] = value; }
-		public static bool HasKey(string key) => store.ints.ContainsKey(key) || store.floats.ContainsKey(key) || store.strings.ContainsKey(key);
-		public static void DeleteKey(string key) => Remove(key);
 		public static void DeleteAll() => store = new Store();
 	}
 }

@@ -35,6 +35,7 @@ namespace UnityEngine
 			string name = path.Substring(path.LastIndexOf('/') + 1);
 			if (type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
 			{
+				bool was = Engine.MakingTemplate;
 				Engine.MakingTemplate = true;
 				try
 				{
@@ -42,7 +43,7 @@ namespace UnityEngine
 					if (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && type != typeof(Transform)) return g.AddComponent(type);
 					return typeof(Component).IsAssignableFrom(type) ? (Object)g.GetComponent(type) : g;
 				}
-				finally { Engine.MakingTemplate = false; }
+				finally { Engine.MakingTemplate = was; }
 			}
 			if (type.IsAbstract) return null;
 			Object o = (Object)SerializedFields.NewInstance(type);
@@ -51,7 +52,6 @@ namespace UnityEngine
 			return o;
 		}
 
-		public static void UnloadUnusedAssets() { }
 		public static void UnloadAsset(Object asset) { }
 	}
 }

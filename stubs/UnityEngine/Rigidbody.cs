@@ -4,18 +4,9 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public bool isKinematic;
-		public bool useGravity = true;
-		public Vector3 velocity { get; set; }
 		public RigidbodyConstraints constraints;
 	}
 
 	[System.Flags]
 	public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64 }
-
-	public class Collision
-	{
-		public Collider collider { get; internal set; }
-		public GameObject gameObject => collider?.gameObject;
-		public Transform transform => collider?.transform;
-	}
 }

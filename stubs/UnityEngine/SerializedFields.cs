@@ -23,7 +23,7 @@ namespace UnityEngine
 				&& t != typeof(Behaviour) && t != typeof(MonoBehaviour) && t != typeof(ScriptableObject); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(Flags))
 				{
-					if (f.IsNotSerialized || f.IsLiteral) continue;
+					if (f.IsDefined(typeof(NonSerializedAttribute)) || f.IsLiteral) continue;
 					if (IsEngineType(t) || (!f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField))) && CanSerialize(f.FieldType)))
 						list.Add(f);
 				}

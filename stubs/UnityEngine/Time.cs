@@ -8,15 +8,12 @@ namespace UnityEngine
 		public static float time { get; private set; }
 		public static float unscaledTime { get; private set; }
 		public static float realtimeSinceStartup => unscaledTime;
-		public static float timeSinceLevelLoad => time - levelLoadTime;
 		public static int frameCount { get; private set; }
 		public static float timeScale { get; set; } = 1f;
-		public static float fixedDeltaTime { get; set; } = 0.02f;
-		static float levelLoadTime;
 
 		internal static void Reset()
 		{
-			deltaTime = unscaledDeltaTime = time = unscaledTime = levelLoadTime = 0f;
+			deltaTime = unscaledDeltaTime = time = unscaledTime = 0f;
 			frameCount = 0;
 			timeScale = 1f;
 		}
@@ -29,7 +26,5 @@ namespace UnityEngine
 			unscaledTime += unscaledDeltaTime;
 			time += deltaTime;
 		}
-
-		internal static void LevelLoaded() => levelLoadTime = time;
 	}
 }

@@ -56,17 +56,6 @@ namespace UnityEngine
 				if ((object)t == p) return true;
 			return false;
 		}
-		public int GetSiblingIndex() => (object)parentTf == null ? 0 : parentTf.children.IndexOf(this);
-		public void SetAsLastSibling()
-		{
-			if ((object)parentTf == null) return;
-			parentTf.children.Remove(this);
-			parentTf.children.Add(this);
-		}
-		public void DetachChildren()
-		{
-			foreach (Transform c in new List<Transform>(children)) c.parent = null;
-		}
 
 		// Finds a descendant by path "a/b/c" (each step one child, by name).
 		public Transform Find(string path)
@@ -152,17 +141,7 @@ namespace UnityEngine
 		}
 		public void LookAt(Transform target) => LookAt(target.position);
 
-		public void Translate(Vector3 v) => Translate(v, Space.Self);
-		public void Translate(Vector3 v, Space space) => position += space == Space.Self ? TransformDirection(v) : v;
-		public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
-		public void Rotate(Vector3 euler) => Rotate(euler, Space.Self);
-		public void Rotate(Vector3 euler, Space space)
-		{
-			Quaternion q = Quaternion.Euler(euler);
-			if (space == Space.Self) localRot = localRot * q;
-			else rotation = q * rotation;
-		}
-		public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
+		public void Translate(float x, float y, float z) => position += TransformDirection(new Vector3(x, y, z));
 		public void RotateAround(Vector3 point, Vector3 axis, float angle)
 		{
 			Quaternion q = Quaternion.AngleAxis(angle, axis);
@@ -171,36 +150,36 @@ namespace UnityEngine
 		}
 		public void Rotate(Vector3 axis, float angle) => localRot = localRot * Quaternion.AngleAxis(angle, axis);
 
-		public new Component GetComponentInChildren(Type type)
+		Component FindInChildren(Type type)
 		{
 			if (!gameObject.activeInHierarchy) return null;
 			Component c = gameObject.GetComponent(type);
 			if ((object)c != null) return c;
 			foreach (Transform ch in children)
 			{
-				c = ch.GetComponentInChildren(type);
+				c = ch.FindInChildren(type);
 				if ((object)c != null) return c;
 			}
 			return null;
 		}
-		public new T GetComponentInChildren<T>() => GetComponentInChildren(typeof(T)) is T t ? t : default(T);
+		public new T GetComponentInChildren<T>() => FindInChildren(typeof(T)) is T t ? t : default(T);
 		public new T[] GetComponentsInChildren<T>(bool includeInactive = false)
 		{
 			List<T> found = new List<T>();
 			Collect(found, includeInactive);
 			return found.ToArray();
 		}
+		public new T GetComponentInParent<T>()
+		{
+			for (Transform t = this; (object)t != null; t = t.parentTf)
+				if (t.gameObject.activeInHierarchy && t.gameObject.GetComponent(typeof(T)) is T c) return c;
+			return default(T);
+		}
 		void Collect<T>(List<T> found, bool includeInactive)
 		{
 			if (!includeInactive && !gameObject.activeInHierarchy) return;
 			found.AddRange(gameObject.GetComponents<T>());
 			foreach (Transform ch in children) ch.Collect(found, includeInactive);
-		}
-		public new T GetComponentInParent<T>()
-		{
-			for (Transform t = this; (object)t != null; t = t.parentTf)
-				if (t.gameObject.GetComponent(typeof(T)) is T c) return c;
-			return default(T);
 		}
 	}
 }

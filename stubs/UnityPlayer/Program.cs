@@ -48,13 +48,50 @@ static class Program
 					else Console.WriteLine("unknown key: " + arg);
 					break;
 				case "tap":
-					// Placeholder: "ngui" fills in the touch (OnPress/OnClick on the object at PATH).
-					Console.WriteLine("tap: not yet");
+				{
+					// A touch on the active object at PATH (names from a root object down), as NGUI's UICamera does it.
+					string[] names = arg.Split('/');
+					GameObject Walk(Transform t, int i)
+					{
+						if (t.name != names[i] || !t.gameObject.activeInHierarchy) return null;
+						if (i == names.Length - 1) return t.gameObject;
+						foreach (Transform c in t)
+						{
+							GameObject g = Walk(c, i + 1);
+							if (g != null) return g;
+						}
+						return null;
+					}
+					GameObject hit = null;
+					foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+						if (hit == null && t.parent == null) hit = Walk(t, 0);
+					if (hit == null) Console.WriteLine("tap: no active object at " + arg);
+					else if (!UICamera.Tap(hit)) Console.WriteLine("tap: " + arg + " does not take touches");
 					break;
+				}
 				case "screen":
-					// Placeholder: "ngui" fills in the text screen (active objects under the UI root).
-					Console.WriteLine("screen: not yet");
-					break;
+				{
+					// Each active object under the UI roots, 2 spaces a level, with what its widgets show.
+					void Print(Transform t, int depth)
+					{
+						string text = new string(' ', depth * 2) + t.name;
+						UILabel label = t.GetComponent<UILabel>();
+						if (label != null) text += " \"" + (label.text ?? "").Replace("\n", "\\n") + "\"";
+						UISprite sprite = t.GetComponent<UISprite>();
+						if (sprite != null) text += " [" + sprite.spriteName + "]";
+						UIToggle toggle = t.GetComponent<UIToggle>();
+						if (toggle != null) text += toggle.value ? " (on)" : " (off)";
+						UISlider slider = t.GetComponent<UISlider>();
+						if (slider != null) text += " (" + slider.value.ToString("0.##", CultureInfo.InvariantCulture) + ")";
+						Console.WriteLine(text);
+						foreach (Transform c in t)
+							if (c.gameObject.activeSelf) Print(c, depth + 1);
+					}
+					foreach (UIRoot r in UIRoot.list.ToArray())
+						if (r != null && r.gameObject.activeInHierarchy) Print(r.transform, 0);
+					if (UIRoot.list.Count == 0) Console.WriteLine("screen: no UI root");
+					continue;
+				}
 				case "quit":
 					Application.Quit();
 					break;

@@ -1,0 +1,29 @@
+using System;
+using System.Linq;
+using Xunit;
+
+public class TableTests
+{
+    public TableTests()
+    {
+        GameHarness.Start();
+        GameHarness.LoadTables();
+    }
+
+    [Fact]
+    public void AnItemTipReadsItsPropRow()
+    {
+        Assert.Equal("[4AA406]体力棒棒糖x2[-]", CommonMethodMgr.GetItemTipsFromID(1041210, 2));
+        Assert.Equal("", CommonMethodMgr.GetItemTipsFromID(999, 2));
+    }
+
+    [Fact]
+    public void EveryTableHoldsItsRowsKeyedByFirstField()
+    {
+        foreach (TableID id in Enum.GetValues(typeof(TableID)))
+        {
+            var file = (TableDataFile)ResourceMgr.LoadAsset((int)id, typeof(TableDataFile), false);
+            Assert.True(file.IDs.SequenceEqual(TableManager.GetTable((int)id).TableDatas.Keys), id.ToString());
+        }
+    }
+}
