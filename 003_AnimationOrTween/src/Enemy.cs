@@ -96,6 +96,7 @@ public class Enemy : CharacterBase
         m_skillMgr.SetSkillListByNotify(m_skillIDs);
         m_skillIDs.RemoveAll(id => !m_skillList.ContainsKey(id));
         CurrentSkill = m_skillList[m_skillIDs[0]];
+        CurrentSkillID = CurrentSkill.SkillID;
 
         aiColomotion = CatchedGo.GetComponent<AIColomotion>();
         if (aiColomotion == null)
@@ -140,15 +141,26 @@ public class Enemy : CharacterBase
 
     /// <summary>
     /// Picks the next skill at random while not attacking, so the AI measures the distance of the
-    /// skill it will use.
+    /// skill it will use. CurrentSkillID follows it: damage reads the attacker's skill level by it.
     /// </summary>
     public int ComputeAttackID()
     {
         if (CurrentStateType != ActStateType.Attack)
         {
             CurrentSkill = m_skillList[m_skillIDs[Random.Range(0, m_skillIDs.Count)]];
+            CurrentSkillID = CurrentSkill.SkillID;
         }
-        return CurrentSkill.SkillID;
+        return CurrentSkillID;
+    }
+
+    /// <summary>
+    /// Idle enemies stand as obstacles; running needs the agent back.
+    /// </summary>
+    public override bool RunToPosition(Vector3 target)
+    {
+        OpenNavMeshAgent();
+
+        return base.RunToPosition(target);
     }
 
     protected override bool CanSwitchState(ActStateType newState)

@@ -248,6 +248,7 @@ public class GiftBagWin : WindowBase
         List<ItemCell> itemList = new List<ItemCell>();
         for (int i = 0; i < dropitems.Count; ++i)
         {
+            ItemDataManager.Instance.AddAllItemByID(dropitems[i].ID, dropitems[i].Num);
             ItemCell item = new ItemCell(dropitems[i].ID, dropitems[i].Num);
             itemList.Add(item);
         }

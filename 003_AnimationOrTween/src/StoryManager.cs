@@ -58,6 +58,16 @@ public class StoryManager : Singleton<StoryManager>
         this.mBossStory = null;
         this.mAfterStory = null;
         this.mTriggerStory.Clear();
+        this.mBeforeStory = this.LoadStory(this.mLevelTable.levelEnterStoryID);
+        this.mAfterStory = this.LoadStory(this.mLevelTable.levelOverStoryID);
+        for (int i = 0; i < this.mSceneData.Triggers.Count; i++)
+        {
+            StoryData sd = this.LoadStory(this.mSceneData.Triggers[i].StoryID);
+            if (sd != null)
+            {
+                this.mTriggerStory[sd.StoryID] = sd;
+            }
+        }
         this.GetAllStoryRole();
         if (this.mBeforeStory != null && this.CanStory())
         {
@@ -75,6 +85,11 @@ public class StoryManager : Singleton<StoryManager>
                 this.Play(this.mBeforeStory, null);
             }
         }
+    }
+
+    private StoryData LoadStory(int id)
+    {
+        return id > 0 ? Resources.Load<StoryData>("StoryAsset/" + id) : null;
     }
 
     private GameObject InitAnimGameObject(int id)

@@ -105,7 +105,7 @@ public class StrengthManager : Singleton<StrengthManager>
         ItemDataManager.Instance.UpdatePlayerMoney(MoneyType.Power, 1);
         if (num < maxStamina)
         {
-            this.StartUpdateStrength();
+            this.StartUpdateStrength(0);
         }
     }
 

@@ -52,6 +52,7 @@ namespace UnityEngine
 		}
 	}
 
+	[RequireComponent(typeof(Camera))]
 	public class GUILayer : Behaviour
 	{
 	}

@@ -50,6 +50,8 @@ namespace UnityEngine
 			Time.Advance();
 			RunPosted();
 			RunStarts();
+			// Objects made by a Start this frame get their Start before a requested level load.
+			RunStarts();
 			if (Application.LoadPending()) RunStarts();
 			Physics.Step();
 			ForEachBehaviour(b => b.started && b.isActiveAndEnabled, b => Messenger.Call(b, "Update", null, false));

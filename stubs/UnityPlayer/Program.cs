@@ -47,9 +47,18 @@ static class Program
 					if (Enum.TryParse(arg, true, out KeyCode key)) Engine.PressKey(key);
 					else Console.WriteLine("unknown key: " + arg);
 					break;
+				case "type":
 				case "tap":
 				{
-					// A touch on the active object at PATH (names from a root object down), as NGUI's UICamera does it.
+					// A touch on the active object at PATH (names from a root object down), as NGUI's UICamera does it;
+					// type PATH TEXT: the keyboard's text put into the UIInput at PATH.
+					string typed = null;
+					if (parts[0] == "type")
+					{
+						int sp = arg.IndexOf(' ');
+						typed = sp < 0 ? "" : arg.Substring(sp + 1);
+						if (sp >= 0) arg = arg.Substring(0, sp);
+					}
 					string[] names = arg.Split('/');
 					GameObject Walk(Transform t, int i)
 					{
@@ -66,6 +75,12 @@ static class Program
 					foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
 						if (hit == null && t.parent == null) hit = Walk(t, 0);
 					if (hit == null) Console.WriteLine("tap: no active object at " + arg);
+					else if (typed != null)
+					{
+						UIInput input = hit.GetComponent<UIInput>();
+						if (input != null) input.value = typed;
+						else Console.WriteLine("type: no text field at " + arg);
+					}
 					else if (!UICamera.Tap(hit)) Console.WriteLine("tap: " + arg + " does not take touches");
 					break;
 				}
@@ -96,7 +111,7 @@ static class Program
 					Application.Quit();
 					break;
 				default:
-					Console.WriteLine("commands: tap PATH, wait SECONDS, key NAME, screen, quit");
+					Console.WriteLine("commands: tap PATH, type PATH TEXT, wait SECONDS, key NAME, screen, quit");
 					continue;
 			}
 			Engine.RunFrames(IdleFrames);
