@@ -142,7 +142,7 @@ public class GiftBagWin : WindowBase
                 panelView.ItemViewList[i + index].Icon.spriteName = item.ItemIcon;
                 panelView.ItemViewList[i + index].Icon.atlas = ItemAtlas;
                 panelView.ItemViewList[i + index].ItemName.text = item.ItemName;
-                panelView.ItemViewList[index].ItemName.gameObject.SetActive(false);
+                panelView.ItemViewList[i + index].ItemName.gameObject.SetActive(false);
                 if (drops[i].Num > 1)
                 {
                     panelView.ItemViewList[i + index].ItemNum.gameObject.SetActive(true);

@@ -88,8 +88,18 @@ public class LevelManager : Singleton<LevelManager>
     {
         if (lt.useEnergy > 0)
         {
+            bool wasFull = ItemDataManager.Instance.GetPlayerMoneyNum(MoneyType.Power) >= Player.Instance.MaxStamina;
             ItemDataManager.Instance.UpdatePlayerMoney(MoneyType.Power, -lt.useEnergy);
-            Singleton<StrengthManager>.Instance.StartUpdateStrength();
+            if (wasFull)
+            {
+                //满体力时恢复计时从现在开始
+                Player.Instance.UpdateLastReTime(CommonMethodMgr.ConvertTimeToSeconds());
+                Singleton<StrengthManager>.Instance.StartUpdateStrength(0);
+            }
+            else
+            {
+                Singleton<StrengthManager>.Instance.StartUpdateStrength();
+            }
         }
         if (lt.type == 2)
         {

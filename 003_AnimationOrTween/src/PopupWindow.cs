@@ -45,11 +45,11 @@ public class PopupWindow : WindowBase
 
     private void Answer(Callback<object> cb, object arg)
     {
-        Close();
         if (cb != null)
         {
             cb(arg);
         }
+        Close();
     }
 
     public void setTile(string text)

@@ -62,6 +62,8 @@ public class SceneSwitcher : MonoBehaviour
             return;
         }
         new GameObject("GameCoreController").AddComponent<GameCoreController>();
+        // The scene's camera: MainCamera reads the Camera beside it, Player mounts it on the hero.
+        new GameObject("MainCamera", typeof(Camera), typeof(MainCamera));
         SceneMapManager.InitScene();
         // InitScene opens the main window only on some returns to the city.
         if (CurrentSceneName == SceneMapManager.MainCityScene && WindowManager.GetCurrentWindow() == 0)

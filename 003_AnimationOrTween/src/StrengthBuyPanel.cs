@@ -78,7 +78,7 @@ public class StrengthBuyPanel : MonoBehaviour
         if (curDayBuyCount >= powerBuyTimes)
         {
             Singleton<StrengthManager>.Instance.CloseWindow();
-            Singleton<StrengthManager>.Instance.OpenTip("Strength_Tip_Max_Buy");
+            Singleton<StrengthManager>.Instance.OpenTip(Localization.Get("Strength_Tip_Max_Buy"));
         }
         else
         {

@@ -1,5 +1,6 @@
 // Stand-in for BehaviorDesigner's BehaviorTree: runs its ExternalBehavior's root task each frame while enabled and
-// started (OnStart, then OnUpdate; on Success or Failure OnEnd and start again, as a looping tree).
+// started (OnStart, then OnUpdate; on Success or Failure OnEnd and start again, as a looping tree). The root is one
+// task, or a selector of the asset's Selector tasks.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -61,6 +62,20 @@ namespace BehaviorDesigner.Runtime
 
 		static Task MakeTask(ExternalBehavior asset)
 		{
+			if (asset.Selector.Count == 0) return MakeTask(asset.RootTask, asset.TaskFields);
+			Selector selector = new Selector();
+			foreach (string line in asset.Selector)
+			{
+				string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+				Task child = MakeTask(words[0], words[1..]);
+				if (child == null) return null;
+				selector.Children.Add(child);
+			}
+			return selector;
+		}
+
+		static Task MakeTask(string name, IEnumerable<string> fields)
+		{
 			Type type = null;
 			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
 			{
@@ -68,15 +83,15 @@ namespace BehaviorDesigner.Runtime
 				try { types = a.GetTypes(); }
 				catch (ReflectionTypeLoadException) { continue; }
 				foreach (Type t in types)
-					if (typeof(Task).IsAssignableFrom(t) && (t.Name == asset.RootTask || t.FullName == asset.RootTask)) type = t;
+					if (typeof(Task).IsAssignableFrom(t) && (t.Name == name || t.FullName == name)) type = t;
 			}
 			if (type == null)
 			{
-				Debug.LogError("BehaviorTree: no task type " + asset.RootTask);
+				Debug.LogError("BehaviorTree: no task type " + name);
 				return null;
 			}
 			Task task = (Task)Activator.CreateInstance(type);
-			foreach (string line in asset.TaskFields)
+			foreach (string line in fields)
 			{
 				int eq = line.IndexOf('=');
 				FieldInfo f = eq > 0 ? type.GetField(line.Substring(0, eq).Trim(), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) : null;
@@ -85,6 +100,32 @@ namespace BehaviorDesigner.Runtime
 				f.SetValue(task, f.FieldType.IsEnum ? Enum.Parse(f.FieldType, text) : Convert.ChangeType(text, f.FieldType));
 			}
 			return task;
+		}
+
+		// A selector node: runs its children in turn within a tick until one does not fail, and answers as it does.
+		sealed class Selector : Task
+		{
+			public readonly List<Task> Children = new List<Task>();
+			int current;
+
+			public override void OnStart()
+			{
+				current = 0;
+				Children[0].OnStart();
+			}
+
+			public override TaskStatus OnUpdate()
+			{
+				TaskStatus status;
+				while ((status = Children[current].OnUpdate()) == TaskStatus.Failure && current + 1 < Children.Count)
+				{
+					Children[current].OnEnd();
+					Children[++current].OnStart();
+				}
+				return status;
+			}
+
+			public override void OnEnd() => Children[current].OnEnd();
 		}
 	}
 }

@@ -9,5 +9,7 @@ namespace BehaviorDesigner.Runtime
 	{
 		public string RootTask = "";
 		public List<string> TaskFields = new List<string>();
+		/// <summary>When set, the root is a selector of these tasks, each "Type field=value ...", tried in order.</summary>
+		public List<string> Selector = new List<string>();
 	}
 }

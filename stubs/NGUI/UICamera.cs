@@ -1,5 +1,5 @@
 // Stand-in for NGUI's UICamera: the event source. Tap(go) does a whole touch on an object as UICamera would after
-// a raycast hit it: OnPress(true), OnPress(false), then OnClick, sent as messages to the object.
+// a raycast hit it: OnPress(true), OnPress(false), then OnClick, sent as messages to the object; Drag/Release a held, moved touch.
 using UnityEngine;
 
 public class UICamera : MonoBehaviour
@@ -64,5 +64,24 @@ public class UICamera : MonoBehaviour
 			current = null;
 		}
 		return true;
+	}
+
+	/// <summary>A touch put down on go and moved by delta screen units: OnPress(true), then OnDrag; Release lifts it.</summary>
+	public static bool Drag(GameObject go, Vector2 delta)
+	{
+		if (go == null || !go.activeInHierarchy) return false;
+		Camera c = currentCamera;
+		Vector2 at = c != null ? (Vector2)c.WorldToScreenPoint(go.transform.position) : Vector2.zero;
+		lastTouchPosition = new Vector2(at.x + delta.x, at.y + delta.y);
+		Notify(go, "OnPress", true);
+		Notify(go, "OnDrag", delta);
+		return true;
+	}
+
+	/// <summary>Lifts the touch Drag put down: OnDragEnd, then OnPress(false).</summary>
+	public static void Release(GameObject go)
+	{
+		Notify(go, "OnDragEnd", null);
+		Notify(go, "OnPress", false);
 	}
 }

@@ -23,7 +23,8 @@ namespace UnityEngine
 			hasPath = true;
 			return true;
 		}
-		public void Move(Vector3 offset) => transform.position += offset;
+		// The agent stays on the navmesh, which here is the flat ground: only the ground part of offset applies.
+		public void Move(Vector3 offset) => transform.position += new Vector3(offset.x, 0f, offset.z);
 		public void Stop() => stopped = true;
 		public void Resume() => stopped = false;
 		public void ResetPath() => hasPath = false;

@@ -49,10 +49,19 @@ static class Program
 					break;
 				case "type":
 				case "tap":
+				case "drag":
 				{
 					// A touch on the active object at PATH (names from a root object down), as NGUI's UICamera does it;
-					// type PATH TEXT: the keyboard's text put into the UIInput at PATH.
+					// type PATH TEXT: the keyboard's text put into the UIInput at PATH;
+					// drag PATH DX DY SECONDS: a touch on PATH moved by (DX, DY) screen units and held that long.
 					string typed = null;
+					float[] drag = null;
+					if (parts[0] == "drag")
+					{
+						string[] w = arg.Split(' ');
+						drag = Array.ConvertAll(w[^3..], x => float.Parse(x, CultureInfo.InvariantCulture));
+						arg = string.Join(" ", w[..^3]);
+					}
 					if (parts[0] == "type")
 					{
 						int sp = arg.IndexOf(' ');
@@ -81,6 +90,12 @@ static class Program
 						if (input != null) input.value = typed;
 						else Console.WriteLine("type: no text field at " + arg);
 					}
+					else if (drag != null)
+					{
+						UICamera.Drag(hit, new Vector2(drag[0], drag[1]));
+						Engine.RunFor(drag[2]);
+						UICamera.Release(hit);
+					}
 					else if (!UICamera.Tap(hit)) Console.WriteLine("tap: " + arg + " does not take touches");
 					break;
 				}
@@ -93,7 +108,7 @@ static class Program
 						UILabel label = t.GetComponent<UILabel>();
 						if (label != null) text += " \"" + (label.text ?? "").Replace("\n", "\\n") + "\"";
 						UISprite sprite = t.GetComponent<UISprite>();
-						if (sprite != null) text += " [" + sprite.spriteName + "]";
+						if (sprite != null) text += " [" + sprite.spriteName + "]" + (sprite.color.Equals(Color.white) ? "" : " " + sprite.color);
 						UIToggle toggle = t.GetComponent<UIToggle>();
 						if (toggle != null) text += toggle.value ? " (on)" : " (off)";
 						UISlider slider = t.GetComponent<UISlider>();
@@ -111,7 +126,7 @@ static class Program
 					Application.Quit();
 					break;
 				default:
-					Console.WriteLine("commands: tap PATH, type PATH TEXT, wait SECONDS, key NAME, screen, quit");
+					Console.WriteLine("commands: tap PATH, type PATH TEXT, drag PATH DX DY SECONDS, wait SECONDS, key NAME, screen, quit");
 					continue;
 			}
 			Engine.RunFrames(IdleFrames);

@@ -17,6 +17,11 @@ public class StartTests
             var progress = new Cmd.AllLevelDat { curSection = 1, curLevel = 2 };
             progress.sections.Add(new Cmd.SectionDat { sectionId = 1 });
             XmlConvert<Cmd.AllLevelDat>.SaveData(progress, PlayerPrefID.AllLevelData);
+            // Guides done: on a new save at stage 2 the main window shows guide 5 before the sign-in.
+            var guides = new Cmd.guideInfo();
+            for (int i = 1; i < System.Enum.GetValues(typeof(GuideEnum)).Length; i++)
+                guides.guideList.Add(new Cmd.guideItem { guideId = i, isFinish = true });
+            XmlConvert<Cmd.guideInfo>.SaveData(guides, "PlayerGuideData");
         }
         new GameObject("Logo").AddComponent<Logo2Control>();
         Engine.RunFor(1f);

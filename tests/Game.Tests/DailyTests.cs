@@ -1,0 +1,163 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Sign-in, stamina, settings, gift codes and tips, played from the main window.
+/// </summary>
+public class DailyTests
+{
+    const string Root = "MainUIRoot(Clone)/";
+
+    // The main window of a player in chapter 2 (past the guides); signedToday: no sign-in reward due (lastPos: the last day claimed).
+    static string StartMain(string dataDir = null, bool signedToday = false, int lastPos = 7)
+    {
+        if (dataDir == null) dataDir = GameHarness.Start(); else GameHarness.Restart(dataDir);
+        var progress = new Cmd.AllLevelDat { curSection = 2, curLevel = 1 };
+        progress.sections.Add(new Cmd.SectionDat { sectionId = 1 });
+        progress.sections.Add(new Cmd.SectionDat { sectionId = 2 });
+        XmlConvert<Cmd.AllLevelDat>.SaveData(progress, PlayerPrefID.AllLevelData);
+        var signs = new List<Cmd.SigninDate>();
+        for (int i = 0; i < 4; i++)
+            signs.Add(new Cmd.SigninDate { VIPLevel = i, LastSigninDay = signedToday ? CommonMethodMgr.ConvertTimeToDays() : 0, LastSigninPos = lastPos });
+        XmlConvert<List<Cmd.SigninDate>>.SaveData(signs, "PlayerSigninData");
+        new GameObject("Logo").AddComponent<Logo2Control>();
+        Engine.RunFor(1f);
+        Tap("LoginMainWin(Clone)/StartBtn");
+        Engine.RunFor(1f);
+        return dataDir;
+    }
+
+    static void Tap(string path)
+    {
+        Assert.True(UICamera.Tap(GameObject.Find(Root + path)), path);
+        Engine.RunFor(0.5f);
+    }
+
+    static GameObject Find(string path) => GameObject.Find(Root + path);
+
+    static string Label(string path) => Find(path).GetComponent<UILabel>().text;
+
+    static int Power => ItemDataManager.Instance.GetPlayerMoneyNum(MoneyType.Power);
+
+    [Fact]
+    public void SigninPopsUpAndTodaysRewardIsClaimedOnce()
+    {
+        string dataDir = StartMain();
+        Assert.Equal((int)WindowType.SigninWindow, WindowManager.GetCurrentWindow());
+
+        Tap("SigninWindow(Clone)/GetRewardBtn");
+        Assert.Equal("500", Label("GetItemsWindow(Clone)/Grid/Item(Clone)/Num"));
+        Assert.Equal(2000, ItemDataManager.Instance.GetPlayerMoneyNum(MoneyType.Gold));
+        Tap("GetItemsWindow(Clone)/CloseBtn");
+        Assert.False(UICamera.Tap(Find("SigninWindow(Clone)/GetRewardBtn")));
+        Tap("SigninWindow(Clone)/Pages/2");
+        Assert.Equal("signin_img_logo_vip2", Find("SigninWindow(Clone)/VIPSprite").GetComponent<UISprite>().spriteName);
+        Tap("SigninWindow(Clone)/BuyVIPBtn");
+        Assert.Equal((int)WindowType.ShopWindow, WindowManager.GetCurrentWindow());
+        Application.Quit();
+
+        GameHarness.Restart(dataDir);
+        Cmd.SigninDate day = XmlConvert<List<Cmd.SigninDate>>.GetData("PlayerSigninData")[0];
+        Assert.Equal(1, day.LastSigninPos);
+        Assert.Equal(CommonMethodMgr.ConvertTimeToDays(), day.LastSigninDay);
+    }
+
+    [Fact]
+    public void TheSeventhDayGivesTheFashion()
+    {
+        StartMain(lastPos: 6);
+        Tap("SigninWindow(Clone)/GetRewardBtn");
+
+        Assert.NotNull(ItemDataManager.Instance.GetEquipFromID(2055010));
+        Assert.Equal("波比时装一", Label("GetItemsWindow(Clone)/Grid/Item(Clone)/Name"));
+    }
+
+    [Fact]
+    public void StaminaItemIsUsedElseBuyingIsUnpaidUntilTheVipPanel()
+    {
+        StartMain(signedToday: true);
+        ItemDataManager.Instance.UpdatePlayerMoney(MoneyType.Power, -10);
+
+        Tap("MainWindow(Clone)/AddStrenthBtn");
+        Tap("StrengthWindow(Clone)/BuyPanel/BuyBtn");
+        Assert.Equal(50, Power);
+        Assert.Equal(0, Player.Instance.CurDayBuyCount);
+
+        Player.Instance.UpdateCurDayCount(2);
+        Tap("StrengthWindow(Clone)/BuyPanel/CloseBtn");
+        Tap("MainWindow(Clone)/AddStrenthBtn");
+        Assert.True(Find("StrengthWindow(Clone)/UpdatePanel").activeSelf);
+        Tap("StrengthWindow(Clone)/UpdatePanel/CloseBtn");
+
+        ItemDataManager.Instance.AddItemByID(StrengthManager.BANG_BANG_ID, 1);
+        Tap("MainWindow(Clone)/AddStrenthBtn");
+        Tap("StrengthWindow(Clone)/UsePanel/UseBtn");
+        Assert.Equal(80, Power);
+        Assert.Equal(0, ItemDataManager.Instance.GetItemFromID(StrengthManager.BANG_BANG_ID).ItemCount);
+    }
+
+    [Fact]
+    public void StaminaComesBackOnePointAnIntervalUpToTheCap()
+    {
+        StartMain(signedToday: true);
+        ItemDataManager.Instance.UpdatePlayerMoney(MoneyType.Power, -10);
+        int start = CommonMethodMgr.ConvertTimeToSeconds() - 10;
+        Player.Instance.UpdateLastReTime(start);
+        Singleton<StrengthManager>.Instance.InitStrength();
+
+        Engine.RunFor(StrengthManager.STRENGTH_UPDATE * 2f);
+        Assert.Equal(52, Power);
+        Assert.True(XmlConvert<Cmd.PlayAttrInfo>.GetData("PlayerCharacterID").staminaRecoveryTime > start);
+        Engine.RunFor(StrengthManager.STRENGTH_UPDATE * 10f);
+        Assert.Equal(60, Power);
+    }
+
+    [Fact]
+    public void SoundSwitchesAreKeptAcrossARestart()
+    {
+        string dataDir = StartMain(signedToday: true);
+        Tap("MainWindow(Clone)/SettingBtn");
+        Tap("SettingWin(Clone)/ToggleMusic");
+        Tap("SettingWin(Clone)/ToggleSound");
+        Application.Quit();
+
+        StartMain(dataDir, signedToday: true);
+        Assert.False(AudioManager.MusicEnabled);
+        Assert.False(AudioManager.SoundEnabled);
+        Assert.Equal(0.5f, AudioManager.MusicVolume);
+        Tap("MainWindow(Clone)/SettingBtn");
+        Assert.False(Find("SettingWin(Clone)/ToggleMusic").GetComponent<UIToggle>().value);
+    }
+
+    [Fact]
+    public void AGiftCodeRefusedByTheServerGrantsNothing()
+    {
+        StartMain(signedToday: true);
+        Tap("MainWindow(Clone)/ExchangeBtn");
+        Tap("ExchangeWin(Clone)/DuiBtn");
+        Assert.Equal((int)WindowType.ExchangeWindow, WindowManager.GetCurrentWindow());
+
+        Find("ExchangeWin(Clone)/CodeInput").GetComponent<UIInput>().value = "ABCD1234";
+        Tap("ExchangeWin(Clone)/DuiBtn");
+        Assert.Equal((int)WindowType.GetItemsWindow, WindowManager.GetCurrentWindow());
+        Assert.Equal(0, Find("GetItemsWindow(Clone)/Grid").transform.childCount);
+        Assert.Equal(1500, ItemDataManager.Instance.GetPlayerMoneyNum(MoneyType.Gold));
+    }
+
+    [Fact]
+    public void TipsShowWhatWasGotOrIsShort()
+    {
+        StartMain(signedToday: true);
+        CommonMethodMgr.CreateItemTipsWindow(TipsType.GetNewItem, 1020000, 500);
+        Assert.Equal("获得[4AA406]金币x500[-]", Label("CommonPannel/SuspendTipsWindow(Clone)/label"));
+
+        ItemDataManager.Instance.UpdatePlayerMoney(MoneyType.Power, -10);
+        Tap("MainWindow(Clone)/AddStrenthBtn");
+        Player.Instance.UpdateCurDayCount(2);
+        Engine.RunFor(3f);
+        Tap("StrengthWindow(Clone)/BuyPanel/BuyBtn");
+        Assert.Equal("今日购买次数已用完", Label("CommonPannel/SuspendTipsWindow(Clone)/label"));
+        Assert.Equal((int)WindowType.MainNormalWin, WindowManager.GetCurrentWindow());
+    }
+}
