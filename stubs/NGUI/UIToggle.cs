@@ -10,7 +10,7 @@ public class UIToggle : MonoBehaviour
 	public int group;
 	public bool startsActive;
 	public List<EventDelegate> onChange = new List<EventDelegate>();
-	bool started;
+	bool hasStarted;
 
 	/// <summary>Before Start a set only changes the starting state, as in NGUI.</summary>
 	public bool value
@@ -18,7 +18,7 @@ public class UIToggle : MonoBehaviour
 		get { return startsActive; }
 		set
 		{
-			if (!started) startsActive = value;
+			if (!hasStarted) startsActive = value;
 			else Set(value);
 		}
 	}
@@ -28,8 +28,8 @@ public class UIToggle : MonoBehaviour
 
 	void Start()
 	{
-		if (started) return;
-		started = true;
+		if (hasStarted) return;
+		hasStarted = true;
 		Set(startsActive, true);
 	}
 

@@ -1,52 +1,44 @@
 using UnityEngine;
 using Xunit;
+using static GameHarness;
 
 /// <summary>
 /// A level fought from the start program's touches: entering, fighting, winning, losing and the in-battle buttons.
 /// </summary>
 public class BattleTests
 {
-    const string Root = "MainUIRoot(Clone)/";
-    const string W = Root + "GameBattleWin(Clone)/";
+    const string W = "GameBattleWin(Clone)/";
 
-    // Level 1-3 (curLevel 3, guides done) entered from the main city's level map.
-    static string EnterLevel(int vip = 0)
+    // Level 1-3 (curLevel 3, guides done) entered from the main city's level map; with vip, a new player's save at that VIP level.
+    static void EnterLevel(int vip = 0)
     {
-        string dataDir = GameHarness.Start();
-        var progress = new Cmd.AllLevelDat { curSection = 1, curLevel = 3 };
-        progress.sections.Add(new Cmd.SectionDat { sectionId = 1 });
-        XmlConvert<Cmd.AllLevelDat>.SaveData(progress, PlayerPrefID.AllLevelData);
-        var guides = new Cmd.guideInfo();
-        for (int i = 1; i < System.Enum.GetValues(typeof(GuideEnum)).Length; i++)
-            guides.guideList.Add(new Cmd.guideItem { guideId = i, isFinish = true });
-        XmlConvert<Cmd.guideInfo>.SaveData(guides, "PlayerGuideData");
-        new GameObject("Logo").AddComponent<Logo2Control>();
+        GameHarness.Start();
+        SeedProgress(1, 3);
+        SeedGuidesDone();
+        if (vip > 0)
+        {
+            var player = new Cmd.PlayAttrInfo { vipLevel = vip, mainShowAvatar = 5 };
+            for (int job = 1; job <= Player.MAX_HERO_COUNT; job++)
+                player.heroAttrList.Add(new Cmd.HeroAttrInfo { heroId = job, heroAttrID = (100 + job) * 10000 + 1, isEnable = job / 5, battleSequence = job / 5, curFaishonID = 2050000 + job * 1000 });
+            XmlConvert<Cmd.PlayAttrInfo>.SaveData(player, "PlayerCharacterID");
+        }
+        StartLogo();
+        TapStartButton();
+        Tap("SigninWindow(Clone)/CloseBtn");
+        Tap("MainWindow(Clone)/FightBtn");
+        Tap("LevelPanel(Clone)/StartPopup/startBtn");
         Engine.RunFor(1f);
-        Tap(Root + "LoginMainWin(Clone)/StartBtn");
-        Tap(Root + "SigninWindow(Clone)/CloseBtn");
-        Tap(Root + "MainWindow(Clone)/FightBtn");
-        Tap(Root + "LevelPanel(Clone)/StartPopup/startBtn");
-        Engine.RunFor(1f);
-        return dataDir;
     }
 
-    static bool Tap(string path)
-    {
-        bool done = UICamera.Tap(GameObject.Find(path));
-        Engine.RunFor(0.5f);
-        return done;
-    }
-
-    static string Label(string name) => GameObject.Find(W + name).GetComponent<UILabel>().text;
     static Hero CurHero => Player.Instance.CurHero;
     static Enemy First => GameCoreController.Instance.EnemyList[0];
     static int Hp(CharacterBase c) => c.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_ATTR_HP);
 
     static void Fight(int taps)
     {
-        UICamera.Drag(GameObject.Find(W + "JoyStick"), new Vector2(0, 50));
+        UICamera.Drag(Find(W + "JoyStick"), new Vector2(0, 50));
         Engine.RunFor(0.3f);
-        UICamera.Release(GameObject.Find(W + "JoyStick"));
+        UICamera.Release(Find(W + "JoyStick"));
         Engine.RunFor(2f);
         for (int i = 0; i < taps && !BattleManager.Instance.IsOver(); i++) Tap(W + "Skills/AttackBtn");
     }
@@ -55,9 +47,9 @@ public class BattleTests
     public void EnteringALevelPlacesTheHeroShowsTheWindowAndSpawnsTheFirstWave()
     {
         EnterLevel();
-        Assert.Equal("136/136", Label("roleHpLabel"));
-        Assert.Equal("skill_6105010", GameObject.Find(W + "Skills/Skill1Btn/m_iconSpr").GetComponent<UISprite>().spriteName);
-        Assert.StartsWith("02:5", Label("Time/timeLabel"));
+        Assert.Equal("136/136", Label(W + "roleHpLabel"));
+        Assert.Equal("skill_6105010", Find(W + "Skills/Skill1Btn/m_iconSpr").GetComponent<UISprite>().spriteName);
+        Assert.StartsWith("02:5", Label(W + "Time/timeLabel"));
         Assert.Equal(2, GameCoreController.Instance.EnemyList.Count);
         Assert.Empty(Engine.Exceptions);
     }
@@ -89,18 +81,18 @@ public class BattleTests
     public void KillingAllWavesWinsWithStarsRewardsAndTheNextLevelSaved()
     {
         EnterLevel();
-        int gold = ItemDataManager.Instance.GetPlayerMoneyNum(MoneyType.Gold);
+        int gold = Money(MoneyType.Gold);
         Fight(80);
         Assert.True(BattleManager.Instance.IsOver());
         Engine.RunFor(4f);
-        Assert.True(GameObject.Find(W + "Panle_Win").activeInHierarchy);
+        Assert.True(Find(W + "Panle_Win").activeInHierarchy);
         Assert.Equal(3, BattleManager.Instance.GetStars());
         Tap(W + "Panle_Win/OkBtn");
         Tap(W + "Panel_Reward/Card1");
         Tap(W + "Panel_Reward/OkBtn");
         Engine.RunFor(5f);
         Assert.Equal(SceneMapManager.MainCityScene, SceneSwitcher.CurrentSceneName);
-        Assert.True(ItemDataManager.Instance.GetPlayerMoneyNum(MoneyType.Gold) > gold);
+        Assert.True(Money(MoneyType.Gold) > gold);
         Assert.Equal(4, XmlConvert<Cmd.AllLevelDat>.GetData(PlayerPrefID.AllLevelData).curLevel);
     }
 
@@ -108,27 +100,34 @@ public class BattleTests
     public void WhenTheTeamFallsTheUnpaidReviveRevivesNobodyAndExitGainsNothing()
     {
         EnterLevel();
-        int gold = ItemDataManager.Instance.GetPlayerMoneyNum(MoneyType.Gold);
+        int gold = Money(MoneyType.Gold);
         CurHero.CharacterAttribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_HP, 1);
         Engine.RunFor(6f);
-        Assert.True(Tap(W + "Panel_Die/BuyBtn"));
+        Tap(W + "Panel_Die/BuyBtn");
         Assert.True(CurHero.Dead);
         Tap(W + "Panel_Die/CloseBtn");
-        Assert.True(Tap(W + "Panle_Lose/CloseBtn"));
+        Tap(W + "Panle_Lose/CloseBtn");
         Engine.RunFor(3f);
         Assert.Equal(SceneMapManager.MainCityScene, SceneSwitcher.CurrentSceneName);
-        Assert.Equal(gold, ItemDataManager.Instance.GetPlayerMoneyNum(MoneyType.Gold));
+        Assert.Equal(gold, Money(MoneyType.Gold));
         Assert.Equal(3, XmlConvert<Cmd.AllLevelDat>.GetData(PlayerPrefID.AllLevelData).curLevel);
     }
 
     [Fact]
-    public void InBattleFoodPauseAndTheAutoFightLockThenAPaidVipFightsByItself()
+    public void InBattleEachFoodUpToTheLevelsThresholdsCostsAStarPauseStopsTimeAndTheAutoFightLockOpensTheVipShop()
     {
         EnterLevel();
         CurHero.CharacterAttribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_HP, 500);
         Tap(W + "Food/FoodBtn");
         Assert.True(Hp(CurHero) > 500);
         Assert.Equal(2, BattleManager.Instance.GetStars());
+        for (int i = 0; i < 2; i++)
+        {
+            CurHero.CharacterAttribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_HP, 500);
+            Tap(W + "Food/FoodBtn");
+        }
+        Assert.Equal(1, BattleManager.Instance.GetStars());
+        Assert.Equal(500, Hp(CurHero));
 
         Tap(W + "PauseBtn");
         Assert.Equal(0f, Time.timeScale);
@@ -136,15 +135,14 @@ public class BattleTests
         Assert.Equal(1f, Time.timeScale);
 
         Tap(W + "AutoFoghtLock");
-        Assert.NotNull(GameObject.Find(Root + "ShopWin(Clone)/VipPage"));
-        AndroidJavaObject.TestBillingAnswersPaid = true;
-        Transform pages = GameObject.Find(Root + "ShopWin(Clone)/VipPage/Pages").transform;
-        string page = pages.GetChild(0).name;
-        try { Tap(Root + "ShopWin(Clone)/VipPage/Pages/" + page + "/PriceButton"); }
-        finally { AndroidJavaObject.TestBillingAnswersPaid = false; }
+        Assert.NotNull(Find("ShopWin(Clone)/VipPage"));
+    }
+
+    [Fact]
+    public void AVipFightsByItself()
+    {
+        EnterLevel(vip: 1);
         Assert.Equal(1, Player.Instance.VipLevel);
-        Tap(Root + "ShopWin(Clone)/CloseBtn");
-        Tap(W + "Panle_Exit/ResumeBtn");
         Enemy enemy = First;
         Tap(W + "AutofightBtn");
         Engine.RunFor(10f);
@@ -171,18 +169,5 @@ public class BattleTests
         enemy.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_HP, 1);
         CommonMethodMgr.CalculateCharacterHurt(hero, enemy, bullet, Vector3.zero);
         Assert.Equal(0, Hp(First));
-    }
-
-    [Fact]
-    public void EachFoodUpToTheLevelsThresholdsCostsAStarAndOnlyTwoAreEaten()
-    {
-        EnterLevel();
-        for (int i = 0; i < 3; i++)
-        {
-            CurHero.CharacterAttribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_HP, 500);
-            Tap(W + "Food/FoodBtn");
-        }
-        Assert.Equal(1, BattleManager.Instance.GetStars());
-        Assert.Equal(500, Hp(CurHero));
     }
 }

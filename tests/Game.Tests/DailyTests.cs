@@ -1,54 +1,38 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
+using static GameHarness;
 
 /// <summary>
 /// Sign-in, stamina, settings, gift codes and tips, played from the main window.
 /// </summary>
 public class DailyTests
 {
-    const string Root = "MainUIRoot(Clone)/";
-
     // The main window of a player in chapter 2 (past the guides); signedToday: no sign-in reward due (lastPos: the last day claimed).
     static string StartMain(string dataDir = null, bool signedToday = false, int lastPos = 7)
     {
         if (dataDir == null) dataDir = GameHarness.Start(); else GameHarness.Restart(dataDir);
-        var progress = new Cmd.AllLevelDat { curSection = 2, curLevel = 1 };
-        progress.sections.Add(new Cmd.SectionDat { sectionId = 1 });
-        progress.sections.Add(new Cmd.SectionDat { sectionId = 2 });
-        XmlConvert<Cmd.AllLevelDat>.SaveData(progress, PlayerPrefID.AllLevelData);
+        SeedProgress(2, 1);
         var signs = new List<Cmd.SigninDate>();
         for (int i = 0; i < 4; i++)
             signs.Add(new Cmd.SigninDate { VIPLevel = i, LastSigninDay = signedToday ? CommonMethodMgr.ConvertTimeToDays() : 0, LastSigninPos = lastPos });
         XmlConvert<List<Cmd.SigninDate>>.SaveData(signs, "PlayerSigninData");
-        new GameObject("Logo").AddComponent<Logo2Control>();
-        Engine.RunFor(1f);
-        Tap("LoginMainWin(Clone)/StartBtn");
-        Engine.RunFor(1f);
+        StartLogo();
+        TapStartButton();
         return dataDir;
     }
 
-    static void Tap(string path)
-    {
-        Assert.True(UICamera.Tap(GameObject.Find(Root + path)), path);
-        Engine.RunFor(0.5f);
-    }
-
-    static GameObject Find(string path) => GameObject.Find(Root + path);
-
-    static string Label(string path) => Find(path).GetComponent<UILabel>().text;
-
-    static int Power => ItemDataManager.Instance.GetPlayerMoneyNum(MoneyType.Power);
+    static int Power => Money(MoneyType.Power);
 
     [Fact]
-    public void SigninPopsUpAndTodaysRewardIsClaimedOnce()
+    public void SigninPopsUpTodaysRewardIsClaimedOnceAndTheSeventhDayGivesTheFashion()
     {
         string dataDir = StartMain();
         Assert.Equal((int)WindowType.SigninWindow, WindowManager.GetCurrentWindow());
 
         Tap("SigninWindow(Clone)/GetRewardBtn");
         Assert.Equal("500", Label("GetItemsWindow(Clone)/Grid/Item(Clone)/Num"));
-        Assert.Equal(2000, ItemDataManager.Instance.GetPlayerMoneyNum(MoneyType.Gold));
+        Assert.Equal(2000, Money(MoneyType.Gold));
         Tap("GetItemsWindow(Clone)/CloseBtn");
         Assert.False(UICamera.Tap(Find("SigninWindow(Clone)/GetRewardBtn")));
         Tap("SigninWindow(Clone)/Pages/2");
@@ -61,14 +45,9 @@ public class DailyTests
         Cmd.SigninDate day = XmlConvert<List<Cmd.SigninDate>>.GetData("PlayerSigninData")[0];
         Assert.Equal(1, day.LastSigninPos);
         Assert.Equal(CommonMethodMgr.ConvertTimeToDays(), day.LastSigninDay);
-    }
 
-    [Fact]
-    public void TheSeventhDayGivesTheFashion()
-    {
-        StartMain(lastPos: 6);
+        StartMain(dataDir, lastPos: 6);
         Tap("SigninWindow(Clone)/GetRewardBtn");
-
         Assert.NotNull(ItemDataManager.Instance.GetEquipFromID(2055010));
         Assert.Equal("波比时装一", Label("GetItemsWindow(Clone)/Grid/Item(Clone)/Name"));
     }
@@ -142,7 +121,7 @@ public class DailyTests
         Tap("ExchangeWin(Clone)/DuiBtn");
         Assert.Equal((int)WindowType.GetItemsWindow, WindowManager.GetCurrentWindow());
         Assert.Equal(0, Find("GetItemsWindow(Clone)/Grid").transform.childCount);
-        Assert.Equal(1500, ItemDataManager.Instance.GetPlayerMoneyNum(MoneyType.Gold));
+        Assert.Equal(1500, Money(MoneyType.Gold));
     }
 
     [Fact]

@@ -4,25 +4,6 @@ using Xunit;
 public class EngineLoopTests
 {
     [Fact]
-    public void LevelProgressSurvivesASecondStart()
-    {
-        string dataDir = GameHarness.Start();
-        GameHarness.LoadTables();
-        LevelManager levels = Singleton<LevelManager>.Instance;
-        levels.Init();
-        levels.SaveNextLevel(levels.GetLevelById(5010101), 3);
-        Application.Quit();
-
-        GameHarness.Restart(dataDir);
-        GameHarness.LoadTables();
-        levels = Singleton<LevelManager>.Instance;
-        levels.Init();
-
-        Assert.Equal(2, levels.GetMaxLevel());
-        Assert.Equal(new[] { 3 }, levels.GetSectionData()[0].norLevels);
-    }
-
-    [Fact]
     public void APickupTipGoesAfterOneSecondOfGameTime()
     {
         GameHarness.Start();

@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Reflection.Emit;
 using UnityEngine;
+using Xunit;
 
 /// <summary>
 /// Starts the engine stand-in on the repo's Assets with the game's statics as at process start.
@@ -66,4 +68,46 @@ static class GameHarness
         Engine.RunFrame();
         return main;
     }
+
+    /// <summary>Level progress in the save: chapters 1..section opened, at stage level; stars on each earlier stage of that chapter.</summary>
+    public static void SeedProgress(int section, int level, int stars = 0)
+    {
+        var progress = new Cmd.AllLevelDat { curSection = section, curLevel = level };
+        for (int i = 1; i <= section; i++) progress.sections.Add(new Cmd.SectionDat { sectionId = i });
+        for (int i = 1; i < level && stars > 0; i++) progress.sections[section - 1].norLevels.Add(stars);
+        XmlConvert<Cmd.AllLevelDat>.SaveData(progress, PlayerPrefID.AllLevelData);
+    }
+
+    /// <summary>Every new-player guide finished in the save.</summary>
+    public static void SeedGuidesDone()
+    {
+        var guides = new Cmd.guideInfo();
+        for (int i = 1; i < Enum.GetValues(typeof(GuideEnum)).Length; i++)
+            guides.guideList.Add(new Cmd.guideItem { guideId = i, isFinish = true });
+        XmlConvert<Cmd.guideInfo>.SaveData(guides, "PlayerGuideData");
+    }
+
+    /// <summary>The logo scene's Logo2Control, run to the login window.</summary>
+    public static void StartLogo()
+    {
+        new GameObject("Logo").AddComponent<Logo2Control>();
+        Engine.RunFor(1f);
+    }
+
+    /// <summary>Taps the login window's start button, then two seconds.</summary>
+    public static void TapStartButton() => Tap("LoginMainWin(Clone)/StartBtn", 2f);
+
+    public static GameObject Find(string path) => GameObject.Find("MainUIRoot(Clone)/" + path);
+
+    /// <summary>A touch that must land on the UI object at path, then the given seconds.</summary>
+    public static void Tap(string path, float seconds = 0.5f)
+    {
+        Assert.True(UICamera.Tap(Find(path)), path);
+        Engine.RunFor(seconds);
+    }
+
+    public static string Label(string path) => Find(path).GetComponent<UILabel>().text;
+    public static int Money(MoneyType t) => ItemDataManager.Instance.GetPlayerMoneyNum(t);
+    public static int Saved(int itemId) =>
+        XmlConvert<List<Cmd.ItemBase>>.GetData("PlayerCommonItemID").Find(i => i.ItemID == itemId)?.ItemCount ?? 0;
 }

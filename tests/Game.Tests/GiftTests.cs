@@ -1,60 +1,40 @@
 using UnityEngine;
 using Xunit;
+using static GameHarness;
 
 /// <summary>
 /// Payments, gift bags, story and the new-player guide, played from the start program's taps.
 /// </summary>
 public class GiftTests
 {
-    const string Root = "MainUIRoot(Clone)/";
-
     static string StartInCity(bool guideDone = true)
     {
         string dataDir = GameHarness.Start();
-        var progress = new Cmd.AllLevelDat { curSection = 1, curLevel = 2 };
-        progress.sections.Add(new Cmd.SectionDat { sectionId = 1 });
-        XmlConvert<Cmd.AllLevelDat>.SaveData(progress, PlayerPrefID.AllLevelData);
-        if (guideDone)
-        {
-            var guides = new Cmd.guideInfo();
-            for (int i = 1; i < System.Enum.GetValues(typeof(GuideEnum)).Length; i++)
-                guides.guideList.Add(new Cmd.guideItem { guideId = i, isFinish = true });
-            XmlConvert<Cmd.guideInfo>.SaveData(guides, "PlayerGuideData");
-        }
-        new GameObject("Logo").AddComponent<Logo2Control>();
-        Engine.RunFor(1f);
-        Tap("LoginMainWin(Clone)/StartBtn");
-        Engine.RunFor(1f);
+        SeedProgress(1, 2);
+        if (guideDone) SeedGuidesDone();
+        StartLogo();
+        TapStartButton();
         return dataDir;
     }
-
-    static bool Tap(string path)
-    {
-        bool done = UICamera.Tap(GameObject.Find(Root + path));
-        Engine.RunFor(1f);
-        return done;
-    }
-
-    static int Gold() => ItemDataManager.Instance.GetPlayerMoneyNum(MoneyType.Gold);
 
     [Fact]
     public void UnpaidGiftBagGrantsNothingAndAPaidOneCreditsItsItems()
     {
         StartInCity();
-        Assert.True(Tap("SigninWindow(Clone)/CloseBtn"));
+        Tap("SigninWindow(Clone)/CloseBtn");
         Assert.Empty(Engine.Exceptions);
         Tap("MainWindow(Clone)/FiveBtn");
-        Assert.Equal("200", GameObject.Find(Root + "GiftBagWin(Clone)/FiveGuard/laAttack").GetComponent<UILabel>().text);
-        int gold = Gold();
+        Assert.Equal("200", Label("GiftBagWin(Clone)/FiveGuard/laAttack"));
+        int gold = Money(MoneyType.Gold);
 
         Tap("GiftBagWin(Clone)/FiveGuard/btnBuy");
-        Assert.Equal(gold, Gold());
+        Assert.Equal(gold, Money(MoneyType.Gold));
         Assert.False(GiftBagControl.Instance.IsGiftBagBought(GiftType.FiveGuard));
 
         AndroidJavaObject.TestBillingAnswersPaid = true;
         try { Tap("GiftBagWin(Clone)/FiveGuard/btnBuy"); }
         finally { AndroidJavaObject.TestBillingAnswersPaid = false; }
-        Assert.Equal(gold + 10000, Gold());
+        Assert.Equal(gold + 10000, Money(MoneyType.Gold));
         Assert.True(GiftBagControl.Instance.IsGiftBagBought(GiftType.FiveGuard));
         Assert.Equal((int)WindowType.GetItemsWindow, WindowManager.GetCurrentWindow());
     }
@@ -66,13 +46,13 @@ public class GiftTests
         PlayerPrefs.SetInt("GiftBagSold_" + (int)GiftType.Super, 1);
         GiftBagControl.Instance.OpenNextBagWin();
         Engine.RunFor(0.5f);
-        Assert.True(GameObject.Find(Root + "GiftBagWin(Clone)/Activity").activeSelf);
+        Assert.True(Find("GiftBagWin(Clone)/Activity").activeSelf);
         Tap("GiftBagWin(Clone)/CloseBtn");
         Assert.Equal(1, PlayerPrefs.GetInt("GiftBagReJect_" + (int)GiftType.Activity));
 
         GiftBagControl.Instance.OpenNextBagWin();
         Engine.RunFor(0.5f);
-        Assert.True(GameObject.Find(Root + "GiftBagWin(Clone)/FiveGuard").activeSelf);
+        Assert.True(Find("GiftBagWin(Clone)/FiveGuard").activeSelf);
         Assert.Equal(2, PlayerPrefs.GetInt("CurGiftSeq"));
         Assert.False(GiftBagControl.Instance.OpenGiftBagWin(GiftType.Super));
     }
@@ -89,31 +69,39 @@ public class GiftTests
         string[] sides = { "LeftPanel", "RightPanel", "LeftPanel" };
         for (int i = 0; i < lines.Length; i++)
         {
-            Assert.Equal(lines[i], GameObject.Find(Root + "StoryPanel(Clone)/" + sides[i] + "/Dialog").GetComponent<UILabel>().text);
-            Assert.True(Tap("StoryPanel(Clone)"));
+            Assert.Equal(lines[i], Label("StoryPanel(Clone)/" + sides[i] + "/Dialog"));
+            Tap("StoryPanel(Clone)");
         }
         Engine.RunFor(1f);
-        Assert.Null(GameObject.Find(Root + "StoryPanel(Clone)"));
-        Assert.True(GameObject.Find(Root + "GameBattleWin(Clone)").activeInHierarchy);
+        Assert.Null(Find("StoryPanel(Clone)"));
+        Assert.True(Find("GameBattleWin(Clone)").activeInHierarchy);
     }
 
     [Fact]
-    public void TheGuidePointsAtItsButtonAdvancesOnItAndIsNotRepeated()
+    public void TheGuidesOpenInTurnAdvanceOnTheirButtonsAndARestartDoesNotRepeatThem()
     {
         string dataDir = StartInCity(false);
-        Assert.Null(GameObject.Find(Root + "SigninWindow(Clone)"));
-        Assert.True(Tap("GuideUI(Clone)/FightBtn(Clone)"));
-        Assert.NotNull(GameObject.Find(Root + "LevelPanel(Clone)"));
-        Assert.Equal("点击开始按钮，挑战关卡1-2", GameObject.Find(Root + "GuideUI(Clone)/Content").GetComponent<UILabel>().text);
-        Assert.True(Tap("GuideUI(Clone)/Blank"));
-        Assert.Null(GameObject.Find(Root + "GuideUI(Clone)"));
-        Application.Quit();
+        Assert.Null(Find("SigninWindow(Clone)"));
+        Tap("GuideUI(Clone)/PlayerBtn(Clone)", 1f);
+        Assert.Equal("点击升级按钮，把英雄升到2级", Label("GuideUI(Clone)/Content"));
+        Tap("GuideUI(Clone)/UpgradeButton(Clone)", 1f);
+        Assert.Null(Find("GuideUI(Clone)"));
+        Assert.Equal("lv.2", Label("CharacterWin(Clone)/CharCurLevel"));
+        Tap("CharacterWin(Clone)/CloseButton", 1f);
+        Assert.NotNull(Find("SigninWindow(Clone)"));
 
-        GameHarness.Restart(dataDir);
-        new GameObject("Logo").AddComponent<Logo2Control>();
-        Engine.RunFor(1f);
-        Tap("LoginMainWin(Clone)/StartBtn");
-        Assert.Null(GameObject.Find(Root + "GuideUI(Clone)"));
-        Assert.NotNull(GameObject.Find(Root + "SigninWindow(Clone)"));
+        // Each start opens the next unfinished guide: 8, then 5, whose level 1-2 opens guide 14; then none.
+        foreach (string[] taps in new[] { new[] { "WeaponBtn(Clone)", "PowerUpButton(Clone)" },
+            new[] { "FightBtn(Clone)", "startBtn(Clone)", "AutofightBtn(Clone)", "Blank" }, new string[0] })
+        {
+            Application.Quit();
+            GameHarness.Restart(dataDir);
+            StartLogo();
+            TapStartButton();
+            foreach (string b in taps) Tap("GuideUI(Clone)/" + b, 1f);
+            Assert.Null(Find("GuideUI(Clone)"));
+        }
+        Assert.NotNull(Find("SigninWindow(Clone)"));
+        Assert.Equal(new[] { 1, 5, 8, 14 }, XmlConvert<Cmd.guideInfo>.GetData("PlayerGuideData").guideList.FindAll(g => g.isFinish).ConvertAll(g => g.guideId));
     }
 }

@@ -1,13 +1,12 @@
-using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
+using static GameHarness;
 
 /// <summary>
 /// Level select, starting a level and level progress, played from the main city by taps.
 /// </summary>
 public class LevelTests
 {
-    const string Root = "MainUIRoot(Clone)/";
     const string P = "LevelPanel(Clone)/";
     const string Map = P + "Map_1/Normal/Level_";
 
@@ -18,32 +17,18 @@ public class LevelTests
         if (dataDir == null)
         {
             dataDir = GameHarness.Start();
-            var progress = new Cmd.AllLevelDat { curSection = 1, curLevel = curLevel };
-            progress.sections.Add(new Cmd.SectionDat { sectionId = 1 });
-            for (int i = 1; i < curLevel; i++) progress.sections[0].norLevels.Add(3);
-            XmlConvert<Cmd.AllLevelDat>.SaveData(progress, PlayerPrefID.AllLevelData);
+            SeedProgress(1, curLevel, 3);
         }
         else GameHarness.Restart(dataDir);
-        new GameObject("Logo").AddComponent<Logo2Control>();
-        Engine.RunFor(1f);
-        Tap("LoginMainWin(Clone)/StartBtn");
-        Tap("SigninWindow(Clone)/CloseBtn");
-        Tap("MainWindow(Clone)/FightBtn");
+        StartLogo();
+        TapStartButton();
+        // At stage 2 a guide shows instead of the sign-in.
+        if (Find("SigninWindow(Clone)") != null) Tap("SigninWindow(Clone)/CloseBtn");
+        Tap("MainWindow(Clone)/FightBtn", 1f);
         return dataDir;
     }
 
-    static bool Tap(string path)
-    {
-        bool done = UICamera.Tap(GameObject.Find(Root + path));
-        Engine.RunFor(1f);
-        return done;
-    }
-
-    static GameObject Find(string path) => GameObject.Find(Root + path);
     static bool Dark(string level) => Find(Map + level + "/Background").GetComponent<UISprite>().color.Equals(Color.black);
-    static int Money(MoneyType t) => ItemDataManager.Instance.GetPlayerMoneyNum(t);
-    static int Saved(int itemId) =>
-        XmlConvert<List<Cmd.ItemBase>>.GetData("PlayerCommonItemID").Find(i => i.ItemID == itemId)?.ItemCount ?? 0;
     static Cmd.SectionDat SavedSection() => XmlConvert<Cmd.AllLevelDat>.GetData(PlayerPrefID.AllLevelData).sections[0];
 
     [Fact]
@@ -57,21 +42,26 @@ public class LevelTests
         Assert.False(Dark("2"));
         Assert.True(Dark("3"));
         Tap(Map + "3");
-        Assert.Equal("第三关", Find(P + "StartPopup/titleLabel").GetComponent<UILabel>().text);
+        Assert.Equal("第三关", Label(P + "StartPopup/titleLabel"));
         Assert.Null(Find(P + "StartPopup/startBtn"));
     }
 
     [Fact]
-    public void StartingAnOpenLevelPaysItsStaminaAndGoesToTheBattle()
+    public void StartingAnOpenLevelPaysItsStaminaGoesToTheBattleAndARestartGivesNoneBack()
     {
-        OpenLevels(6);
+        string dataDir = OpenLevels(6);
+        Player.Instance.UpdateLastReTime(0);
         Tap(Map + "6");
-        Assert.Equal("6", Find(P + "StartPopup/tiliLabel").GetComponent<UILabel>().text);
+        Assert.Equal("6", Label(P + "StartPopup/tiliLabel"));
         Tap(P + "StartPopup/startBtn");
 
         Assert.Equal(54, Saved(1030000));
         Assert.Equal(5010106, Singleton<LevelManager>.Instance.GetCurFightLevel().id);
         Assert.NotEqual(SceneMapManager.MainCityScene, SceneSwitcher.CurrentSceneName);
+        Application.Quit();
+
+        OpenLevels(0, dataDir);
+        Assert.Equal(54, Money(MoneyType.Power));
     }
 
     [Fact]
@@ -95,23 +85,10 @@ public class LevelTests
 
         Tap("PopupPanel(Clone)/OkBtn");
         Assert.Equal(1200, Money(MoneyType.Gold));
-        Assert.Equal("1", Find(P + "HeadNumLabel").GetComponent<UILabel>().text);
+        Assert.Equal("1", Label(P + "HeadNumLabel"));
         Tap(P + "StartPopup/startBtn");
         Assert.Equal(48, Saved(1030000));
         Assert.Equal(0, Saved(1041510));
-    }
-
-    [Fact]
-    public void StaminaPaidFromFullIsNotGivenBackByARestart()
-    {
-        string dataDir = OpenLevels(6);
-        Player.Instance.UpdateLastReTime(0);
-        Tap(Map + "6");
-        Tap(P + "StartPopup/startBtn");
-        Application.Quit();
-
-        OpenLevels(0, dataDir);
-        Assert.Equal(54, Money(MoneyType.Power));
     }
 
     [Fact]
@@ -141,7 +118,7 @@ public class LevelTests
         Tap(P + "AwardBtn");
         Tap(P + "AwardPanel/award1");
         Assert.Null(Find(P + "AwardPanel/getBtn"));
-        Assert.Equal("已领取", Find(P + "AwardPanel/getLabel").GetComponent<UILabel>().text);
+        Assert.Equal("已领取", Label(P + "AwardPanel/getLabel"));
     }
 
     [Fact]
@@ -168,9 +145,7 @@ public class LevelTests
     {
         GameHarness.Start();
         GameHarness.LoadTables();
-        var progress = new Cmd.AllLevelDat { curSection = 1, curLevel = 12 };
-        progress.sections.Add(new Cmd.SectionDat { sectionId = 1 });
-        XmlConvert<Cmd.AllLevelDat>.SaveData(progress, PlayerPrefID.AllLevelData);
+        SeedProgress(1, 12);
         LevelManager lm = Singleton<LevelManager>.Instance;
         lm.Init();
 

@@ -1,39 +1,23 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
+using static GameHarness;
 
 /// <summary>
 /// Shop, heroes, equipment, weapon and skills, played from the main city by taps.
 /// </summary>
 public class ShopTests
 {
-    const string Root = "MainUIRoot(Clone)/";
-
     static void StartInCity(int diamonds)
     {
         GameHarness.Start();
-        var progress = new Cmd.AllLevelDat { curSection = 1, curLevel = 2 };
-        progress.sections.Add(new Cmd.SectionDat { sectionId = 1 });
-        XmlConvert<Cmd.AllLevelDat>.SaveData(progress, PlayerPrefID.AllLevelData);
-        new GameObject("Logo").AddComponent<Logo2Control>();
-        Engine.RunFor(1f);
-        Tap("LoginMainWin(Clone)/StartBtn");
+        SeedProgress(1, 2);
+        SeedGuidesDone();
+        StartLogo();
+        TapStartButton();
         Tap("SigninWindow(Clone)/CloseBtn");
         ItemDataManager.Instance.UpdatePlayerMoney(MoneyType.Zuan, diamonds);
     }
-
-    static bool Tap(string path)
-    {
-        bool done = UICamera.Tap(GameObject.Find(Root + path));
-        Engine.RunFor(1f);
-        return done;
-    }
-
-    static string Text(string path) => GameObject.Find(Root + path).GetComponent<UILabel>().text;
-    static int Money(MoneyType t) => ItemDataManager.Instance.GetPlayerMoneyNum(t);
-
-    static int Saved(int itemId) =>
-        XmlConvert<List<Cmd.ItemBase>>.GetData("PlayerCommonItemID").Find(i => i.ItemID == itemId)?.ItemCount ?? 0;
 
     static Cmd.EquipBase SavedEquip(int id) => XmlConvert<List<Cmd.EquipBase>>.GetData("PlayerEquipsID").Find(e => e.ItemID == id);
 
@@ -54,28 +38,30 @@ public class ShopTests
         StartInCity(30);
         const string S = "ShopWin(Clone)/";
         Tap("MainWindow(Clone)/ShopBtn");
-        Assert.True(GameObject.Find(Root + S + "ZuanPage").activeSelf);
+        Assert.True(Find(S + "ZuanPage").activeSelf);
         Tap(S + "ZuanPage/item1");
         Assert.Equal(30, Money(MoneyType.Zuan));
 
         Tap(S + "GoldBtn");
-        Assert.Null(GameObject.Find(Root + S + "ZuanPage"));
-        Assert.NotNull(GameObject.Find(Root + S + "GoldPage"));
+        Assert.Null(Find(S + "ZuanPage"));
+        Assert.NotNull(Find(S + "GoldPage"));
         Tap(S + "GoldPage/1");
         Assert.Equal((20, 2500), (Money(MoneyType.Zuan), Money(MoneyType.Gold)));
 
         Tap(S + "ItemBtn");
-        UICamera.Tap(GameObject.Find(Root + S + "ItemPage/Scrollview/2/Buybutton"));
+        UICamera.Tap(Find(S + "ItemPage/Scrollview/2/Buybutton"));
         Engine.RunFrame();
         Assert.Equal((2200, 1), (Saved(1020000), Saved(1041510)));
-        Assert.NotNull(GameObject.Find(Root + "CommonPannel/SuspendTipsWindow(Clone)"));
+        Assert.NotNull(Find("CommonPannel/SuspendTipsWindow(Clone)"));
 
         Tap(S + "CharacterBtn");
         Tap(S + "CharacterPage/Panel/CharacterPagePrefab(Clone)/Buybutton");
         Assert.Equal(1, Player.Instance.GetSpecificHero(1).CharacterAttribute.GetValue(4));
         Assert.Equal(1200, Money(MoneyType.Gold));
         Tap("BuyCharacterSucessWindow(Clone)/CloseBtn");
-        Tap(S + "CharacterPage/Panel/CharacterPagePrefab(Clone)/Buybutton");
+        // The next hero's page (the first now shows it as bought).
+        Assert.True(UICamera.Tap(Find(S + "CharacterPage/Panel").transform.GetChild(1).Find("Buybutton").gameObject));
+        Engine.RunFor(0.5f);
         Assert.Equal(0, Player.Instance.GetSpecificHero(2).CharacterAttribute.GetValue(4));
         Assert.Equal(20, Money(MoneyType.Zuan));
     }
@@ -91,9 +77,9 @@ public class ShopTests
         Hero bobi = Player.Instance.GetSpecificHero(5);
         int suit = bobi.CharacterAttribute.GetValue(9);
         Tap(Item + "DressBtn");
-        Assert.Equal("TakeOff", Text(Item + "ButtonLabel"));
+        Assert.Equal("TakeOff", Label(Item + "ButtonLabel"));
         Tap(Item + "DressBtn");
-        Assert.Equal("TryOn", Text(Item + "ButtonLabel"));
+        Assert.Equal("TryOn", Label(Item + "ButtonLabel"));
         Assert.Equal(suit, bobi.CharacterAttribute.GetValue(9));
 
         Tap(Item + "BuyBtn");
@@ -101,7 +87,7 @@ public class ShopTests
         Assert.Equal(700, Money(MoneyType.Gold));
         Assert.Equal(2055010, bobi.CharacterAttribute.GetValue(9));
         Assert.Equal(-1, SavedEquip(2055010).TimeOut);
-        Assert.Equal("TakeOff", Text(Item + "ButtonLabel"));
+        Assert.Equal("TakeOff", Label(Item + "ButtonLabel"));
         Assert.Empty(Engine.Exceptions);
     }
 
@@ -112,17 +98,17 @@ public class ShopTests
         StartInCity(0);
         const string C = "CharacterWin(Clone)/";
         Tap("MainWindow(Clone)/PlayerBtn");
-        Assert.Equal("100", Text(C + "CoinNeed"));
+        Assert.Equal("100", Label(C + "CoinNeed"));
         Tap(C + "UpgradeButton");
-        Assert.Equal(("lv.2", "45", "146"), (Text(C + "CharCurLevel"), Text(C + "CharAttackValue"), Text(C + "CharLifeValue")));
+        Assert.Equal(("lv.2", "45", "146"), (Label(C + "CharCurLevel"), Label(C + "CharAttackValue"), Label(C + "CharLifeValue")));
         Assert.Equal(1400, Money(MoneyType.Gold));
         Assert.Equal(1050002, SavedHeroAttrId(5));
 
         Tap(C + "FullUpgradeButton");
-        Assert.Equal("lv.2", Text(C + "CharCurLevel"));
+        Assert.Equal("lv.2", Label(C + "CharCurLevel"));
 
         Tap(C + "Scrollview/charCell0");
-        Assert.Equal("Buy", Text(C + "UpgradeOrBuyLabel"));
+        Assert.Equal("Buy", Label(C + "UpgradeOrBuyLabel"));
         Tap(C + "UpgradeButton");
         Assert.Equal(1, Player.Instance.GetSpecificHero(1).CharacterAttribute.GetValue(4));
         Assert.Equal(400, Money(MoneyType.Gold));
@@ -134,8 +120,8 @@ public class ShopTests
         StartInCity(0);
         Player.Instance.HeroUpdateLevel(5, 49);
         Tap("MainWindow(Clone)/PlayerBtn");
-        Assert.Null(GameObject.Find(Root + "CharacterWin(Clone)/UpgradeButton"));
-        Assert.NotNull(GameObject.Find(Root + "CharacterWin(Clone)/MaxLabel"));
+        Assert.Null(Find("CharacterWin(Clone)/UpgradeButton"));
+        Assert.NotNull(Find("CharacterWin(Clone)/MaxLabel"));
     }
 
     // Equipment
@@ -146,20 +132,20 @@ public class ShopTests
         const string E = "EquipWin(Clone)/";
         Tap("MainWindow(Clone)/EquipBtn");
         Tap(E + "ClothButton");
-        Assert.Null(GameObject.Find(Root + E + "PowerUpButton"));
+        Assert.Null(Find(E + "PowerUpButton"));
         Tap(E + "CloseBtn");
         LevelUpBobi();
 
         Tap("MainWindow(Clone)/EquipBtn");
         Tap(E + "ClothButton");
-        Assert.Equal("+6", Text(E + "Attrs/CurValue1"));
+        Assert.Equal("+6", Label(E + "Attrs/CurValue1"));
         Tap(E + "PowerUpButton");
-        Assert.Equal(("+2", "+7"), (Text(E + "EquipLevelLabel"), Text(E + "Attrs/CurValue1")));
+        Assert.Equal(("+2", "+7"), (Label(E + "EquipLevelLabel"), Label(E + "Attrs/CurValue1")));
         Assert.Equal(2, SavedEquip(2025110).PowerUpLevel);
         Assert.Equal(1300, Saved(1020000));
 
         Tap(E + "Scrollview/NextButton");
-        Assert.Equal("Buy", Text(E + "PowerUpButton/PowerUpLabel"));
+        Assert.Equal("Buy", Label(E + "PowerUpButton/PowerUpLabel"));
         Tap(E + "PowerUpButton");
         Assert.Equal(0, Player.Instance.GetSpecificHero(4).CharacterAttribute.GetValue(4));
     }
@@ -173,18 +159,18 @@ public class ShopTests
         Tap("MainWindow(Clone)/WeaponBtn");
         Tap(W + "RefinePage");
         Tap(W + "PowerUpButton");
-        Assert.Equal("NotEnoughMaterial", Text("PopupPanel(Clone)/TitleLabel"));
+        Assert.Equal("NotEnoughMaterial", Label("PopupPanel(Clone)/TitleLabel"));
         Tap("PopupPanel(Clone)/OkBtn");
-        Assert.Equal("5/1", Text(W + "RefineMaterial/MatNumLabel"));
+        Assert.Equal("5/1", Label(W + "RefineMaterial/MatNumLabel"));
 
         Tap(W + "PowerUpButton");
-        Assert.Equal(("RefineLv1", "4/2"), (Text(W + "CurLevelLabel"), Text(W + "RefineMaterial/MatNumLabel")));
+        Assert.Equal(("RefineLv1", "4/2"), (Label(W + "CurLevelLabel"), Label(W + "RefineMaterial/MatNumLabel")));
         Assert.Equal(1, SavedEquip(2065110).RefineLevel);
         Assert.Equal((900, 4), (Saved(1020000), Saved(1043610)));
 
         Tap(W + "PreviewButton");
         Tap(W + "PreviewLevels/2");
-        Assert.Equal("weapon_btn_level_n", GameObject.Find(Root + W + "PreviewLevels/2").GetComponent<UISprite>().spriteName);
+        Assert.Equal("weapon_btn_level_n", Find(W + "PreviewLevels/2").GetComponent<UISprite>().spriteName);
     }
 
     // Skills
@@ -196,16 +182,16 @@ public class ShopTests
         LevelUpBobi();
         Tap("MainWindow(Clone)/SkillBtn");
         Tap(K + "UpgradeBtn");
-        Assert.Equal("Lv2", Text(K + "Skills/Skill1/Label_level"));
-        Assert.Equal("UpgradeWhen", Text(K + "TipsLabel"));
+        Assert.Equal("Lv2", Label(K + "Skills/Skill1/Label_level"));
+        Assert.Equal("UpgradeWhen", Label(K + "TipsLabel"));
         Assert.Equal(1300, Money(MoneyType.Gold));
         var saved = XmlConvert<Cmd.playerSkillInfo>.GetData("PlayerOwnSkillListID").playerSkillList.Find(j => j.jobID == 5);
         Assert.Equal(2, saved.heroSkillBaseList[0].skillLevel);
 
-        GameObject skill1 = GameObject.Find(Root + K + "Skills/Skill1");
+        GameObject skill1 = Find(K + "Skills/Skill1");
         UICamera.Notify(skill1, "OnPress", true);
         Engine.RunFor(1f);
-        Assert.True(GameObject.Find(Root + K + "UpgradeTips").activeSelf);
-        Assert.StartsWith("技能一", Text(K + "UpgradeTips/Title"));
+        Assert.True(Find(K + "UpgradeTips").activeSelf);
+        Assert.StartsWith("技能一", Label(K + "UpgradeTips/Title"));
     }
 }

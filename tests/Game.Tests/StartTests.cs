@@ -1,62 +1,25 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
+using static GameHarness;
 
 /// <summary>
 /// The start jobs as the start program plays them: the logo scene's Logo2Control, then taps on the UI.
 /// </summary>
 public class StartTests
 {
-    const string Root = "MainUIRoot(Clone)/";
-
-    static string StartLogo(bool seedProgress)
+    [Fact]
+    public void TheLogoLeadsToTheLoginWindowWhereStartGameSavesANewPlayerAndGoesToTheFirstBattle()
     {
         string dataDir = GameHarness.Start();
-        if (seedProgress)
-        {
-            var progress = new Cmd.AllLevelDat { curSection = 1, curLevel = 2 };
-            progress.sections.Add(new Cmd.SectionDat { sectionId = 1 });
-            XmlConvert<Cmd.AllLevelDat>.SaveData(progress, PlayerPrefID.AllLevelData);
-            // Guides done: on a new save at stage 2 the main window shows guide 5 before the sign-in.
-            var guides = new Cmd.guideInfo();
-            for (int i = 1; i < System.Enum.GetValues(typeof(GuideEnum)).Length; i++)
-                guides.guideList.Add(new Cmd.guideItem { guideId = i, isFinish = true });
-            XmlConvert<Cmd.guideInfo>.SaveData(guides, "PlayerGuideData");
-        }
-        new GameObject("Logo").AddComponent<Logo2Control>();
-        Engine.RunFor(1f);
-        return dataDir;
-    }
-
-    static void Tap(string path)
-    {
-        Assert.True(UICamera.Tap(GameObject.Find(Root + path)), path);
-        Engine.RunFor(0.5f);
-    }
-
-    static string Label(string path)
-    {
-        return GameObject.Find(Root + path).GetComponent<UILabel>().text;
-    }
-
-    [Fact]
-    public void TheLogoLeadsToTheLoginWindow()
-    {
-        StartLogo(false);
-
+        StartLogo();
         Assert.NotNull(TableManager.GetTableData((int)TableID.LevelTableID, 5010101));
         Assert.NotNull(Player.Instance.GetSpecificHero(5));
         Assert.Equal("Login", SceneSwitcher.CurrentSceneName);
         Assert.Equal((int)WindowType.LoginMainWin, WindowManager.GetCurrentWindow());
-        Assert.NotNull(GameObject.Find(Root + "LoginMainWin(Clone)/StartBtn"));
-    }
+        Assert.NotNull(Find("LoginMainWin(Clone)/StartBtn"));
 
-    [Fact]
-    public void StartGameSavesANewPlayerAndGoesToTheFirstBattle()
-    {
-        string dataDir = StartLogo(false);
         Tap("LoginMainWin(Clone)/StartBtn");
-
         Assert.Equal(5010101, Singleton<LevelManager>.Instance.GetCurFightLevel().id);
         Assert.NotEqual("Login", SceneSwitcher.CurrentSceneName);
         Application.Quit();
@@ -69,25 +32,20 @@ public class StartTests
     }
 
     [Fact]
-    public void StartGameWithProgressShowsTheMainWindow()
+    public void StartGameWithProgressShowsTheMainWindowWhoseButtonsOpenTheirWindowsAndCloseBack()
     {
-        StartLogo(true);
-        Tap("LoginMainWin(Clone)/StartBtn");
-        Engine.RunFor(1f);
-
+        GameHarness.Start();
+        SeedProgress(1, 2);
+        // Guides done: on a new save at stage 2 the main window shows guide 5 before the sign-in.
+        SeedGuidesDone();
+        StartLogo();
+        TapStartButton();
         Assert.Equal(SceneMapManager.MainCityScene, SceneSwitcher.CurrentSceneName);
         Assert.Equal("1500", Label("MainWindow(Clone)/GoldLabel"));
         Assert.Equal("0", Label("MainWindow(Clone)/DiamondLabel"));
         Assert.Equal("60/60", Label("MainWindow(Clone)/StrengthLabel"));
         Assert.Equal("0", Label("MainWindow(Clone)/VipLabel"));
-    }
 
-    [Fact]
-    public void EachMainWindowButtonOpensItsWindowAndItsCloseReturns()
-    {
-        StartLogo(true);
-        Tap("LoginMainWin(Clone)/StartBtn");
-        Engine.RunFor(1f);
         // Today's sign-in pops up over the main window until it is claimed.
         Tap("SigninWindow(Clone)/GetRewardBtn");
         Tap("GetItemsWindow(Clone)/CloseBtn");
@@ -119,7 +77,8 @@ public class StartTests
     [Fact]
     public void EscapeAsksAndConfirmingQuits()
     {
-        StartLogo(false);
+        GameHarness.Start();
+        StartLogo();
         Engine.PressKey(KeyCode.Escape);
         Engine.RunFrame();
 
