@@ -21,7 +21,6 @@ public class EventDelegate
 		this.methodName = methodName;
 	}
 
-	public bool isValid => callback != null || (target != null && !string.IsNullOrEmpty(methodName));
 
 	public void Execute()
 	{

@@ -21,10 +21,7 @@ public abstract class UITweener : MonoBehaviour
 	float waited;
 	bool begun;
 
-	public float tweenFactor => factor;
-
 	public void PlayForward() => Play(true);
-	public void PlayReverse() => Play(false);
 
 	public void Play(bool forward = true)
 	{

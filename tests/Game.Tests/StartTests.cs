@@ -36,7 +36,7 @@ public class StartTests
     {
         GameHarness.Start();
         SeedProgress(1, 2);
-        // Guides done: on a new save at stage 2 the main window shows guide 5 before the sign-in.
+        // Guides done: on a new save at stage 2 the main window shows a guide (guide 1) before the sign-in.
         SeedGuidesDone();
         StartLogo();
         TapStartButton();
