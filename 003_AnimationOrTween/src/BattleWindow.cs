@@ -500,7 +500,7 @@ public class BattleWindow : WindowBase
             var baseSingleHP = GameCoreController.Instance.BossEnemy.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_ATTR_HEALTH_MAX);
 
             // Integer division splits the boss's max HP into SingleHPLimit equal bars. This needs
-            // FIXED_HP to be at least SingleHPLimit, or singleHP is 0 and the next line divides by
+            // max HP to be at least SingleHPLimit, or singleHP is 0 and the next line divides by
             // zero.
             var singleHP = baseSingleHP / oneSingleHP;
             // This is the 1-based number of the bar that holds curHp, rounded up. For example,

@@ -360,7 +360,7 @@ public class BulletEmitter
 
         if (bullet != null && bullet.Attribute != null)
         {
-            // DestroyType is a bit mask; a collision ends only bullets that have the OnCollide
+            // DestroyType is a bit mask; a collision ends only bullets that have the WhenCollide
             // flag set.
             if ((bullet.Attribute.DestroyType & (int)BulletDestroyType.WhenCollide) != 0)
             {

@@ -7,13 +7,7 @@ using UnityEngine;
 public class EnemyTip : MonoBehaviour
 {
     public Transform TargetT;
-
-    private Vector3 m_targetPosition;
-
-    public Vector3 TargetPosition
-    {
-        set { m_targetPosition = value; }
-    }
+    public Vector3 TargetPosition;
 
     /// <summary>
     /// Sits 150 units from its parent's centre in the target's screen direction, turned to face it.
@@ -23,7 +17,7 @@ public class EnemyTip : MonoBehaviour
         if (Camera.main == null || Player.Instance.CurHero == null)
             return;
 
-        Vector3 target = TargetT != null ? TargetT.position : m_targetPosition;
+        Vector3 target = TargetT != null ? TargetT.position : TargetPosition;
         Vector3 dir = Camera.main.WorldToScreenPoint(target) - Camera.main.WorldToScreenPoint(Player.Instance.CurHero.CatchedTrans.position);
         dir.z = 0;
 

@@ -131,7 +131,7 @@ public class NewGuideManager : Singleton<NewGuideManager>
             GuideTable Target = TableManager.GetTableData(30032,
                      mCurGuideId * SEQ_TIME + mCurSeqNo) as GuideTable;
 
-            // Steps with next condition 3 or 4 only advance on a GuideFinished message, so they
+            // Steps with next condition 3 or 4 only advance on a MSG_GUIDE_SEQ_SHOULD_CONTINUE message, so they
             // count as waiting for one.
             if (Target.nextCondiction == 4 || Target.nextCondiction == 3)
             {
@@ -729,7 +729,7 @@ public class NewGuideManager : Singleton<NewGuideManager>
 
     bool checkSomethingToDo()
     {
-        // Guide 17 chains into jutinghuo at step 2 only when the first section has no hard level,
+        // Guide 17 chains into GO_TO_ELITE at step 2 only when the first section has no hard level,
         // or its first hard level is not positive.
         if (mCurGuideId == 17)
         {

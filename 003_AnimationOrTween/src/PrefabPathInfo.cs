@@ -16,7 +16,7 @@ public class PrefabPathInfo
         WindowManager.SetWindowPrefabInfo( (int)WindowType.MainNormalWin, "UI/MainWindow/MainWindow.ui", "MainWindow", true);
         WindowManager.SetWindowPrefabInfo( (int)WindowType.GameBattleWin, "UI/GameCore/GameBattleWin.ui", "GameBattleWin", true);
         WindowManager.SetWindowPrefabInfo( (int)WindowType.EquipsWindow, "UI/Equipment/EquipWin.ui", "EquipWin", true);
-        // The name argument follows the asset file, not the index. CharacterInfomationWin loads
+        // The name argument follows the asset file, not the index. CharacterWindow loads
         // "CharacterWin" from CharacterWin.ui.
         WindowManager.SetWindowPrefabInfo( (int)WindowType.CharacterWindow, "UI/Character/CharacterWin.ui", "CharacterWin", true);
         WindowManager.SetWindowPrefabInfo( (int)WindowType.SkillUpgradeWindow, "UI/SkillUpgrade/SkillUpgradeWin.ui", "SkillUpgradeWin", true);
@@ -34,8 +34,8 @@ public class PrefabPathInfo
         WindowManager.SetWindowPrefabInfo( (int)WindowType.WeiXinWindow, "UI/MainWindow/WeiXinWin.ui", "WeiXinWin", true );
 
 
-        // ResourceMgr takes a plain int key, so each ResIndex value is cast. WindowManager takes
-        // PrefabIndex directly, and the two index sets are kept apart.
+        // Both registries take a plain int key, so each ResourceID or WindowType value is cast;
+        // the two index sets are kept apart.
         ResourceMgr.SetResourceInfo( (int)ResourceID.MainUIRoot, "UI/GameCore/MainUIRoot.ui", "MainUIRoot", true );
         ResourceMgr.SetResourceInfo( (int)ResourceID.LoadingWindow, "UI/Common/LoadingWindow.ui", "LoadingWindow" ,true);
         ResourceMgr.SetResourceInfo( (int)ResourceID.Char_item, "UI/Character/char_item.ui", "char_item", true );
@@ -45,7 +45,7 @@ public class PrefabPathInfo
         WindowManager.SetWindowPrefabInfo(  (int)WindowType.StoryWindow, "UI/GameCore/StoryPanel.ui", "StoryPanel" ,true);
 
         // This is the only entry outside the UI folder. The name StoryCameraAnim matches the file,
-        // not ResIndex.StoryAnimPrefab.
+        // not ResourceID.StoryCamera.
         ResourceMgr.SetResourceInfo( (int)ResourceID.StoryCamera, "Other/StoryCameraAnim.ui","StoryCameraAnim" ,true);
         WindowManager.SetWindowPrefabInfo( (int)WindowType.PopupWindow, "UI/Common/PopupPanel.ui", "PopupPanel",true );
         WindowManager.SetWindowPrefabInfo( (int)WindowType.SuspendTipsWindow, "UI/Common/SuspendTipsWindow.ui", "SuspendTipsWindow", true );
@@ -55,7 +55,7 @@ public class PrefabPathInfo
         WindowManager.SetWindowPrefabInfo( (int)WindowType.FashionOutofDateWindow, "UI/Common/FashionOutOfDateWindow.ui", "FashionOutOfDateWindow", true );
 
         // The SuspendTipsWindow asset is also registered through WindowManager above, under
-        // PrefabIndex. Any path change must be made in both places.
+        // WindowType.SuspendTipsWindow. Any path change must be made in both places.
         ResourceMgr.SetResourceInfo( (int)ResourceID.CommonTips, "UI/Common/SuspendTipsWindow.ui", "SuspendTipsWindow", true );
         ResourceMgr.SetResourceInfo( (int)ResourceID.ShopCoinItem, "UI/Shop/CoinPrefab.ui", "CoinPrefab",true );
         ResourceMgr.SetResourceInfo( (int)ResourceID.ShopPropItem, "UI/Shop/ItemPagePrefab.ui", "ItemPagePrefab",true );

@@ -22,7 +22,6 @@ public static class TimerManager
 
     public static void Init()
     {
-        GameMain.UnRegisterUpdate(Update);
         GameMain.RegisterUpdate(Update);
     }
 

@@ -28,7 +28,7 @@ namespace UnityEngine
 			Engine.QuitRequested = true;
 			foreach (GameObject g in Engine.LiveObjects())
 				foreach (Component c in g.components.ToArray())
-					if (c is MonoBehaviour b && b.awoken) Messenger.Call(b, "OnApplicationQuit", null, false);
+					if (c is MonoBehaviour b && b.awoken) ScriptMessages.Call(b, "OnApplicationQuit", null, false);
 			PlayerPrefs.Save();
 		}
 

@@ -49,16 +49,15 @@ namespace UnityEngine
 		{
 			Time.Advance();
 			RunPosted();
-			RunStarts();
-			// Objects made by a Start this frame get their Start before a requested level load.
-			RunStarts();
-			if (Application.LoadPending()) RunStarts();
+			// Objects made by a Start this frame get their Start too, before a requested level load.
+			while (RunStarts()) { }
+			if (Application.LoadPending()) while (RunStarts()) { }
 			Physics.Step();
-			ForEachBehaviour(b => b.started && b.isActiveAndEnabled, b => Messenger.Call(b, "Update", null, false));
+			ForEachBehaviour(b => b.started && b.isActiveAndEnabled, b => ScriptMessages.Call(b, "Update", null, false));
 			TickBuiltins();
 			RunInvokes();
 			RunCoroutines(false);
-			ForEachBehaviour(b => b.started && b.isActiveAndEnabled, b => Messenger.Call(b, "LateUpdate", null, false));
+			ForEachBehaviour(b => b.started && b.isActiveAndEnabled, b => ScriptMessages.Call(b, "LateUpdate", null, false));
 			RunCoroutines(true);
 			RunDestroyQueue();
 			Input.EndFrame();
@@ -82,12 +81,18 @@ namespace UnityEngine
 			}
 		}
 
-		static void RunStarts() =>
+		// Starts what is due; true if any started.
+		static bool RunStarts()
+		{
+			bool any = false;
 			ForEachBehaviour(b => b.awoken && !b.started && b.isActiveAndEnabled, b =>
 			{
+				any = true;
 				b.started = true;
-				if (Messenger.Call(b, "Start", null, false) is System.Collections.IEnumerator e) StartCoroutine(b, e, "Start");
+				if (ScriptMessages.Call(b, "Start", null, false) is System.Collections.IEnumerator e) StartCoroutine(b, e, "Start");
 			});
+			return any;
+		}
 
 		static void ForEachBehaviour(Func<MonoBehaviour, bool> when, Action<MonoBehaviour> act)
 		{

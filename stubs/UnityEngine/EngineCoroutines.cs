@@ -97,7 +97,7 @@ namespace UnityEngine
 				if (i.at > Time.time + 1e-4f || !invokes.Contains(i)) continue;
 				if (i.rate > 0f) i.at += i.rate;
 				else invokes.Remove(i);
-				if (!i.owner.isDestroyed) Messenger.Call(i.owner, i.method, null, false);
+				if (!i.owner.isDestroyed) ScriptMessages.Call(i.owner, i.method, null, false);
 			}
 		}
 	}

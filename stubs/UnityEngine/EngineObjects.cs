@@ -32,7 +32,7 @@ namespace UnityEngine
 			if (act && !b.awoken)
 			{
 				b.awoken = true;
-				Messenger.Call(b, "Awake", null, false);
+				ScriptMessages.Call(b, "Awake", null, false);
 				if (b.isDestroyed) return;
 			}
 			act = b.gameObject.activeInHierarchy;
@@ -40,12 +40,12 @@ namespace UnityEngine
 			if (on && !b.enabledSent)
 			{
 				b.enabledSent = true;
-				Messenger.Call(b, "OnEnable", null, false);
+				ScriptMessages.Call(b, "OnEnable", null, false);
 			}
 			else if (!on && b.enabledSent)
 			{
 				b.enabledSent = false;
-				Messenger.Call(b, "OnDisable", null, false);
+				ScriptMessages.Call(b, "OnDisable", null, false);
 			}
 			if (!act) StopCoroutines(b, x => true);
 		}
@@ -68,7 +68,7 @@ namespace UnityEngine
 				Collect(g, tree);
 				foreach (GameObject o in tree)
 					foreach (Component c in o.components.ToArray())
-						if (c is MonoBehaviour b && b.enabledSent) { b.enabledSent = false; Messenger.Call(b, "OnDisable", null, false); }
+						if (c is MonoBehaviour b && b.enabledSent) { b.enabledSent = false; ScriptMessages.Call(b, "OnDisable", null, false); }
 				foreach (GameObject o in tree)
 					foreach (Component c in o.components.ToArray())
 						Kill(c);
@@ -77,7 +77,7 @@ namespace UnityEngine
 			}
 			else if (obj is Component c && !(c is Transform))
 			{
-				if (c is MonoBehaviour b && b.enabledSent) { b.enabledSent = false; Messenger.Call(b, "OnDisable", null, false); }
+				if (c is MonoBehaviour b && b.enabledSent) { b.enabledSent = false; ScriptMessages.Call(b, "OnDisable", null, false); }
 				Kill(c);
 				c.gameObject.components.Remove(c);
 			}
@@ -88,7 +88,7 @@ namespace UnityEngine
 		{
 			if (c is MonoBehaviour b)
 			{
-				if (b.awoken) Messenger.Call(b, "OnDestroy", null, false);
+				if (b.awoken) ScriptMessages.Call(b, "OnDestroy", null, false);
 				StopCoroutines(b, x => true);
 				CancelInvoke(b, null);
 			}

@@ -74,9 +74,9 @@ namespace UnityEngine
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => tf.GetComponentsInChildren<T>(includeInactive);
 
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) =>
-			Messenger.Send(this, methodName, value, false);
+			ScriptMessages.Send(this, methodName, value, false);
 		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) =>
-			Messenger.Send(this, methodName, value, true);
+			ScriptMessages.Send(this, methodName, value, true);
 
 		// Finds an active object by name, or by path "a/b" from a root.
 		public static GameObject Find(string name)

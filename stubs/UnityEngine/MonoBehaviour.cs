@@ -7,7 +7,7 @@ namespace UnityEngine
 	{
 		public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine, null);
 		public Coroutine StartCoroutine(string methodName) =>
-			Engine.StartCoroutine(this, Messenger.Call(this, methodName, null, false) as IEnumerator, methodName);
+			Engine.StartCoroutine(this, ScriptMessages.Call(this, methodName, null, false) as IEnumerator, methodName);
 		public void StopCoroutine(Coroutine routine) => Engine.StopCoroutines(this, c => c == routine);
 		public void StopAllCoroutines() => Engine.StopCoroutines(this, c => true);
 

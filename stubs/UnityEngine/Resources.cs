@@ -16,13 +16,15 @@ namespace UnityEngine
 
 		public static Object Load(string path, Type type)
 		{
+			string blank = path + "|" + type.Name;
+			if (cache.TryGetValue(blank, out Object made)) return made;
 			if (!cache.TryGetValue(path, out Object asset))
 			{
 				string file = Path.Combine(Engine.AssetsRoot, "Resources", path + ".json");
 				asset = File.Exists(file) ? JsonAssets.Read(file, path) : null;
 				if (asset != null) cache[path] = asset;
 			}
-			if (asset == null) return cache[path + "|" + type.Name] = Placeholder(path, type);
+			if (asset == null) return cache[blank] = Placeholder(path, type);
 			if (type.IsInstanceOfType(asset)) return asset;
 			if (asset is GameObject g && typeof(Component).IsAssignableFrom(type)) return g.GetComponent(type);
 			return null;
@@ -31,7 +33,6 @@ namespace UnityEngine
 		// A blank object of the asked type named after the path's last part.
 		static Object Placeholder(string path, Type type)
 		{
-			if (cache.TryGetValue(path + "|" + type.Name, out Object made)) return made;
 			string name = path.Substring(path.LastIndexOf('/') + 1);
 			if (type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
 			{

@@ -6,7 +6,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	static class Messenger
+	static class ScriptMessages
 	{
 		static readonly Dictionary<(Type, string), MethodInfo[]> cache = new Dictionary<(Type, string), MethodInfo[]>();
 		const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
