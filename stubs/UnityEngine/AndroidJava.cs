@@ -1,5 +1,7 @@
-// Stand-in for Unity's AndroidJavaObject/AndroidJavaClass: the game's Java side. Calls answer their plain default;
-// billing answers unpaid and the gift-code server refuses, each by a message to the SDKHandler object at the next frame.
+// Stand-in for Unity's AndroidJavaObject/AndroidJavaClass: the game's Java side. Calls answer their plain default, except
+// the channel's settings, answered as SDKManager answers them without a platform SDK (the gift bag and not-enough-coins
+// pop-ups on, price tips on, button texts of type 3); billing answers unpaid and the gift-code server refuses, each by a
+// message to the SDKHandler object at the next frame; login gets no answer.
 using System;
 
 namespace UnityEngine
@@ -20,7 +22,17 @@ namespace UnityEngine
 				AnswerLater("GetExchangeCallBack", "");
 		}
 
-		public T Call<T>(string methodName, params object[] args) => Default<T>();
+		public T Call<T>(string methodName, params object[] args)
+		{
+			switch (methodName)
+			{
+				case "getFirstGiftPopCtl": case "getFailedGiftPopCtl": case "getWinGiftPopCtl": case "getGJPopCtl": case "getBuyTips":
+					return (T)(object)true;
+				case "getBtnTxtCtl":
+					return (T)(object)3;
+			}
+			return Default<T>();
+		}
 		public void CallStatic(string methodName, params object[] args) { }
 		public T CallStatic<T>(string methodName, params object[] args) => Default<T>();
 		public T GetStatic<T>(string fieldName) => Default<T>();

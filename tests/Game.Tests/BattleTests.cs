@@ -106,6 +106,8 @@ public class BattleTests
         Tap(W + "Panel_Die/BuyBtn");
         Assert.True(CurHero.Dead);
         Tap(W + "Panel_Die/CloseBtn");
+        Assert.True(Find("GiftBagWin(Clone)/Battle").activeSelf);
+        Tap("GiftBagWin(Clone)/CloseBtn");
         Tap(W + "Panle_Lose/CloseBtn");
         Engine.RunFor(3f);
         Assert.Equal(SceneMapManager.MainCityScene, SceneSwitcher.CurrentSceneName);

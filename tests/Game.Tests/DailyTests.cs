@@ -19,6 +19,7 @@ public class DailyTests
         XmlConvert<List<Cmd.SigninDate>>.SaveData(signs, "PlayerSigninData");
         StartLogo();
         TapStartButton();
+        if (signedToday) Tap("GiftBagWin(Clone)/CloseBtn");
         return dataDir;
     }
 

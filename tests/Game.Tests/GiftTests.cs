@@ -40,21 +40,24 @@ public class GiftTests
     }
 
     [Fact]
-    public void RefusingAnAutoOpenedBagMovesTheRotationOnAndASoldBagStaysHidden()
+    public void TheMainWindowOffersTheNextBagByItselfAndARefusalOrASaleMovesTheRotationOn()
     {
-        StartInCity();
-        PlayerPrefs.SetInt("GiftBagSold_" + (int)GiftType.Super, 1);
-        GiftBagControl.Instance.OpenNextBagWin();
-        Engine.RunFor(0.5f);
-        Assert.True(Find("GiftBagWin(Clone)/Activity").activeSelf);
+        string dataDir = StartInCity();
+        Tap("SigninWindow(Clone)/GetRewardBtn");
+        Tap("GetItemsWindow(Clone)/CloseBtn");
+        Tap("SigninWindow(Clone)/CloseBtn");
+        Assert.True(Find("GiftBagWin(Clone)/Super").activeSelf);
         Tap("GiftBagWin(Clone)/CloseBtn");
-        Assert.Equal(1, PlayerPrefs.GetInt("GiftBagReJect_" + (int)GiftType.Activity));
+        Assert.Equal(1, PlayerPrefs.GetInt("GiftBagReJect_" + (int)GiftType.Super));
+        PlayerPrefs.SetInt("GiftBagSold_" + (int)GiftType.Activity, 1);
+        Application.Quit();
 
-        GiftBagControl.Instance.OpenNextBagWin();
-        Engine.RunFor(0.5f);
+        GameHarness.Restart(dataDir);
+        StartLogo();
+        TapStartButton();
         Assert.True(Find("GiftBagWin(Clone)/FiveGuard").activeSelf);
         Assert.Equal(2, PlayerPrefs.GetInt("CurGiftSeq"));
-        Assert.False(GiftBagControl.Instance.OpenGiftBagWin(GiftType.Super));
+        Assert.Equal(0, PlayerPrefs.GetInt("GiftBagReJect_" + (int)GiftType.Super));
     }
 
     [Fact]

@@ -147,6 +147,11 @@ public class ShopTests
         Tap(E + "Scrollview/NextButton");
         Assert.Equal("Buy", Label(E + "PowerUpButton/PowerUpLabel"));
         Tap(E + "PowerUpButton");
+        Assert.Equal((int)WindowType.NotEnoughCoinWindow, WindowManager.GetCurrentWindow());
+        string payment = null;
+        Messenger.AddListener<string, bool>(800u, (product, paid) => payment = product + " " + paid);
+        Tap("NotEnoughCoinWindow(Clone)/OkBtn");
+        Assert.Equal("jewels_300 False", payment);
         Assert.Equal(0, Player.Instance.GetSpecificHero(4).CharacterAttribute.GetValue(4));
     }
 

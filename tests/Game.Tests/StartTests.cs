@@ -50,6 +50,7 @@ public class StartTests
         Tap("SigninWindow(Clone)/GetRewardBtn");
         Tap("GetItemsWindow(Clone)/CloseBtn");
         Tap("SigninWindow(Clone)/CloseBtn");
+        Tap("GiftBagWin(Clone)/CloseBtn");
         ItemDataManager.Instance.UpdatePlayerMoney(MoneyType.Power, -50);
 
         var buttons = new[]
