@@ -40,7 +40,7 @@ public class EnemysTable : TableBaseData
 	/// This has four fixed drop slots, each holding a drop id and a rate.
 	/// </summary>
 	public dropOut[] DropOut = new dropOut[4];
-	public int SingleHPLimit;//怪物单次攻击血量上限
+	public int SingleHPLimit;//血条数量：Boss血条把最大生命值分成的条数
 	public int DisappearTime;//储蓄槽消失时间
 	public float DisappearEffectOffset;//储蓄槽特效偏移
 	public int DisappearCountdown;//储蓄槽消失倒计时

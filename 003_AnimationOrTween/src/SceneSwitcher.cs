@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Loads scenes by name. Scenes hold no objects here, so once a scene is loaded this does what its
-/// objects would start: the login window, or the scene's GameCoreController and
-/// SceneMapManager.InitScene, and the main window in the main city.
+/// objects would start: the login window, or the scene's GameCoreController, a battle scene's
+/// battle window (closed), SceneMapManager.InitScene, and the main window in the main city.
 /// </summary>
 public class SceneSwitcher : MonoBehaviour
 {
@@ -64,6 +64,11 @@ public class SceneSwitcher : MonoBehaviour
         new GameObject("GameCoreController").AddComponent<GameCoreController>();
         // The scene's camera: MainCamera reads the Camera beside it, Player mounts it on the hero.
         new GameObject("MainCamera", typeof(Camera), typeof(MainCamera));
+        if (CurrentSceneName != SceneMapManager.MainCityScene)
+        {
+            // A battle scene holds its battle window: BattleManager.BattleStart sets it up before InitIndun opens it.
+            WindowManager.LoadWindow((int)WindowType.GameBattleWin);
+        }
         SceneMapManager.InitScene();
         // InitScene opens the main window only on some returns to the city.
         if (CurrentSceneName == SceneMapManager.MainCityScene && WindowManager.GetCurrentWindow() == 0)

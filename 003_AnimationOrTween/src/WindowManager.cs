@@ -42,6 +42,14 @@ public class WindowManager : MonoBehaviour
         DontDestroyOnLoad(gameObject);
     }
 
+    /// <summary>
+    /// Makes a window closed, as the scene that holds it would, so that code run before it opens finds it.
+    /// </summary>
+    public static void LoadWindow(int id)
+    {
+        GetWindow(id).gameObject.SetActive(false);
+    }
+
     public static void SetWindowPrefabInfo(int id, string path, string name, bool isInternal)
     {
         m_prefabInfo[id] = new PrefabInfo(path, name, isInternal);

@@ -9,17 +9,21 @@ public class BattleTests
 {
     const string W = "GameBattleWin(Clone)/";
 
-    // Level 1-3 (curLevel 3, guides done) entered from the main city's level map; with vip, a new player's save at that VIP level.
-    static void EnterLevel(int vip = 0)
+    // Level 1-3 (curLevel 3, guides done) entered from the main city's level map, the first battle after a start;
+    // with vip or lineup, a new player's save at that VIP level with the last `lineup` heroes (5 first) in the lineup.
+    static void EnterLevel(int vip = 0, int lineup = 1)
     {
         GameHarness.Start();
         SeedProgress(1, 3);
         SeedGuidesDone();
-        if (vip > 0)
+        if (vip > 0 || lineup > 1)
         {
             var player = new Cmd.PlayAttrInfo { vipLevel = vip, mainShowAvatar = 5 };
             for (int job = 1; job <= Player.MAX_HERO_COUNT; job++)
-                player.heroAttrList.Add(new Cmd.HeroAttrInfo { heroId = job, heroAttrID = (100 + job) * 10000 + 1, isEnable = job / 5, battleSequence = job / 5, curFaishonID = 2050000 + job * 1000 });
+            {
+                int slot = job > Player.MAX_HERO_COUNT - lineup ? Player.MAX_HERO_COUNT + 1 - job : 0;
+                player.heroAttrList.Add(new Cmd.HeroAttrInfo { heroId = job, heroAttrID = (100 + job) * 10000 + 1, isEnable = slot > 0 ? 1 : 0, battleSequence = slot, curFaishonID = 2050000 + job * 1000 });
+            }
             XmlConvert<Cmd.PlayAttrInfo>.SaveData(player, "PlayerCharacterID");
         }
         StartLogo();
@@ -66,10 +70,11 @@ public class BattleTests
 
         CurHero.CharacterAttribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_MP, 30);
         int enemyHp = Hp(First);
-        Tap(W + "Skills/Skill1Btn");
+        Assert.True(UICamera.Tap(Find(W + "Skills/Skill1Btn")));
+        var skill = (SkillTable)TableManager.GetTableData((int)TableID.SkillTableID, 6105010);
+        Assert.Equal(30 - skill.CostValue, CurHero.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_ATTR_MP));
+        Engine.RunFor(0.5f);
         Assert.True(Hp(First) < enemyHp);
-        int mp = CurHero.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_ATTR_MP);
-        Assert.True(mp < 30 + 2 * 10, "cost paid");
         enemyHp = Hp(First);
         Tap(W + "Skills/Skill1Btn");
         Assert.Equal(enemyHp, Hp(First));
@@ -116,9 +121,24 @@ public class BattleTests
     }
 
     [Fact]
+    public void WhenTheHeroFallsTheNextLivingLineupHeroFightsOn()
+    {
+        EnterLevel(lineup: 2);
+        Hero first = CurHero;
+        first.CharacterAttribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_HP, 1);
+        Engine.RunFor(6f);
+        Assert.True(first.Dead);
+        Assert.Equal(4, CurHero.JobID);
+        Assert.False(CurHero.Dead);
+        Assert.False(BattleManager.Instance.IsOver());
+        Assert.Null(Find(W + "Panel_Die"));
+    }
+
+    [Fact]
     public void InBattleEachFoodUpToTheLevelsThresholdsCostsAStarPauseStopsTimeAndTheAutoFightLockOpensTheVipShop()
     {
         EnterLevel();
+        Assert.Equal("2", Label(W + "FoodNumLabel"));
         CurHero.CharacterAttribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_HP, 500);
         Tap(W + "Food/FoodBtn");
         Assert.True(Hp(CurHero) > 500);
@@ -136,6 +156,7 @@ public class BattleTests
         Tap(W + "Panle_Exit/ResumeBtn");
         Assert.Equal(1f, Time.timeScale);
 
+        Assert.False(UICamera.Tap(Find(W + "AutofightBtn")));
         Tap(W + "AutoFoghtLock");
         Assert.NotNull(Find("ShopWin(Clone)/VipPage"));
     }
