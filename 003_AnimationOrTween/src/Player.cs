@@ -339,6 +339,7 @@ public class Player
             m_lastStaminaReTime = playerAttrInfo.staminaRecoveryTime;
             m_mainCityAvatarID = playerAttrInfo.mainShowAvatar;
             m_curDayBuyCount = playerAttrInfo.buyCount;
+            m_curBuyStaminaTime = playerAttrInfo.buyStaminaTime;
             for (int i = 0; i < playerAttrInfo.heroAttrList.Count; ++i)
             {
                 int heroID = playerAttrInfo.heroAttrList[i].heroId;

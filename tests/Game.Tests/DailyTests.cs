@@ -77,6 +77,21 @@ public class DailyTests
     }
 
     [Fact]
+    public void TodaysStaminaPurchasesStillCountAfterARestart()
+    {
+        string dataDir = StartMain(signedToday: true);
+        Player.Instance.UpdateBuyStaminaTime(System.DateTime.Now.ToString("yyyy-MM-dd"));
+        Player.Instance.UpdateCurDayCount(2);
+        Application.Quit();
+
+        StartMain(dataDir, signedToday: true);
+        ItemDataManager.Instance.UpdatePlayerMoney(MoneyType.Power, -10);
+        Tap("MainWindow(Clone)/AddStrenthBtn");
+        Assert.Equal(2, Player.Instance.CurDayBuyCount);
+        Assert.True(Find("StrengthWindow(Clone)/UpdatePanel").activeSelf);
+    }
+
+    [Fact]
     public void StaminaComesBackOnePointAnIntervalUpToTheCap()
     {
         StartMain(signedToday: true);
