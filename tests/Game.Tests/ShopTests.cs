@@ -77,9 +77,9 @@ public class ShopTests
         Hero bobi = Player.Instance.GetSpecificHero(5);
         int suit = bobi.CharacterAttribute.GetValue(9);
         Tap(Item + "DressBtn");
-        Assert.Equal("TakeOff", Label(Item + "ButtonLabel"));
+        Assert.Equal("脱下", Label(Item + "ButtonLabel"));
         Tap(Item + "DressBtn");
-        Assert.Equal("TryOn", Label(Item + "ButtonLabel"));
+        Assert.Equal("试穿", Label(Item + "ButtonLabel"));
         Assert.Equal(suit, bobi.CharacterAttribute.GetValue(9));
 
         Tap(Item + "BuyBtn");
@@ -87,7 +87,7 @@ public class ShopTests
         Assert.Equal(700, Money(MoneyType.Gold));
         Assert.Equal(2055010, bobi.CharacterAttribute.GetValue(9));
         Assert.Equal(-1, SavedEquip(2055010).TimeOut);
-        Assert.Equal("TakeOff", Label(Item + "ButtonLabel"));
+        Assert.Equal("脱下", Label(Item + "ButtonLabel"));
         Assert.Empty(Engine.Exceptions);
     }
 
@@ -108,7 +108,7 @@ public class ShopTests
         Assert.Equal("lv.2", Label(C + "CharCurLevel"));
 
         Tap(C + "Scrollview/charCell0");
-        Assert.Equal("Buy", Label(C + "UpgradeOrBuyLabel"));
+        Assert.Equal("购买", Label(C + "UpgradeOrBuyLabel"));
         Tap(C + "UpgradeButton");
         Assert.Equal(1, Player.Instance.GetSpecificHero(1).CharacterAttribute.GetValue(4));
         Assert.Equal(400, Money(MoneyType.Gold));
@@ -145,7 +145,7 @@ public class ShopTests
         Assert.Equal(1300, Saved(1020000));
 
         Tap(E + "Scrollview/NextButton");
-        Assert.Equal("Buy", Label(E + "PowerUpButton/PowerUpLabel"));
+        Assert.Equal("购买", Label(E + "PowerUpButton/PowerUpLabel"));
         Tap(E + "PowerUpButton");
         Assert.Equal(0, Player.Instance.GetSpecificHero(4).CharacterAttribute.GetValue(4));
     }
@@ -159,12 +159,12 @@ public class ShopTests
         Tap("MainWindow(Clone)/WeaponBtn");
         Tap(W + "RefinePage");
         Tap(W + "PowerUpButton");
-        Assert.Equal("NotEnoughMaterial", Label("PopupPanel(Clone)/TitleLabel"));
+        Assert.Equal("材料不足", Label("PopupPanel(Clone)/TitleLabel"));
         Tap("PopupPanel(Clone)/OkBtn");
         Assert.Equal("5/1", Label(W + "RefineMaterial/MatNumLabel"));
 
         Tap(W + "PowerUpButton");
-        Assert.Equal(("RefineLv1", "4/2"), (Label(W + "CurLevelLabel"), Label(W + "RefineMaterial/MatNumLabel")));
+        Assert.Equal(("精炼等级：1", "4/2"), (Label(W + "CurLevelLabel"), Label(W + "RefineMaterial/MatNumLabel")));
         Assert.Equal(1, SavedEquip(2065110).RefineLevel);
         Assert.Equal((900, 4), (Saved(1020000), Saved(1043610)));
 
@@ -183,7 +183,7 @@ public class ShopTests
         Tap("MainWindow(Clone)/SkillBtn");
         Tap(K + "UpgradeBtn");
         Assert.Equal("Lv2", Label(K + "Skills/Skill1/Label_level"));
-        Assert.Equal("UpgradeWhen", Label(K + "TipsLabel"));
+        Assert.Equal("角色3级可升级", Label(K + "TipsLabel"));
         Assert.Equal(1300, Money(MoneyType.Gold));
         var saved = XmlConvert<Cmd.playerSkillInfo>.GetData("PlayerOwnSkillListID").playerSkillList.Find(j => j.jobID == 5);
         Assert.Equal(2, saved.heroSkillBaseList[0].skillLevel);
