@@ -168,9 +168,9 @@ public class ShopTests
         Assert.Equal(1, SavedEquip(2065110).RefineLevel);
         Assert.Equal((900, 4), (Saved(1020000), Saved(1043610)));
 
-        Tap(W + "PreviewButton");
-        Tap(W + "PreviewLevels/2");
-        Assert.Equal("weapon_btn_level_n", Find(W + "PreviewLevels/2").GetComponent<UISprite>().spriteName);
+        Tap(W + "PreviewItems/PreviewButton");
+        Tap(W + "PreviewItems/PreviewLevels/2");
+        Assert.Equal("weapon_btn_level_n", Find(W + "PreviewItems/PreviewLevels/2").GetComponent<UISprite>().spriteName);
     }
 
     // Skills
