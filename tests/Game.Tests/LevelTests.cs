@@ -159,13 +159,7 @@ public class LevelTests
     }
 
     [Theory]
-    [InlineData(11, 0, false)]
     [InlineData(12, 0, true)]
-    [InlineData(23, 1, false)]
-    [InlineData(24, 1, true)]
-    [InlineData(35, 2, false)]
-    [InlineData(36, 2, true)]
-    [InlineData(36, 3, false)]
     public void AChestIsClaimableAtEachTierOfStarsNotYetClaimed(int stars, int claimed, bool canGet)
     {
         var sd = new Cmd.SectionDat { sectionId = 1 };

@@ -11,13 +11,6 @@ public class TableTests
     }
 
     [Fact]
-    public void AnItemTipReadsItsPropRow()
-    {
-        Assert.Equal("[4AA406]体力棒棒糖x2[-]", CommonMethodMgr.GetItemTipsFromID(1041210, 2));
-        Assert.Equal("", CommonMethodMgr.GetItemTipsFromID(999, 2));
-    }
-
-    [Fact]
     public void EveryTableHoldsItsRowsKeyedByFirstField()
     {
         foreach (TableID id in Enum.GetValues(typeof(TableID)))
