@@ -4,17 +4,7 @@ using UnityEngine;
 
 public class UICamera : MonoBehaviour
 {
-	public class MouseOrTouch
-	{
-		public Vector2 pos;
-		public GameObject current;
-		public GameObject pressed;
-	}
-
-	public static UICamera current;
-	public static MouseOrTouch currentTouch;
 	public static Vector2 lastTouchPosition = Vector2.zero;
-	public static GameObject hoveredObject;
 	static Camera cam;
 
 	/// <summary>The camera of the UICamera that handles touches (the first enabled one).</summary>
@@ -47,22 +37,11 @@ public class UICamera : MonoBehaviour
 		UIButton btn = go.GetComponent<UIButton>();
 		if (btn != null && !btn.buttonEnabled) return false;
 
-		current = FindObjectOfType<UICamera>();
 		Camera c = currentCamera;
 		lastTouchPosition = c != null ? (Vector2)c.WorldToScreenPoint(go.transform.position) : Vector2.zero;
-		currentTouch = new MouseOrTouch { pos = lastTouchPosition, current = go, pressed = go };
-		hoveredObject = go;
-		try
-		{
-			Notify(go, "OnPress", true);
-			Notify(go, "OnPress", false);
-			Notify(go, "OnClick", null);
-		}
-		finally
-		{
-			currentTouch = null;
-			current = null;
-		}
+		Notify(go, "OnPress", true);
+		Notify(go, "OnPress", false);
+		Notify(go, "OnClick", null);
 		return true;
 	}
 

@@ -8,12 +8,10 @@ public class UIEventListener : MonoBehaviour
 	public delegate void VectorDelegate(GameObject go, Vector2 delta);
 
 	public VoidDelegate onClick;
-	public VoidDelegate onDoubleClick;
 	public BoolDelegate onPress;
 	public VectorDelegate onDrag;
 
 	void OnClick() { if (onClick != null) onClick(gameObject); }
-	void OnDoubleClick() { if (onDoubleClick != null) onDoubleClick(gameObject); }
 	void OnPress(bool isPressed) { if (onPress != null) onPress(gameObject, isPressed); }
 	void OnDrag(Vector2 delta) { if (onDrag != null) onDrag(gameObject, delta); }
 

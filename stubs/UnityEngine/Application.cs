@@ -9,7 +9,6 @@ namespace UnityEngine
 		public static RuntimePlatform platform => RuntimePlatform.Android;
 		public static int targetFrameRate { get; set; } = 30;
 		public static bool isPlaying => true;
-		public static string loadedLevelName { get; private set; } = "";
 
 		static string pending;
 		static AsyncOperation pendingOp;
@@ -17,7 +16,6 @@ namespace UnityEngine
 		internal static void Reset(string dataDir)
 		{
 			persistentDataPath = dataDir;
-			loadedLevelName = "";
 			pending = null;
 			pendingOp = null;
 		}
@@ -48,7 +46,6 @@ namespace UnityEngine
 		internal static bool LoadPending()
 		{
 			if (pending == null) return false;
-			loadedLevelName = pending;
 			AsyncOperation op = pendingOp;
 			pending = null;
 			pendingOp = null;
