@@ -18,13 +18,6 @@ public class VipTable : TableBaseData
     public int drawTimes;                                               //战斗奖励翻牌次数
 }
 
-public struct VipTableStruct
-{
-    public static string SheetName = "VIP表"; //数据表名称
-    public static string KeyWords = "VIP等级";//导出key标识
-    public static string DataTablePath = "/Table/VIP表.xls";//数据表路径 
-}
-
 public class VipTableDataFile : TableDataFile {
 
     public List<VipTable> VipTableList = new List<VipTable>();

@@ -23,13 +23,6 @@ public class WeaponrefineTable : TableBaseData
     public int addHitRecoverDef;
 }
 
-public struct WeaponrefineTableStruct
-{
-    public static string SheetName = "武器洗练表"; //数据表名称
-    public static string KeyWords = "洗练ID";//导出key标识
-    public static string DataTablePath = "/Table/装备表.xls";//数据表路径 
-}
-
 public class WeaponrefineTableDataFile : TableDataFile {
 
     public List<WeaponrefineTable> WeaponrefineTableList = new List<WeaponrefineTable>();

@@ -16,13 +16,6 @@ public class WeaponrefinecostTable : TableBaseData
     public int itemNum;
 }
 
-public struct WeaponrefinecostTableStruct
-{
-    public static string SheetName = "武器洗练消耗表"; //数据表名称
-    public static string KeyWords = "洗练等级";//导出key标识
-    public static string DataTablePath = "/Table/装备表.xls";//数据表路径 
-}
-
 public class WeaponrefinecostTableDataFile : TableDataFile {
 
     public List<WeaponrefinecostTable> WeaponrefinecostTableList = new List<WeaponrefinecostTable>();
