@@ -46,9 +46,8 @@ public class AIColomotion : Vehicle {
     }
 
     void Update() {
-        // While the hero is dead or mid shape-change skill, enemies freeze; the later dead-hero
-        // branch runs only if Dead turns true after this check.
-        if (Player.Instance.CurHero.Dead || Player.Instance.CurHero.ISShapeChangeUseSkill) return;
+        // While the hero is mid shape-change skill, enemies freeze.
+        if (!Player.Instance.CurHero.Dead && Player.Instance.CurHero.ISShapeChangeUseSkill) return;
         if (m_enemy.CurrentStateType == ActStateType.StandUP ||
             m_enemy.CurrentStateType == ActStateType.FallDown ||
             m_enemy.CurrentStateType ==ActStateType.BeHit ||
