@@ -21,6 +21,9 @@ public class AnimationTipManager :Singleton<AnimationTipManager>
 		AttrHPGame = GameObject.Instantiate(Resources.Load("UI/Tips/Attribute")) as GameObject;
 		AttrGJGame = GameObject.Instantiate(Resources.Load("UI/Tips/Attribute")) as GameObject;
 		AttrFYGame = GameObject.Instantiate(Resources.Load("UI/Tips/Attribute")) as GameObject;
+		AttrHPGame.transform.parent = WindowManager.Instance.CommonPannel.transform;
+		AttrGJGame.transform.parent = WindowManager.Instance.CommonPannel.transform;
+		AttrFYGame.transform.parent = WindowManager.Instance.CommonPannel.transform;
 		AttrHPGame.SetActive(false);
 		AttrGJGame.SetActive(false);
 		AttrFYGame.SetActive(false);
