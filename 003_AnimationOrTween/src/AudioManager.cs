@@ -169,7 +169,7 @@ public class AudioManager
         UnityEngine.Object go = ResourceMgr.LoadAsset(resourceID, RegularResType.Sound, false, true);
         AudioClip clip = null;
         if (go != null)
-            clip = UnityEngine.Object.Instantiate(go) as AudioClip;
+            clip = go as AudioClip;
 
         if (source != null&&clip!=null&&volume>0.01f)
         {
@@ -218,7 +218,7 @@ public class AudioManager
         UnityEngine.Object go = ResourceMgr.LoadAsset((int)ae, RegularResType.Sound, false, true);
         AudioClip clip = null;
         if (go != null)
-            clip = UnityEngine.Object.Instantiate(go) as AudioClip;
+            clip = go as AudioClip;
 
         if (clip!=null&&volume > 0.01f)
         {
