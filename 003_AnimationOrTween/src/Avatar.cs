@@ -466,7 +466,7 @@ public class Avatar : MonoBehaviour, CharacterAppearanceNotify
         }
         else
         {
-            v.x = 0;
+            v.z = 0;
         }
         if (b && v != Vector3.zero)
         {
