@@ -237,7 +237,7 @@ public class BattlePanelReward : MonoBehaviour {
         vipTable = (VipTable)TableManager.GetTableData(30031, Player.Instance.VipLevel);
         ChangeTimesLabel();
         showVipLabel();
-        OkBtn.SetActive(false);
+        OkBtn.SetActive(selectedTimes >= vipTable.drawTimes);
     }
 
 
