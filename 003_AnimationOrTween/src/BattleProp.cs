@@ -592,12 +592,12 @@ public class BattleProp : MonoBehaviour
         {
             if (item.Value.size > 0)
             {
-                for (int i1 = 0, imax1 = item.Value.size; i1 < imax1; i1++)
+                for (int i1 = item.Value.size - 1; i1 >= 0; i1--)
                 {
                     if (item.Value[i1].gameObject.activeInHierarchy)
                     {
                         item.Value[i1].enabled = false;
-                        item.Value[i1].gameObject.SetActive(false);
+                        Push(item.Value[i1], item.Value[i1].CPropType);
                     }
                 }
             }
