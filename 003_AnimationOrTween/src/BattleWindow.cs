@@ -770,7 +770,7 @@ public class BattleWindow : WindowBase
        EventDelegate.Add(info.TwAlpha.onFinished, delegate ()
        {
            TipsManager.Push(info);
-       });
+       }, true);
    }
 
    public void ShowGOSprite()

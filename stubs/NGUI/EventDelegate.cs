@@ -11,6 +11,7 @@ public class EventDelegate
 
 	public MonoBehaviour target;
 	public string methodName;
+	public bool oneShot;
 	Callback callback;
 
 	public EventDelegate() { }
@@ -34,12 +35,19 @@ public class EventDelegate
 	public static void Execute(List<EventDelegate> list)
 	{
 		if (list == null) return;
-		foreach (EventDelegate d in list.ToArray()) d.Execute();
+		foreach (EventDelegate d in list.ToArray())
+		{
+			d.Execute();
+			if (d.oneShot) list.Remove(d);
+		}
 	}
 
-	public static EventDelegate Add(List<EventDelegate> list, Callback call)
+	public static EventDelegate Add(List<EventDelegate> list, Callback call) => Add(list, call, false);
+
+	/// <summary>A one-shot callback is removed from the list once it has run.</summary>
+	public static EventDelegate Add(List<EventDelegate> list, Callback call, bool oneShot)
 	{
-		EventDelegate d = new EventDelegate(call);
+		EventDelegate d = new EventDelegate(call) { oneShot = oneShot };
 		Add(list, d);
 		return d;
 	}
