@@ -349,17 +349,16 @@ public class AffectStateBuffer
     /// </summary>
     public int CalculateBufferAttr(int attrId,BuffereffectTable beTable)
     {
-        // This requires a non-null source. Buffers added without a source throw here on the first
-        // attribute effect.
-        SkillBaseAttr resourceSkill = SkillControl.Instance.GetSkillById(m_resource.CurrentSkillID);
-        SkillTable st = (SkillTable)TableManager.GetTableData(30006, m_resource.CurrentSkillID);
+        // Buffers added without a source have no skill to read, so level 1 is used for them.
+        SkillBaseAttr resourceSkill = m_resource == null ? null : SkillControl.Instance.GetSkillById(m_resource.CurrentSkillID);
+        SkillTable st = m_resource == null ? null : (SkillTable)TableManager.GetTableData(30006, m_resource.CurrentSkillID);
         int targetSkillLevel = 0;
         if (resourceSkill == null)
         {
             // When the source's current skill is not a learned skill, the id is offset by 10001 to
             // find the related skill for its level. If nothing is found, level 1 is used.
-            int id = m_resource.CurrentSkillID - 10001;
-            SkillBaseAttr targetSkill = SkillControl.Instance.GetSkillById(id);
+            int id = m_resource == null ? 0 : m_resource.CurrentSkillID - 10001;
+            SkillBaseAttr targetSkill = m_resource == null ? null : SkillControl.Instance.GetSkillById(id);
             targetSkillLevel = targetSkill == null ? 1 : targetSkill.SkillLevel;
         }
         int level = resourceSkill != null ? resourceSkill.SkillLevel : targetSkillLevel;
