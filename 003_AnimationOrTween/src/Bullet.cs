@@ -330,6 +330,8 @@ public class Bullet : MonoBehaviour
 	{
 		// Restarts the damage schedule and hit records so a reused bullet behaves as new.
 		m_interTimeOfDamage = m_bulletAttr.InterTimeOfDamage;
+		m_timeLapsed = 0f;
+		m_willDestroy = false;
 		m_collideCount = 0;
 		m_collidedChara.Clear();
 		m_shaked = false;
@@ -489,7 +491,7 @@ public class Bullet : MonoBehaviour
         
         float Angle = Vector3.Angle(CameraForward, m_sourceChar.CatchedTrans.forward);
         // Vector3.Angle gives degrees but Mathf.Cos takes radians.
-        float HAngle = Mathf.Abs(Mathf.Cos(Angle));
+        float HAngle = Mathf.Abs(Mathf.Cos(Angle * Mathf.Deg2Rad));
 
         return dir.y * HAngle;
     }
