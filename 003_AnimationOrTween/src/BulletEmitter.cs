@@ -31,6 +31,7 @@ public class BulletEmitter
     private List<CreateBulletInfo> m_bulletsWhenCollide = new List<CreateBulletInfo>();
 
     private List<Bullet> m_bullets = new List<Bullet>();
+    private int m_bulletSerial = 0;
 
     private List<Bullet> m_attachedBullets = new List<Bullet>();
 
@@ -129,16 +130,17 @@ public class BulletEmitter
                     guid = parentBullet.Index;
                 }
             }
-            // Index encodes ancestry: top-level bullets get their 1-based list position; otherwise
-            // the existing Index is scaled by ten plus the position, e.g. 3 with a third bullet
+            // Index encodes ancestry: top-level bullets get their 1-based spawn number; otherwise
+            // the parent's Index is scaled by ten plus the spawn number, e.g. 3 with a third bullet
             // becomes 33.
+            m_bulletSerial++;
             if (guid == 0)
             {
-                bullet.Index =  m_bullets.Count;
+                bullet.Index =  m_bulletSerial;
             }
             else
             {
-                bullet.Index = bullet.Index * 10+m_bullets.Count;
+                bullet.Index = guid * 10+m_bulletSerial;
             }
 
 
