@@ -537,6 +537,12 @@ public class CharacterAppearance : MonoBehaviour
         }
 
         // add effect
+        for (int i = 0, count = p.Effects.Count; i < count; ++i)
+        {
+            GameObject effectGo = p.Effects[i];
+            RecyclePartGO(int.Parse(effectGo.name), effectGo);
+        }
+        p.Effects.Clear();
         if (resInfo != null &&  resInfo.modelResEffect!= null)
         {
             for (int i = 0; i < resInfo.modelResEffect.Length; i++)
