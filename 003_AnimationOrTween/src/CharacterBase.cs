@@ -1324,6 +1324,7 @@ public abstract class CharacterBase : ActStateMachine, CharacterAppearanceNotify
         public void Reset(params object[] args)
         {
             TimerManager.StopTimer(new TimerCallBack(FallDown));
+            m_character.PlayNormalAnimation(CharacterBase.HERO_DIE_ANIM, new TimerCallBack(FallDown), 0, false, 0.3f);
         }
     }
 
@@ -1393,7 +1394,7 @@ public abstract class CharacterBase : ActStateMachine, CharacterAppearanceNotify
                 }
                 else
                 {
-                    m_position.x = 0;
+                    m_position.z = 0;
                 }
                 // Only the length of the curve's X/Z step is used. The character always moves
                 // along its own forward, never sideways.
@@ -1417,6 +1418,7 @@ public abstract class CharacterBase : ActStateMachine, CharacterAppearanceNotify
         public void Reset(params object[] args)
         {
             TimerManager.StopTimer(new TimerCallBack(StandUpEnd));
+            m_character.PlayNormalAnimation(CharacterBase.HERO_STAND_UP_ANIM, new TimerCallBack(StandUpEnd), -0.3f, false, 0.3f);
         }
     }
 
