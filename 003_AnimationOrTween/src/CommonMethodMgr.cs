@@ -932,9 +932,9 @@ public static class CommonMethodMgr
         int oldHP = beHitAttr.AttrMap[(int)ACTOR_ATTR_ID.ACTOR_ATTR_HP];
         // HP is clamped at 0.
         beHitAttr.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_HP, oldHP - ResultDamage > 0 ? oldHP - ResultDamage : 0);
-        // From here on ResultDamage holds only the overflow beyond the remaining HP, which is 0 on
-        // a non-lethal hit. This is the number displayed and added to the damage totals.
-        ResultDamage = ResultDamage > oldHP ? ResultDamage - oldHP : 0;
+        // From here on ResultDamage holds the damage actually dealt, capped at the remaining HP.
+        // This is the number displayed and added to the damage totals.
+        ResultDamage = ResultDamage > oldHP ? oldHP : ResultDamage;
         BattleWordAttr wordAttr = new BattleWordAttr();
         wordAttr.pos = new Vector3(pos.x + UnityEngine.Random.Range(-0.7f, 0.7f), pos.y + beHitAttr.Character.BoxSize.y + 0.5f + UnityEngine.Random.Range(-0.2f, 0.2f), pos.z + UnityEngine.Random.Range(-0.2f, 0.2f));
         // The offset depends on whether the hit was critical, and it always comes from the current
