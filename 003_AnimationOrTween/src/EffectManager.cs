@@ -350,8 +350,7 @@ public class EffectManager
             m_parentPos = m_parentGo.transform.position;
         }
 
-        // max is fixed at the starting count, so entries appended in the else branch are not
-        // visited by this loop.
+        // A zero delay spawns now; other delays join the one-shot timers, as in BulletEmitter.
         for (int i = 0, max = m_effectsWhenDestroy.Count; i < max; i++)
         {
             if (m_effectsWhenDestroy[i].TimeDelay == 0)
@@ -371,7 +370,7 @@ public class EffectManager
                 newInfo.TimeLapsed = 0;
                 newInfo.HasBeenCreated = false;
                 newInfo.Attribute = m_effectsWhenDestroy[i].Attribute;
-                m_effectsWhenDestroy.Add(newInfo);
+                m_effectsOnceByTime.Add(newInfo);
             }
         }
     }
