@@ -47,7 +47,7 @@ public class EffectPoolMgr : Singleton<EffectPoolMgr> {
 					MechaSkillTable mt = (MechaSkillTable)TableManager.GetTableData((int)TableID.MechaSkillTableID, mechaSkillsId);
 					
 					// All six replacement skills are preloaded; a missing config makes the
-					// SkillAttr overload throw on its EffectAttrs.
+					// SkillAttr overload return an empty list.
 					SkillAttr attr = ResourceMgr.LoadConfigData(ConfigResType.Skill,mt.MechaRepleaceSkillID1) as SkillAttr;
 					effectIds.AddRange(GetEffectIdsBySkill(attr));
 					attr = ResourceMgr.LoadConfigData(ConfigResType.Skill,mt.MechaRepleaceSkillID2) as SkillAttr;
@@ -120,6 +120,9 @@ public class EffectPoolMgr : Singleton<EffectPoolMgr> {
 	private List<int> GetEffectIdsBySkill(SkillAttr skillAttr)
 	{
 		List<int> ids = new List<int>();
+		if (skillAttr == null) {
+			return ids;
+		}
 		List<EffectAttr> effects = skillAttr.EffectAttrs;
 		if (effects != null && effects.Count > 0)
 		{
