@@ -475,17 +475,21 @@ public class EquipWindow : WindowBase {
 			NextAttrValue[attrsize-1].text = string.Empty;
 		}
 
+        int fc = 0;
         if (attrs.Attack > 0)
         {
-            FCLabel.text = (10 * attrs.Attack / 10).ToString();
+            fc += 10 * attrs.Attack / 10;
+            FCLabel.text = fc.ToString();
         }
         if (attrs.Defense > 0)
         {
-            FCLabel.text = (10 * attrs.Defense / 10).ToString(); ;
+            fc += 10 * attrs.Defense / 10;
+            FCLabel.text = fc.ToString();
         }
         if (attrs.Hp > 0)
         {
-            FCLabel.text = (1 * attrs.Hp / 10).ToString();
+            fc += 1 * attrs.Hp / 10;
+            FCLabel.text = fc.ToString();
         }
 	}
 
