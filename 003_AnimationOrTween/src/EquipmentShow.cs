@@ -11,6 +11,7 @@ public class EquipmentShow : MonoBehaviour
     public Vector3 EquipCenter;
     Transform[] m_bones;
     GameObject m_effectGo = null;
+    int m_effectID = 0;
     /// <summary>
     /// Returns null when the table has no row for resID or the mesh fails to load. The material ID
     /// is recorded on the component only after a successful load, so OnDestroy can release both
@@ -79,6 +80,11 @@ public class EquipmentShow : MonoBehaviour
         {
             DestroyImmediate(m_effectGo);
         }
+        if (m_effectID != 0)
+        {
+            ResourceMgr.UnloadAsset(m_effectID);
+            m_effectID = 0;
+        }
 
         Object effect = ResourceMgr.LoadAsset(id, RegularResType.Effect, false, true);
         if(effect == null)
@@ -93,6 +99,7 @@ public class EquipmentShow : MonoBehaviour
             ResourceMgr.UnloadAsset(id);
             return;
         }
+        m_effectID = id;
         go.name = id.ToString();
 
         bool isFind = false;
@@ -141,6 +148,10 @@ public class EquipmentShow : MonoBehaviour
     {
         ResourceMgr.UnloadAsset(MatID);
         ResourceMgr.UnloadAsset(MeshID);
+        if (m_effectID != 0)
+        {
+            ResourceMgr.UnloadAsset(m_effectID);
+        }
     }
 
     /// <summary>
