@@ -106,7 +106,7 @@ public class GameMain : MonoBehaviour
     {
         if (lateUpdate != null)
         {
-            m_updateDelg += lateUpdate;
+            m_lateUpdateDelg += new LateUpdatePerFrame(lateUpdate);
         }
     }
 
@@ -122,7 +122,7 @@ public class GameMain : MonoBehaviour
     {
         if (lateUpdate != null)
         {
-            m_updateDelg -= lateUpdate;
+            m_lateUpdateDelg -= new LateUpdatePerFrame(lateUpdate);
         }
     }
 
