@@ -350,7 +350,7 @@ public class Hero : CharacterBase
         {
             // Release type 3 marks a moving skill. While IsMoveSkillUsing is set, JudgeIsUseSkill
             // refuses MP skills.
-            if (curSkill.skillTable.ReleaseType == 3)
+            if (curSkill.skillTable != null && curSkill.skillTable.ReleaseType == 3)
             {
                 IsMoveSkillUsing = true;
             }
