@@ -834,7 +834,7 @@ public class ItemDataManager
 
     /// <summary>
     /// True only when refining is not at max level and the player holds enough of the material
-    /// listed for the next refine level; this throws if that material was never owned.
+    /// listed for the next refine level; a material that was never owned counts as not enough.
     /// </summary>
     public bool CheckWeaponRefine(int profession)
     {
@@ -853,7 +853,7 @@ public class ItemDataManager
 
         WeaponrefinecostTable weaponrefinecost = TableManager.GetTableData(30015, specificEquip.RefineLevel + 1) as WeaponrefinecostTable;
         CommonItem item = ItemDataManager.Instance.GetItemFromID(weaponrefinecost.itemID);
-        if (item.ItemCount < weaponrefinecost.itemNum)
+        if (item == null || item.ItemCount < weaponrefinecost.itemNum)
         {
             return false;
         }
