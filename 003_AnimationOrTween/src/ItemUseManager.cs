@@ -36,6 +36,7 @@ public class ItemUseManager
                 }
             case (int)ItemEffectType.GetHP:
                 {
+                    ItemDataManager.Instance.AddItemByID(item.ItemID, -num);
                     UseReHP(item, num);
                     break;
                 }
