@@ -585,13 +585,16 @@ public class MainCamera : MonoBehaviour
     }
 
     /// <summary>
-    /// CameraRotate is applied after positioning every frame, overriding any rotation set during
-    /// PositionUpdate.
+    /// In god view CameraRotate is applied after positioning every frame; the third-person view
+    /// keeps the rotation set during PositionUpdate.
     /// </summary>
     void LateUpdate()
     {
         PositionUpdate();
-        CatchedTrans.localEulerAngles = CameraRotate;
+        if (IsGodView)
+        {
+            CatchedTrans.localEulerAngles = CameraRotate;
+        }
     }
 
     public void Normal()
