@@ -18,7 +18,7 @@ public class MainWindowManager : Singleton<MainWindowManager> {
     public List<int> NewHeroLsit = new List<int>();
 
     /// <summary>
-    /// May be called with null; every handler except the battle-alert ones checks the window before
+    /// May be called with null; every handler checks the window before
     /// touching it.
     /// </summary>
     public void SetWindow(MainWindow mw) {
@@ -127,12 +127,14 @@ public class MainWindowManager : Singleton<MainWindowManager> {
 
     /// <summary>
     /// Ids are appended without a duplicate check, and the list is emptied only by
-    /// CloseGotoBattleRed. This handler dereferences the window without a null check.
+    /// CloseGotoBattleRed.
     /// </summary>
     private void GotoBattleRedChange(int heroid) {
         NewHeroLsit.Add(heroid);
-        m_window.GotoBattleRedPoint.SetActive(true);
-        m_window.GotoBattleScale.enabled = true;
+        if (m_window != null) {
+            m_window.GotoBattleRedPoint.SetActive(true);
+            m_window.GotoBattleScale.enabled = true;
+        }
     }
 
     public void ShowHeroName(bool enable) {
