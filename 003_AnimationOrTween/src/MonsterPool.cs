@@ -58,12 +58,13 @@ public class MonsterPool : GamePool<CharacterBase>
         if (m_max > count)
         {
             int len = m_max - count;
-            // Removing while indexing upward skips every other entry, so this loop does not walk
-            // the pool in order.
-            for (int i = 0; i < len; i++)
+            m_max = count;
+            // Removes from the front of the pool, stopping early if it holds fewer entries than
+            // the surplus.
+            for (int i = 0; i < len && m_pool.size > 0; i++)
             {
-                m_pool[i].OnDestruct();
-                m_pool.Remove(m_pool[i]);
+                m_pool[0].OnDestruct();
+                m_pool.Remove(m_pool[0]);
             }
         }
         else if (m_max < count)
