@@ -445,6 +445,10 @@ public static class ResourceMgr
                 info.Bundle.Unload(isDestroy);
                 AssetList.Remove(path);
             }
+            else
+            {
+                AssetList[path] = info;
+            }
         }
     }
 
