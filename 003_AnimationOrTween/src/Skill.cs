@@ -479,6 +479,11 @@ public class Skill
         if(m_sourceChar == Player.Instance.CurHero && m_skillAttr.PauseAniTime != 0)
         {
             isHit = true;
+            if (m_isStarted && RunTime > 0)
+            {
+                TimerManager.StopTimer(Stop);
+                TimerManager.StartTimer(Stop, RunTime + m_skillAttr.PauseAniTime - m_timeLapsed);
+            }
             if (PauseAnim != null)
             {
                 PauseAnim();
