@@ -46,8 +46,9 @@ public class SteeringForNear : Steering {
             TimerManager.StopTimer(MoveEnd);
             return;
         }
-        // The 3-unit stop distance is fixed and does not follow the skill's AttackDistance.
-        if (m_vehicle.m_enemy!=null && GameCommon.Instance.GetDistance(Player.Instance.CurHero.CatchedTrans.position, m_vehicle.m_enemy.CatchedTrans.position) <= 3f) {
+        // The stop distance follows the current skill's AttackDistance, or 3 units without a skill.
+        float reach = (m_vehicle.m_enemy.CurrentSkill != null && m_vehicle.m_enemy.CurrentSkill.skillTable != null) ? m_vehicle.m_enemy.CurrentSkill.skillTable.AttackDistance : 3f;
+        if (m_vehicle.m_enemy!=null && GameCommon.Instance.GetDistance(Player.Instance.CurHero.CatchedTrans.position, m_vehicle.m_enemy.CatchedTrans.position) <= reach) {
             TimerManager.StopTimer(MoveEnd);
             m_vehicle.m_actionType = 0;
             m_vehicle.m_enemy.SwitchToState(ActStateType.Idle);
