@@ -18,9 +18,13 @@ public class StoryDialogPanel : MonoBehaviour
     public void Show(string head,string name,string dialog)
     { 
         Head.spriteName = head;
-        int width = Head.GetAtlasSprite().width;
-        int height = Head.GetAtlasSprite().height;
-        Head.SetDimensions(width, height);
+        var sprite = Head.GetAtlasSprite();
+        if (sprite != null)
+        {
+            int width = sprite.width;
+            int height = sprite.height;
+            Head.SetDimensions(width, height);
+        }
         Name.text = name;
         Dialog.text = dialog;
         gameObject.SetActive(true);
