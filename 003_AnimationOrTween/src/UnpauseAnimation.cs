@@ -19,6 +19,7 @@ public class UnpauseAnimation : MonoBehaviour
     {
         if (!animation.isPlaying)
         {
+            deltaTime = 0.0f;
             return;
         }
         AnimationState state = animation[animation.clip.name];
