@@ -60,6 +60,8 @@ public class WaittingWindow : WindowBase
         else
         {
             TipsLabel.text = Localization.Get("COMMON_WAITTING");
+            canBeCancel = false;
+            cancel = null;
         }
          
 
