@@ -121,6 +121,19 @@ public class BattleTests
     }
 
     [Fact]
+    public void LeavingRightAfterAKillBanksTheDropsStillOnTheGround()
+    {
+        EnterLevel();
+        int gold = Money(MoneyType.Gold);
+        First.CharacterAttribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_HP, 1);
+        Fight(1);
+        Tap(W + "PauseBtn");
+        Tap(W + "Panle_Exit/ExitBtn", 3f);
+        Assert.Equal(SceneMapManager.MainCityScene, SceneSwitcher.CurrentSceneName);
+        Assert.True(Money(MoneyType.Gold) > gold);
+    }
+
+    [Fact]
     public void WhenTheHeroFallsTheNextLivingLineupHeroFightsOn()
     {
         EnterLevel(lineup: 2);
@@ -139,9 +152,12 @@ public class BattleTests
     {
         EnterLevel();
         Assert.Equal("2", Label(W + "FoodNumLabel"));
+        CommonItem food = ItemDataManager.Instance.GetMaxBooldItem();
+        int owned = food.ItemCount;
         CurHero.CharacterAttribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_HP, 500);
         Tap(W + "Food/FoodBtn");
         Assert.True(Hp(CurHero) > 500);
+        Assert.Equal(owned - 1, Saved(food.ItemID));
         Assert.Equal(2, BattleManager.Instance.GetStars());
         for (int i = 0; i < 2; i++)
         {
@@ -184,6 +200,7 @@ public class BattleTests
         enemy.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_HP, 100000);
         CommonMethodMgr.CalculateCharacterHurt(hero, enemy, bullet, Vector3.zero);
         int strong = 100000 - Hp(First);
+        Assert.Equal(strong, GameCoreController.Instance.HerosHurtValue[CurHero.RoleID]);
         enemy.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_DEFENCE, 100000);
         enemy.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_HP, 100000);
         CommonMethodMgr.CalculateCharacterHurt(hero, enemy, bullet, Vector3.zero);
