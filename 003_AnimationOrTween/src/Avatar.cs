@@ -135,7 +135,7 @@ public class Avatar : MonoBehaviour, CharacterAppearanceNotify
         {
             // For enemies and NPC players, baseResID is a model table row whose ModelId is used as
             // the mesh to load. A missing row throws here.
-            ModelResTable modelResTab = TableManager.GetTableData(30001, meshResID) as ModelResTable;
+            ModelResTable modelResTab = TableManager.GetTableData((int)TableID.ModelResTableID, meshResID) as ModelResTable;
             meshResID = modelResTab.ModelId;
             modelId = modelResTab.ModelId;
             textureId = modelResTab.TextureId;
@@ -181,11 +181,11 @@ public class Avatar : MonoBehaviour, CharacterAppearanceNotify
                             if ((int)(equipId % 1000000 / 10000) == (int)keypair.Key)
                             {
                                 //在这里直接把装备模型设上了
-                                EquipTable equipTab = TableManager.GetTableData(30003, equipId) as EquipTable;
+                                EquipTable equipTab = TableManager.GetTableData((int)TableID.EquipTableID, equipId) as EquipTable;
                                 if (equipTab == null)
                                     break;
                                 meshResID = equipTab.modelresource;
-                                ModelResTable modelResTab = TableManager.GetTableData(30001, meshResID) as ModelResTable;
+                                ModelResTable modelResTab = TableManager.GetTableData((int)TableID.ModelResTableID, meshResID) as ModelResTable;
                                 if (modelResTab == null)
                                     break;
                                 modelId = modelResTab.ModelId;
@@ -315,7 +315,7 @@ public class Avatar : MonoBehaviour, CharacterAppearanceNotify
             for (int i = 0; i < 4; i++)
             {
                 SkillBaseAttr skillBaseAttr = skillList[i];
-                SkillTable skillTable = (SkillTable)TableManager.GetTableData(30006, skillBaseAttr.SkillID);
+                SkillTable skillTable = (SkillTable)TableManager.GetTableData((int)TableID.SkillTableID, skillBaseAttr.SkillID);
                 SkillAttr skillAttr = ResourceMgr.LoadConfigData(ConfigResType.Skill, skillBaseAttr.SkillID) as SkillAttr;
                 Skill skill = new Skill(skillAttr, this.gameObject);
                 m_SkillDic.Add(skillBaseAttr.SkillID, skill);

@@ -246,7 +246,7 @@ public class BattlePanelLose : MonoBehaviour {
             CommonItem item = ItemDataManager.Instance.GetItemFromID(table.useItem);
             if (item==null||item.ItemCount<table.useItemNum)
             {
-                TableDataDict itemTable = TableManager.GetTable(30027);
+                TableDataDict itemTable = TableManager.GetTable((int)TableID.ShopitemTableID);
                 // If more than one shop row sells the item, the last one found is kept.
                 foreach (KeyValuePair<int, TableBaseData> goodsPair in itemTable.TableDatas)
                 {

@@ -199,7 +199,7 @@ public class BattlePanelReward : MonoBehaviour {
 	public void Show(){
 		gameObject.SetActive (true);
 		selectedTimes = 0;
-		vipTable=(VipTable)TableManager.GetTableData(30031,Player.Instance.VipLevel);
+		vipTable=(VipTable)TableManager.GetTableData((int)TableID.VipTableID,Player.Instance.VipLevel);
 		ChangeTimesLabel ();
 		showVipLabel ();
 		OkBtn.SetActive (false);
@@ -234,7 +234,7 @@ public class BattlePanelReward : MonoBehaviour {
     {
         // Picks already made are kept; the new row can give more picks, and OK is hidden until the
         // new total is reached.
-        vipTable = (VipTable)TableManager.GetTableData(30031, Player.Instance.VipLevel);
+        vipTable = (VipTable)TableManager.GetTableData((int)TableID.VipTableID, Player.Instance.VipLevel);
         ChangeTimesLabel();
         showVipLabel();
         OkBtn.SetActive(selectedTimes >= vipTable.drawTimes);

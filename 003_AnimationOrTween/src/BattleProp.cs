@@ -504,7 +504,7 @@ public class BattleProp : MonoBehaviour
         list.Clear();
         PropEffectlist.Clear();
 
-        prop = TableManager.GetTableData(30002, (int)type) as PropTable;
+        prop = TableManager.GetTableData((int)TableID.PropTableID, (int)type) as PropTable;
         if (prop != null)
         {
             for (int i = 0; i < MAX; i++)
@@ -555,7 +555,7 @@ public class BattleProp : MonoBehaviour
         GameObject go3 = null;
         PropTable prop = null;
         GameObject ProAdditionChar = null;
-        prop = TableManager.GetTableData(30002, (int)type) as PropTable;
+        prop = TableManager.GetTableData((int)TableID.PropTableID, (int)type) as PropTable;
         if (prop != null)
         {
             go2 = (GameObject)Object.Instantiate(ResourceMgr.LoadAsset(prop.modelID, RegularResType.OtherPrefab, false, true) as GameObject);

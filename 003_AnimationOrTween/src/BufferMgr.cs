@@ -142,7 +142,7 @@ public class AffectStateBuffer
         // no-op.
         if (m_target == null) return;
 
-        BufferTable = TableManager.GetTableData(30008, m_id) as BuffTable;
+        BufferTable = TableManager.GetTableData((int)TableID.BuffTableID, m_id) as BuffTable;
         if (BufferTable != null)
         {
 
@@ -248,7 +248,7 @@ public class AffectStateBuffer
         {
             // An entry with effect id 0 stops processing of all later entries, not just that one.
             if (m_buffEffectsList[i].effectID == 0) return;
-            BuffereffectTable beTable = TableManager.GetTableData(30009, m_buffEffectsList[i].effectID) as BuffereffectTable;
+            BuffereffectTable beTable = TableManager.GetTableData((int)TableID.BuffereffectTableID, m_buffEffectsList[i].effectID) as BuffereffectTable;
             switch (beTable.effectSubType)
             {
                 case 1:  //最大生命值
@@ -351,7 +351,7 @@ public class AffectStateBuffer
     {
         // Buffers added without a source have no skill to read, so level 1 is used for them.
         SkillBaseAttr resourceSkill = m_resource == null ? null : SkillControl.Instance.GetSkillById(m_resource.CurrentSkillID);
-        SkillTable st = m_resource == null ? null : (SkillTable)TableManager.GetTableData(30006, m_resource.CurrentSkillID);
+        SkillTable st = m_resource == null ? null : (SkillTable)TableManager.GetTableData((int)TableID.SkillTableID, m_resource.CurrentSkillID);
         int targetSkillLevel = 0;
         if (resourceSkill == null)
         {
@@ -398,7 +398,7 @@ public class AffectStateBuffer
     /// <param name="id">添加</param>
     public void SetBufferEffectList(int id)
     {
-        BuffereffectTable enum_type = TableManager.GetTableData(30009, id) as BuffereffectTable;
+        BuffereffectTable enum_type = TableManager.GetTableData((int)TableID.BuffereffectTableID, id) as BuffereffectTable;
         if(enum_type != null)
         {
             m_buffEffectsList.Add(enum_type);
@@ -764,7 +764,7 @@ public class BufferMgr
             BufferDispel(id);
             if (buf == null)
             {
-                BuffTable currentBT = (BuffTable)TableManager.GetTableData(30008, id);
+                BuffTable currentBT = (BuffTable)TableManager.GetTableData((int)TableID.BuffTableID, id);
                 for (int i = m_bufferList.Count - 1; i >= 0; i--)
                 {
                     // Only a strictly higher level replaces a lower one. Equal or lower levels
@@ -793,12 +793,12 @@ public class BufferMgr
     /// <param name="id">添加当前id</param>
     public bool CanAddBuffer(int id)
     {
-        int buffType = ((BuffTable)TableManager.GetTableData(30008, id)).buffType;
+        int buffType = ((BuffTable)TableManager.GetTableData((int)TableID.BuffTableID, id)).buffType;
 
         for (int i = 0; i < m_bufferList.Count; i++)
         {
             BuffTable buffTableData = (BuffTable)TableManager.
-                GetTableData(30008, m_bufferList[i].BufferTable.buffID);
+                GetTableData((int)TableID.BuffTableID, m_bufferList[i].BufferTable.buffID);
             if (buffTableData == null)
             {
                 continue;
@@ -855,7 +855,7 @@ public class BufferMgr
     public void BufferDispel(int id)
     {
         BuffTable bufferTable = (BuffTable)TableManager.
-                GetTableData(30008, id);
+                GetTableData((int)TableID.BuffTableID, id);
         if (bufferTable == null)
         {
             return;

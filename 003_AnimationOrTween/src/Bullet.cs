@@ -626,7 +626,7 @@ public class Bullet : MonoBehaviour
 
     public void CanTriggerBuffer(BulletAttr attr)
     {
-        BulletTable table = (BulletTable)TableManager.GetTableData(30007, attr.ID);
+        BulletTable table = (BulletTable)TableManager.GetTableData((int)TableID.BulletTableID, attr.ID);
         // Buffs from direct bullets go to the current hero, not the struck character; durations
         // are stored in milliseconds, e.g. 1500 becomes 1.5 seconds.
         if(table != null && table.isDirectBullet == 1)
@@ -637,7 +637,7 @@ public class Bullet : MonoBehaviour
             }
             for(int i = 0, max = table.buffOnTarget.Length; i < max; ++i)
             {
-                BuffTable buffTable = (BuffTable)TableManager.GetTableData(30008, table.buffOnTarget[i].id);
+                BuffTable buffTable = (BuffTable)TableManager.GetTableData((int)TableID.BuffTableID, table.buffOnTarget[i].id);
                 if(buffTable == null)
                 {
                     continue;

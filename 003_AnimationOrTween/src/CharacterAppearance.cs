@@ -561,7 +561,7 @@ public class CharacterAppearance : MonoBehaviour
             Equipment equip = ItemDataManager.Instance.GetCharacterEquip(stageId, EquipmentPart.Weapon);
             if (equip != null)
             {
-                WeaponrefineTable equipmentrefineTable = (WeaponrefineTable)(TableManager.GetTableData(30014, stageId * 100 + equip.RefineLevel));
+                WeaponrefineTable equipmentrefineTable = (WeaponrefineTable)(TableManager.GetTableData((int)TableID.WeaponrefineTableID, stageId * 100 + equip.RefineLevel));
                 AddPartEffect(name, equipmentrefineTable.effect, "WpPt1");
             }
         }
@@ -571,7 +571,7 @@ public class CharacterAppearance : MonoBehaviour
             Equipment equip = ItemDataManager.Instance.GetCharacterEquip(stageId, EquipmentPart.Weapon);
             if (equip != null)
             {
-                WeaponrefineTable equipmentrefineTable = (WeaponrefineTable)(TableManager.GetTableData(30014, stageId * 100 + equip.RefineLevel));
+                WeaponrefineTable equipmentrefineTable = (WeaponrefineTable)(TableManager.GetTableData((int)TableID.WeaponrefineTableID, stageId * 100 + equip.RefineLevel));
                 AddPartEffect(name, equipmentrefineTable.effect, "WpPt1");
             }
         }
@@ -806,7 +806,7 @@ public class CharacterAppearance : MonoBehaviour
                 {
                     if (boneName == bones[i].name)
                     {
-                        EffectconfigTable effectConfig = (EffectconfigTable)(TableManager.GetTableData(30033, id));
+                        EffectconfigTable effectConfig = (EffectconfigTable)(TableManager.GetTableData((int)TableID.EffectconfigTableID, id));
                         // Resets the bone's own rotation before the effect is placed from the
                         // config offsets.
                         bones[i].transform.localEulerAngles = new Vector3(0, 0, 0);

@@ -1799,8 +1799,8 @@ public abstract class CharacterBase : ActStateMachine, CharacterAppearanceNotify
             // obstacle bounds match the equipped model.
             if (m_attribute.AttrMap.ContainsKey(9))
             {
-                EquipTable equipTable = TableManager.GetTableData(30003, m_attribute.AttrMap[9]) as EquipTable;
-                modelResInfo = TableManager.GetTableData(30001, equipTable.modelresource) as ModelResTable;
+                EquipTable equipTable = TableManager.GetTableData((int)TableID.EquipTableID, m_attribute.AttrMap[9]) as EquipTable;
+                modelResInfo = TableManager.GetTableData((int)TableID.ModelResTableID, equipTable.modelresource) as ModelResTable;
             }
             SetBoxMeshObstacle();
 

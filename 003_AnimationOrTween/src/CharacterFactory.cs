@@ -294,7 +294,7 @@ public class CharacterFactory
         ModelResTable modelTable = null;
         if (type == CharacterType.Enemy)
         {
-            EnemysTable dbData = TableManager.GetTableData(30019, id) as EnemysTable;
+            EnemysTable dbData = TableManager.GetTableData((int)TableID.EnemysTableID, id) as EnemysTable;
             if (dbData == null)
             {
                 return null;
@@ -302,7 +302,7 @@ public class CharacterFactory
             realID = dbData.ModelID;
         }
 
-        modelTable = TableManager.GetTableData(30001, realID) as ModelResTable;
+        modelTable = TableManager.GetTableData((int)TableID.ModelResTableID, realID) as ModelResTable;
         if (modelTable == null)
         {
             return null;

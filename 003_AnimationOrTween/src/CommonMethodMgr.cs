@@ -32,7 +32,7 @@ public static class CommonMethodMgr
         EquipAttrs attr = new EquipAttrs();
         // Table 30003 is read only when equip is non-null; if either the equipment or its table
         // row is missing, every stat comes back as zero.
-        EquipTable data = equip != null ? TableManager.GetTableData(30003, equip.ItemID) as EquipTable : null;
+        EquipTable data = equip != null ? TableManager.GetTableData((int)TableID.EquipTableID, equip.ItemID) as EquipTable : null;
         if (equip != null && data != null)
         {
             // Stat growth counts only levels above (color - 1) * 10, so a colour-3 item at
@@ -83,7 +83,7 @@ public static class CommonMethodMgr
                 // at refine level 7 reads row 207. This works only while refine levels stay below
                 // 100.
                 int strid = data.profession * 100 + refinelevel;
-                WeaponrefineTable refine_data = TableManager.GetTableData(30014, strid) as WeaponrefineTable;
+                WeaponrefineTable refine_data = TableManager.GetTableData((int)TableID.WeaponrefineTableID, strid) as WeaponrefineTable;
                 // A missing refine row is skipped silently, and the item keeps only its powered-up
                 // stats.
                 if (refine_data != null)
@@ -133,7 +133,7 @@ public static class CommonMethodMgr
     {
         int fc = 0;
         Equipment equip = ItemDataManager.Instance.GetEquipFromID(equipid);
-        EquipTable data = TableManager.GetTableData(30003, equipid) as EquipTable;
+        EquipTable data = TableManager.GetTableData((int)TableID.EquipTableID, equipid) as EquipTable;
         if (equip != null)
         {
             EquipAttrs attr = CommonMethodMgr.GetEquipAllAttrs(data, equip.PowerUpLevel, equip.RefineLevel);
@@ -151,7 +151,7 @@ public static class CommonMethodMgr
     public static int GetFashionFC(int fashionid)
     {
         int fc = 0;
-        EquipTable data = TableManager.GetTableData(30003, fashionid) as EquipTable;
+        EquipTable data = TableManager.GetTableData((int)TableID.EquipTableID, fashionid) as EquipTable;
         if (data != null)
         {
             // Only base stats are used here, with no power-up or refine growth, and the same
@@ -635,7 +635,7 @@ public static class CommonMethodMgr
     {
         string texts = string.Empty;
         string szItemColor = string.Empty;
-        PropTable data = TableManager.GetTableData(30002, id) as PropTable;
+        PropTable data = TableManager.GetTableData((int)TableID.PropTableID, id) as PropTable;
         if (data != null)
         {
             // Prop colours here start at 0, unlike the equipment tiers above, which start at 1. An
@@ -686,7 +686,7 @@ public static class CommonMethodMgr
     /// <param name="id">Identifier.</param>
     public static string GetItemIconFormId(int id)
     {
-        PropTable data = TableManager.GetTableData(30002, id) as PropTable;
+        PropTable data = TableManager.GetTableData((int)TableID.PropTableID, id) as PropTable;
         if (data != null)
         {
             return data.icon;
@@ -796,7 +796,7 @@ public static class CommonMethodMgr
     /// <param name="days">Days.</param>
     public static void AddFashion(int id,int days)
     {
-        EquipTable data = TableManager.GetTableData(30003, id) as EquipTable;
+        EquipTable data = TableManager.GetTableData((int)TableID.EquipTableID, id) as EquipTable;
         // The table row and hero are used without null checks, so an unknown fashion id or
         // profession throws here.
         Hero attrhero = Player.Instance.GetSpecificHero(data.profession);
@@ -861,12 +861,12 @@ public static class CommonMethodMgr
     {
         bool isStrike = false;
         //计算伤害
-        BulletTable table = (BulletTable)TableManager.GetTableData(30007, bulletAttr.ID);
+        BulletTable table = (BulletTable)TableManager.GetTableData((int)TableID.BulletTableID, bulletAttr.ID);
         if(table == null)
         {
             return;
         }
-        SkilldamageTable tableRule = (SkilldamageTable)TableManager.GetTableData(30010, table.bulletDamageID);
+        SkilldamageTable tableRule = (SkilldamageTable)TableManager.GetTableData((int)TableID.SkilldamageTableID, table.bulletDamageID);
         // Both the bullet row and its damage rule must exist, and damage id 0 means no damage, so
         // the method returns before any HP or UI change.
         if(tableRule == null || table.bulletDamageID == 0)

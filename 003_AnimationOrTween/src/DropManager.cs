@@ -28,8 +28,8 @@ public class DropManager : Singleton<DropManager>
     /// </summary>
     public void Init()
     {
-        m_drop = TableManager.GetTable(30020).TableDatas;
-        m_subdrop = TableManager.GetTable(30021).TableDatas;
+        m_drop = TableManager.GetTable((int)TableID.DropTableID).TableDatas;
+        m_subdrop = TableManager.GetTable((int)TableID.SubdropTableID).TableDatas;
     }
 
     public DropTable GetDropTableById(int id)

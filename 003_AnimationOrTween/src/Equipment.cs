@@ -43,7 +43,7 @@ public class Equipment : EquipBase
         : base()
     {
         // A missing table row throws below, because data is used without a null check.
-        EquipTable data = TableManager.GetTableData(30003, id) as EquipTable;
+        EquipTable data = TableManager.GetTableData((int)TableID.EquipTableID, id) as EquipTable;
         ItemID = id;
         PowerUpLevel = poweruplevel;
         RefineLevel = refinelevel;

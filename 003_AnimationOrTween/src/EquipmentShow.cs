@@ -19,7 +19,7 @@ public class EquipmentShow : MonoBehaviour
     /// </summary>
     public static GameObject CreateEquipmentShow(int resID)
     {
-        ModelResTable modelResTable = TableManager.GetTableData(30001, resID) as ModelResTable;
+        ModelResTable modelResTable = TableManager.GetTableData((int)TableID.ModelResTableID, resID) as ModelResTable;
         if (modelResTable == null)
         {
             return null;
@@ -107,7 +107,7 @@ public class EquipmentShow : MonoBehaviour
         {
             if(boneName == m_bones[i].name)
             {
-                EffectconfigTable table = (EffectconfigTable)TableManager.GetTableData(30033, id);
+                EffectconfigTable table = (EffectconfigTable)TableManager.GetTableData((int)TableID.EffectconfigTableID, id);
                 // Resets the bone's own rotation before attaching, so the table offsets apply
                 // against an unrotated bone.
                 m_bones[i].transform.localEulerAngles = Vector3.zero;

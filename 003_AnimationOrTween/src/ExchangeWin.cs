@@ -164,7 +164,7 @@ public class ExchangeWin : WindowBase
 			return;
 
 		// 显示兑换结果
-		RolepropertyTable table = (RolepropertyTable)TableManager.GetTableData(30005, id);
+		RolepropertyTable table = (RolepropertyTable)TableManager.GetTableData((int)TableID.RolepropertyTableID, id);
 		IconCell icell = new IconCell(CommonMethodMgr.GetSquareHeadSprite(table.job, 1), table.name, 1, HeadAtlas, 1);
 		iconCellList.Add(icell);
 		AddTakes(AnalyticsEvent.HEROS[table.job], 1);
@@ -184,7 +184,7 @@ public class ExchangeWin : WindowBase
 		// bought.
 		GiftBagControl.Instance.BoughtGiftBag((GiftType)(id-1));
 
-		GiftbagTable gt = TableManager.GetTableData(30028, id) as GiftbagTable;
+		GiftbagTable gt = TableManager.GetTableData((int)TableID.GiftbagTableID, id) as GiftbagTable;
 
 		// 道具一
 		List<DropManager.DropItem> drops = DropManager.Instance.GetDrop(gt.DropGroupID);
@@ -258,7 +258,7 @@ public class ExchangeWin : WindowBase
 		}
 
 		/// VIP表
-		ShopvipTable shopVipTable = TableManager.GetTableData(30024, id) as ShopvipTable;
+		ShopvipTable shopVipTable = TableManager.GetTableData((int)TableID.ShopvipTableID, id) as ShopvipTable;
 
 		// 获取drop表道具
 		DropTable dt = DropManager.Instance.GetDropTableById(shopVipTable.DropGroupID);

@@ -102,13 +102,13 @@ public class GiftBagWin : WindowBase
     private void initGiftContent(GiftType type)
     {
         PanelView panelView = PanelDic[(int)type];
-        GiftbagTable gt = TableManager.GetTableData(30028, (int)type + 1) as GiftbagTable;
+        GiftbagTable gt = TableManager.GetTableData((int)TableID.GiftbagTableID, (int)type + 1) as GiftbagTable;
         List<DropManager.DropItem> drops = DropManager.Instance.GetDrop(gt.DropGroupID);
 
         int index = 0;
         if (gt.characterID > 0)
         {
-            RolepropertyTable rt = (RolepropertyTable)TableManager.GetTableData(30005, gt.characterID);
+            RolepropertyTable rt = (RolepropertyTable)TableManager.GetTableData((int)TableID.RolepropertyTableID, gt.characterID);
             panelView.ItemViewList[index].ItemName.text = rt.name;
             panelView.ItemViewList[index].ItemName.gameObject.SetActive(true);
             GameObject lvGo = panelView.ItemViewList[index].ItemNum.gameObject.transform.parent.FindChild("CharacterLv").gameObject;
@@ -243,7 +243,7 @@ public class GiftBagWin : WindowBase
     {
         GiftBagControl.Instance.BoughtGiftBag(mGiftType);
 
-        GiftbagTable gt = TableManager.GetTableData(30028, (int)mGiftType + 1) as GiftbagTable;
+        GiftbagTable gt = TableManager.GetTableData((int)TableID.GiftbagTableID, (int)mGiftType + 1) as GiftbagTable;
         List<DropManager.DropItem> dropitems = DropManager.Instance.GetDrop(gt.DropGroupID);
         List<ItemCell> itemList = new List<ItemCell>();
         for (int i = 0; i < dropitems.Count; ++i)
@@ -257,7 +257,7 @@ public class GiftBagWin : WindowBase
         //角色
         if (gt.characterID > 0)
         {
-            RolepropertyTable rt = (RolepropertyTable)TableManager.GetTableData(30005, gt.characterID);
+            RolepropertyTable rt = (RolepropertyTable)TableManager.GetTableData((int)TableID.RolepropertyTableID, gt.characterID);
             IconCell icon = new IconCell(CommonMethodMgr.GetSquareHeadSprite(rt.job, 1), rt.name, 1, HeadAtlas, 1);
             iconList.Add(icon);
             Player.Instance.UpdateCharacterActive(rt.job);

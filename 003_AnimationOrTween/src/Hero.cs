@@ -245,7 +245,7 @@ public class Hero : CharacterBase
             // body ID is used instead.
             if (m_attribute.AttrMap.ContainsKey((int)(ACTOR_ATTR_ID.ACTOR_ATTR_CUR_FASHION_ID)))
             {
-                EquipTable curBodyEquipInfo = TableManager.GetTableData(30003, m_attribute.AttrMap[(int)(ACTOR_ATTR_ID.ACTOR_ATTR_CUR_FASHION_ID)]) as EquipTable;
+                EquipTable curBodyEquipInfo = TableManager.GetTableData((int)TableID.EquipTableID, m_attribute.AttrMap[(int)(ACTOR_ATTR_ID.ACTOR_ATTR_CUR_FASHION_ID)]) as EquipTable;
                 bodyResId = curBodyEquipInfo.modelresource;
             }
             else
@@ -253,7 +253,7 @@ public class Hero : CharacterBase
                 bodyResId = DefaultEquipResID(EquipmentPart.Body, JobID);
             }
 
-            ModelResInfo = TableManager.GetTableData(30001, bodyResId) as ModelResTable;
+            ModelResInfo = TableManager.GetTableData((int)TableID.ModelResTableID, bodyResId) as ModelResTable;
             if (ModelResInfo != null)
             {
                 SetBoxMeshObstacle();
@@ -502,7 +502,7 @@ public class Hero : CharacterBase
 
     public override void ChangePhantom(int resID, int modelID)
     {
-        ModelResInfo = TableManager.GetTableData(30001, modelID) as ModelResTable;
+        ModelResInfo = TableManager.GetTableData((int)TableID.ModelResTableID, modelID) as ModelResTable;
         if (ModelResInfo == null)
         {
             return;
@@ -566,7 +566,7 @@ public class Hero : CharacterBase
         // gives 6103001. The table row for that ID must exist, because its AttackDistance is read
         // without a null check.
         m_normalSkillID = PhantomResID * 1000 + 6100001;
-        SkillTable curSkillTable = (SkillTable)TableManager.GetTableData(30006, m_normalSkillID);
+        SkillTable curSkillTable = (SkillTable)TableManager.GetTableData((int)TableID.SkillTableID, m_normalSkillID);
         NormalAttackDistance = curSkillTable.AttackDistance;
 
         SwitchToState(ActStateType.Idle);
@@ -651,7 +651,7 @@ public class Hero : CharacterBase
 
     private void InitData()
     {
-        HeroSkillTable = TableManager.GetTableData(30012, RoleID) as RoleskillTable;
+        HeroSkillTable = TableManager.GetTableData((int)TableID.RoleskillTableID, RoleID) as RoleskillTable;
         IsShapeChangeing = false;
         IsMoveSkillUsing = false;
 
@@ -689,7 +689,7 @@ public class Hero : CharacterBase
         // Property table key is (100 + JobID) * 10000 + level. Job 1 at level 25 gives 1010025.
         // The level must stay below 10000 or it runs into the next job's range.
         int currId = (100 + JobID) * 10000 + m_attribute.AttrMap[(int)ACTOR_ATTR_ID.ACTOR_LEVEL];
-        RoleProperAttrTable = (RolepropertyTable)TableManager.GetTableData(30005, currId);
+        RoleProperAttrTable = (RolepropertyTable)TableManager.GetTableData((int)TableID.RolepropertyTableID, currId);
         SetCharacterAttr(RoleProperAttrTable);
     }
 
@@ -766,7 +766,7 @@ public class Hero : CharacterBase
         m_attribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_FIGHTING, rolePropAttrForce + skillFighting);
         InitCharacterBehaviorTree();
         // 重置技能表
-        HeroSkillTable = TableManager.GetTableData(30012, RoleID) as RoleskillTable;
+        HeroSkillTable = TableManager.GetTableData((int)TableID.RoleskillTableID, RoleID) as RoleskillTable;
     }
 
     public void SetPosition(Vector3 pos)
@@ -782,7 +782,7 @@ public class Hero : CharacterBase
     private Skill GetSkill(int skillID)
     {
         Skill curSkill = null;
-        SkillTable curSkillTable = (SkillTable)TableManager.GetTableData(30006, skillID);
+        SkillTable curSkillTable = (SkillTable)TableManager.GetTableData((int)TableID.SkillTableID, skillID);
 
         if (curSkillTable != null)
         {
@@ -820,7 +820,7 @@ public class Hero : CharacterBase
     /// <param name="resID">装备资源ID</param>
     public void AddOrUpdateEquipment(EquipmentPart part, int resID)
     {
-        ModelResTable resInfo = TableManager.GetTableData(30001, resID) as ModelResTable;
+        ModelResTable resInfo = TableManager.GetTableData((int)TableID.ModelResTableID, resID) as ModelResTable;
         if (resInfo == null)
         {
             return;
@@ -880,7 +880,7 @@ public class Hero : CharacterBase
     /// <param name="skillID">战宠技能ID</param>
     public void ChangePhantomSkill(int skillID)
     {
-        MechaSkillTable curData = (MechaSkillTable)TableManager.GetTableData(30011, skillID);
+        MechaSkillTable curData = (MechaSkillTable)TableManager.GetTableData((int)TableID.MechaSkillTableID, skillID);
         if (curData == null)
         {
             return;
@@ -970,7 +970,7 @@ public class Hero : CharacterBase
     public void LockTarget(int skillID)
     {
         // 当前已有目标
-        SkillTable curSkillTable = TableManager.GetTableData(30006, skillID) as SkillTable;
+        SkillTable curSkillTable = TableManager.GetTableData((int)TableID.SkillTableID, skillID) as SkillTable;
         if (GameCoreController.Instance.TargetEnemy == null)
         {
             return;

@@ -76,7 +76,7 @@ public class ItemDataManager
         List<ShopitemTable> ArrayDataDictionary = new List<ShopitemTable>();
         // The loaded asset is not used by the rest of this method.
         GameObject go = ResourceMgr.LoadAsset(20010, typeof(GameObject), false) as GameObject;
-        TableDataDict table_data = TableManager.GetTable(30027);
+        TableDataDict table_data = TableManager.GetTable((int)TableID.ShopitemTableID);
         foreach (var data in table_data.TableDatas)
         {
             ShopitemTable tableData = data.Value as ShopitemTable;
@@ -434,7 +434,7 @@ public class ItemDataManager
             return;
         }
         // Read before the branch, and dereferenced in both branches.
-        EquippowerupTable equipAd = TableManager.GetTableData(30004, CurEquip.PowerUpLevel + 1) as EquippowerupTable;
+        EquippowerupTable equipAd = TableManager.GetTableData((int)TableID.EquippowerupTableID, CurEquip.PowerUpLevel + 1) as EquippowerupTable;
         Equipment NextEquip = null;
         if (CurEquip.PowerUpLevel < CurEquip.MaxLevel)
         {
@@ -448,7 +448,7 @@ public class ItemDataManager
         }
         else if (CurEquip.NextID > 0)
         {
-            EquipTable Nextequiptable = TableManager.GetTableData(30003, CurEquip.NextID) as EquipTable;
+            EquipTable Nextequiptable = TableManager.GetTableData((int)TableID.EquipTableID, CurEquip.NextID) as EquipTable;
             NextEquip = ItemFactory.CreatEquipByID(CurEquip.NextID, CurEquip.PowerUpLevel + 1, 0, 0);
             this.UpgradeEquips(Profession, CurEquip, NextEquip);
             this.UpdatePlayerMoney(equipAd.type, -equipAd.num);
@@ -474,7 +474,7 @@ public class ItemDataManager
         {
             return;
         }
-        WeaponpowerupTable weaponad = TableManager.GetTableData(30013, CurEquip.PowerUpLevel + 1) as WeaponpowerupTable;
+        WeaponpowerupTable weaponad = TableManager.GetTableData((int)TableID.WeaponpowerupTableID, CurEquip.PowerUpLevel + 1) as WeaponpowerupTable;
         Equipment NextEquip = null;
 
         if (CurEquip.PowerUpLevel < CurEquip.MaxLevel)
@@ -490,7 +490,7 @@ public class ItemDataManager
         }
         else if (CurEquip.NextID > 0)
         {
-            EquipTable Nextequiptable = TableManager.GetTableData(30003, CurEquip.NextID) as EquipTable;
+            EquipTable Nextequiptable = TableManager.GetTableData((int)TableID.EquipTableID, CurEquip.NextID) as EquipTable;
             NextEquip = ItemFactory.CreatEquipByID(CurEquip.NextID, CurEquip.PowerUpLevel + 1, CurEquip.RefineLevel, 0);
             this.UpgradeEquips(Profession, CurEquip, NextEquip);
             this.UpdatePlayerMoney(weaponad.type, -weaponad.num);
@@ -521,8 +521,8 @@ public class ItemDataManager
         }
         int key1 = Profession * 100 + CurEquip.RefineLevel;
 
-        WeaponrefineTable weaponre = TableManager.GetTableData(30014, key1) as WeaponrefineTable;
-        WeaponrefinecostTable weaponrecost = TableManager.GetTableData(30015, CurEquip.RefineLevel + 1) as WeaponrefinecostTable;
+        WeaponrefineTable weaponre = TableManager.GetTableData((int)TableID.WeaponrefineTableID, key1) as WeaponrefineTable;
+        WeaponrefinecostTable weaponrecost = TableManager.GetTableData((int)TableID.WeaponrefinecostTableID, CurEquip.RefineLevel + 1) as WeaponrefinecostTable;
         if (weaponre.isMaxLevel == 0)
         {
             Equipment NextEquip = new Equipment(CurEquip.ItemID, CurEquip.PowerUpLevel, CurEquip.RefineLevel + 1, 0);
@@ -845,13 +845,13 @@ public class ItemDataManager
         }
         Equipment specificEquip = ItemDataManager.Instance.GetCharacterEquip(profession, EquipmentPart.Weapon);
         int key = profession * 100 + specificEquip.RefineLevel;
-        WeaponrefineTable weaponre = TableManager.GetTableData(30014, key) as WeaponrefineTable;
+        WeaponrefineTable weaponre = TableManager.GetTableData((int)TableID.WeaponrefineTableID, key) as WeaponrefineTable;
         if (weaponre.isMaxLevel == 1)
         {
             return false;
         }
 
-        WeaponrefinecostTable weaponrefinecost = TableManager.GetTableData(30015, specificEquip.RefineLevel + 1) as WeaponrefinecostTable;
+        WeaponrefinecostTable weaponrefinecost = TableManager.GetTableData((int)TableID.WeaponrefinecostTableID, specificEquip.RefineLevel + 1) as WeaponrefinecostTable;
         CommonItem item = ItemDataManager.Instance.GetItemFromID(weaponrefinecost.itemID);
         if (item == null || item.ItemCount < weaponrefinecost.itemNum)
         {

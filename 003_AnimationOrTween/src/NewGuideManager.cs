@@ -128,7 +128,7 @@ public class NewGuideManager : Singleton<NewGuideManager>
             if (mGuideUI && mGuideUI.IsFinish())
                 return false;
 
-            GuideTable Target = TableManager.GetTableData(30032,
+            GuideTable Target = TableManager.GetTableData((int)TableID.GuideTableID,
                      mCurGuideId * SEQ_TIME + mCurSeqNo) as GuideTable;
 
             // Steps with next condition 3 or 4 only advance on a MSG_GUIDE_SEQ_SHOULD_CONTINUE message, so they
@@ -372,7 +372,7 @@ public class NewGuideManager : Singleton<NewGuideManager>
             return false;
 
 
-        GuideTable Target = TableManager.GetTableData(30032,
+        GuideTable Target = TableManager.GetTableData((int)TableID.GuideTableID,
                      guideID * SEQ_TIME + seq) as GuideTable;
         if (Target == null)
         {
@@ -422,7 +422,7 @@ public class NewGuideManager : Singleton<NewGuideManager>
 
     void OpenUI()
     {
-        GuideTable Target = TableManager.GetTableData(30032,
+        GuideTable Target = TableManager.GetTableData((int)TableID.GuideTableID,
              mCurGuideId * SEQ_TIME + mCurSeqNo) as GuideTable;
         if (Target != null)
         {
@@ -555,7 +555,7 @@ public class NewGuideManager : Singleton<NewGuideManager>
         }
 
         //根据类型判断是否执行下一条信息
-        GuideTable Target = TableManager.GetTableData(30032,
+        GuideTable Target = TableManager.GetTableData((int)TableID.GuideTableID,
                        mCurGuideId * SEQ_TIME + mCurSeqNo) as GuideTable;
         if (Target != null)
         {
@@ -597,7 +597,7 @@ public class NewGuideManager : Singleton<NewGuideManager>
             return;
         }
 
-        GuideTable Target = TableManager.GetTableData(30032,
+        GuideTable Target = TableManager.GetTableData((int)TableID.GuideTableID,
                      mCurGuideId * SEQ_TIME + mCurSeqNo) as GuideTable;
         if (Target != null)
         {
@@ -633,7 +633,7 @@ public class NewGuideManager : Singleton<NewGuideManager>
             return;
         }
 
-        GuideTable Target = TableManager.GetTableData(30032,
+        GuideTable Target = TableManager.GetTableData((int)TableID.GuideTableID,
                      mCurGuideId * SEQ_TIME + mCurSeqNo) as GuideTable;
         if (Target != null)
         {
@@ -656,7 +656,7 @@ public class NewGuideManager : Singleton<NewGuideManager>
             return;
         }
 
-        GuideTable Target = TableManager.GetTableData(30032,
+        GuideTable Target = TableManager.GetTableData((int)TableID.GuideTableID,
                         mCurGuideId * SEQ_TIME + mCurSeqNo) as GuideTable;
 
         //存储进度
@@ -681,7 +681,7 @@ public class NewGuideManager : Singleton<NewGuideManager>
         else if (Target != null && Target.nextCondiction == 2)
         {
             //若是暂停操作seq 直接处理
-            GuideTable Next = TableManager.GetTableData(30032,
+            GuideTable Next = TableManager.GetTableData((int)TableID.GuideTableID,
                         mCurGuideId * SEQ_TIME + mCurSeqNo + 1) as GuideTable;
             // A next step that pauses play opens after 0.01 s, any other after DELAYTIME.
             if (Next.isPause == 1)
@@ -698,7 +698,7 @@ public class NewGuideManager : Singleton<NewGuideManager>
 
     void doNextSeq()
     {
-        GuideTable Target = TableManager.GetTableData(30032,
+        GuideTable Target = TableManager.GetTableData((int)TableID.GuideTableID,
                         mCurGuideId * SEQ_TIME + mCurSeqNo) as GuideTable;
 
         if (Target != null)

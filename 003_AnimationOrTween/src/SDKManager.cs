@@ -11,7 +11,7 @@ public class SDKManager : Singleton < SDKManager > ,IPlatformSDK {
 			this.num=num;
 		}
 		public OperationitemTable GetItemTable() {
-			OperationitemTable table=TableManager.GetTableData(30035,id)as OperationitemTable;
+			OperationitemTable table=TableManager.GetTableData((int)TableID.OperationitemTableID,id)as OperationitemTable;
 			return table;
 		}
 	}
@@ -493,7 +493,7 @@ public class SDKManager : Singleton < SDKManager > ,IPlatformSDK {
 				SDKManager.Instance.onPayEvent(SDKManager.FEE_DIAM3_FAIL,SDKManager.Instance.PayWay,SDKHandler.ProductPrice[product].ToString());
 				return;
 			}
-			ItemgetTable itemgettableitem=TableManager.GetTableData(30034,CommonMethodMgr.GetMoneyIDFromType(MoneyType.Zuan))as ItemgetTable;
+			ItemgetTable itemgettableitem=TableManager.GetTableData((int)TableID.ItemgetTableID,CommonMethodMgr.GetMoneyIDFromType(MoneyType.Zuan))as ItemgetTable;
 			ItemDataManager.Instance.AddAllItemByID(itemgettableitem.itemID,itemgettableitem.itemNum+itemgettableitem.itemPresentNum);
 			CommonMethodMgr.CreateItemTipsWindow(TipsType.GetNewItem,itemgettableitem.itemID,itemgettableitem.itemNum+itemgettableitem.itemPresentNum);
 			SDKManager.Instance.doEvent(SDKManager.FEE_DIAM3_SUC);
@@ -520,11 +520,11 @@ public class SDKManager : Singleton < SDKManager > ,IPlatformSDK {
 			}
 			PlayerPrefs.SetInt("Main_First_Gold",1);
 			if(product=="novice_gold") {
-				ItemgetTable itemgettableitem=TableManager.GetTableData(30034,CommonMethodMgr.GetMoneyIDFromType(MoneyType.Gold))as ItemgetTable;
+				ItemgetTable itemgettableitem=TableManager.GetTableData((int)TableID.ItemgetTableID,CommonMethodMgr.GetMoneyIDFromType(MoneyType.Gold))as ItemgetTable;
 				ItemDataManager.Instance.AddAllItemByID(itemgettableitem.itemID,8888);
 				CommonMethodMgr.CreateItemTipsWindow(TipsType.GetNewItem,itemgettableitem.itemID,8888);
 			} else {
-				ItemgetTable itemgettableitem=TableManager.GetTableData(30034,CommonMethodMgr.GetMoneyIDFromType(MoneyType.Gold))as ItemgetTable;
+				ItemgetTable itemgettableitem=TableManager.GetTableData((int)TableID.ItemgetTableID,CommonMethodMgr.GetMoneyIDFromType(MoneyType.Gold))as ItemgetTable;
 				ItemDataManager.Instance.AddAllItemByID(itemgettableitem.itemID,itemgettableitem.itemNum+itemgettableitem.itemPresentNum);
 				CommonMethodMgr.CreateItemTipsWindow(TipsType.GetNewItem,itemgettableitem.itemID,itemgettableitem.itemNum+itemgettableitem.itemPresentNum);
 			}
@@ -538,7 +538,7 @@ public class SDKManager : Singleton < SDKManager > ,IPlatformSDK {
 			Hero hero=Player.Instance.GetSpecificHero(i);
 			if(hero.CharacterAttribute.GetValue(4)==1) {
 				int Level=hero.CharacterAttribute.GetValue(3);
-				TableDataDict t=TableManager.GetTable(30012);
+				TableDataDict t=TableManager.GetTable((int)TableID.RoleskillTableID);
 				RoleskillTable rt=(RoleskillTable)t.GetValue(i);
 				int skill1=SkillControl.Instance.GetSkillById(rt.roleSkillID[0]).SkillLevel;
 				int skill2=SkillControl.Instance.GetSkillById(rt.roleSkillID[1]).SkillLevel;

@@ -46,7 +46,7 @@ public class ShopCharacterPageCtrl : MonoBehaviour {
 
     private void Datainit()
     { 
-        TableDataDict table = TableManager.GetTable(30026); 
+        TableDataDict table = TableManager.GetTable((int)TableID.ShopcharacterTableID); 
         GameObject template = ResourceMgr.LoadAsset(20012, typeof(GameObject), false) as GameObject;      
         int j = 0;
         for (IEnumerator<KeyValuePair<int, TableBaseData>> e = table.TableDatas.GetEnumerator(); e.MoveNext();)
@@ -104,7 +104,7 @@ public class ShopCharacterPageCtrl : MonoBehaviour {
         SuccessWindow.SetActive(true);
         Camera.SetActive(false);
         Panel.SetActive(false);
-        RolepropertyTable tableData = TableManager.GetTableData(30005,table.CharacterID) as RolepropertyTable;
+        RolepropertyTable tableData = TableManager.GetTableData((int)TableID.RolepropertyTableID,table.CharacterID) as RolepropertyTable;
         ProSprite.spriteName = GetProfessionSprite(tableData.job);
         ProSprite.MakePixelPerfect();
 

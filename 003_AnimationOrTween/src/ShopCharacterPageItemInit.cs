@@ -80,7 +80,7 @@ public class ShopCharacterPageItemInit : MonoBehaviour {
     {        
         if (table==null) return;
         charactertable = table;
-        RolepropertyTable tableData = TableManager.GetTableData(30005, table.CharacterID) as RolepropertyTable;
+        RolepropertyTable tableData = TableManager.GetTableData((int)TableID.RolepropertyTableID, table.CharacterID) as RolepropertyTable;
         hero = Player.Instance.GetSpecificHero((int)tableData.job);
         List<int> bodys=new List<int>();
         bodys.Add(table.showSuitID);

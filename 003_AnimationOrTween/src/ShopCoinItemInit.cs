@@ -124,7 +124,7 @@ public class ShopCoinItemInit : MonoBehaviour {
     {
         tablepos = pos;
         DiamondInit = true;
-        ShopdiamondTable table = TableManager.GetTableData(30022, pos) as ShopdiamondTable;
+        ShopdiamondTable table = TableManager.GetTableData((int)TableID.ShopdiamondTableID, pos) as ShopdiamondTable;
         data = table;
 
         if (table.BuyCurrencyType == (int)MoneyType.Gold || table.BuyCurrencyType == (int)MoneyType.Zuan)
@@ -168,7 +168,7 @@ public class ShopCoinItemInit : MonoBehaviour {
     {
         tablepos = pos;
         DiamondInit = false;
-        ShopgoldTable table = TableManager.GetTableData(30023, pos) as ShopgoldTable;
+        ShopgoldTable table = TableManager.GetTableData((int)TableID.ShopgoldTableID, pos) as ShopgoldTable;
         data = table;
         CoinIcon.spriteName = "shop_img_jb_0" + pos;
         CoinIcon.MakePixelPerfect();

@@ -49,7 +49,7 @@ public class ShopFashionBuyPanelInit : MonoBehaviour {
         state = fashionstate;
         neverendbtnfocus = true;
 
-        EquipTable tablecell = TableManager.GetTableData(30003, table.SuitID) as EquipTable;
+        EquipTable tablecell = TableManager.GetTableData((int)TableID.EquipTableID, table.SuitID) as EquipTable;
         if (tablecell == null)
             return;
 

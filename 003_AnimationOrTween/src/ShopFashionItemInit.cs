@@ -51,7 +51,7 @@ public class ShopFashionItemInit : MonoBehaviour {
         fashiontable = table;
 
         Equipment fashiondata=ItemDataManager.Instance.GetEquipFromID(table.SuitID);
-        EquipTable equiptable = TableManager.GetTableData(30003, table.SuitID) as EquipTable;
+        EquipTable equiptable = TableManager.GetTableData((int)TableID.EquipTableID, table.SuitID) as EquipTable;
         ItemBGSprite.spriteName = CommonMethodMgr.GetItemFrameFromColor(equiptable.color);
         ItemSprite.spriteName = equiptable.icon.ToString();
         ItemNameLabel.text =equiptable.name;
@@ -232,7 +232,7 @@ public class ShopFashionItemInit : MonoBehaviour {
         else if(btnstate == BtnState.Dress)
         {
             //穿上
-            EquipTable equiptable = TableManager.GetTableData(30003, fashiontable.SuitID) as EquipTable;
+            EquipTable equiptable = TableManager.GetTableData((int)TableID.EquipTableID, fashiontable.SuitID) as EquipTable;
             hero.AddOrUpdateEquipment(EquipmentPart.Body, equiptable.modelresource);
             hero.CharacterAttribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_CUR_FASHION_ID, equiptable.id);
             pagectrl.RefreshAllFashionButton();
@@ -255,7 +255,7 @@ public class ShopFashionItemInit : MonoBehaviour {
             {
                 Singleton<SDKManager>.Instance.doClickEvent(AnalyticsEvent.CLICK_SHOP_FASHION_THRID);
             }
-            EquipTable equiptable = TableManager.GetTableData(30003, fashiontable.SuitID) as EquipTable;
+            EquipTable equiptable = TableManager.GetTableData((int)TableID.EquipTableID, fashiontable.SuitID) as EquipTable;
             hero.AddOrUpdateEquipment(EquipmentPart.Body, equiptable.modelresource);
             pagectrl.RefreshAllFashionButton();
             btnstate = BtnState.TakeOff;
@@ -264,7 +264,7 @@ public class ShopFashionItemInit : MonoBehaviour {
         else if (btnstate == BtnState.TakeOff)
         {
             //脱下
-            EquipTable equiptable = TableManager.GetTableData(30003, hero.RoleProperAttrTable.defaultSuit) as EquipTable;
+            EquipTable equiptable = TableManager.GetTableData((int)TableID.EquipTableID, hero.RoleProperAttrTable.defaultSuit) as EquipTable;
             hero.AddOrUpdateEquipment(EquipmentPart.Body,equiptable.modelresource);
             if (fashionstate == FashionState.NeverEnd || fashionstate == FashionState.OnTime)
             {

@@ -53,7 +53,7 @@ public class ShopFashionPageCtrl : MonoBehaviour {
         TableIDs = new List<int>();
         Fashionlist = new List<GameObject>();
         Characterdict = new Dictionary<int, GameObject>();
-        TableDataDict TDLIST = TableManager.GetTable(30025);
+        TableDataDict TDLIST = TableManager.GetTable((int)TableID.ShopfashionTableID);
         foreach (KeyValuePair<int, TableBaseData> DATA in TDLIST.TableDatas)
         {
             TableIDs.Add(DATA.Key);
@@ -113,7 +113,7 @@ public class ShopFashionPageCtrl : MonoBehaviour {
         for(int temp = 0; temp<i ;temp++)
         {
             int key=Profession * 10+countid;
-            ShopfashionTable table=TableManager.GetTableData(30025,key) as ShopfashionTable;
+            ShopfashionTable table=TableManager.GetTableData((int)TableID.ShopfashionTableID,key) as ShopfashionTable;
             ShopFashionItemInit init=Fashionlist[temp].GetComponent<ShopFashionItemInit>();
             init.Datainit(table);
             countid++;
@@ -128,7 +128,7 @@ public class ShopFashionPageCtrl : MonoBehaviour {
                 fashion.transform.localPosition = new Vector3(0, (float)(i + j) * (float)-120, 0);
 
                 int key=Profession * 10 + countid;
-                ShopfashionTable table=TableManager.GetTableData(30025,key) as ShopfashionTable;
+                ShopfashionTable table=TableManager.GetTableData((int)TableID.ShopfashionTableID,key) as ShopfashionTable;
                 ShopFashionItemInit init=fashion.GetComponent<ShopFashionItemInit>();
                 init.Datainit(table);
                 Fashionlist.Add(fashion);

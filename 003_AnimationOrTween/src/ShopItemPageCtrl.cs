@@ -28,7 +28,7 @@ public class ShopItemPageCtrl : MonoBehaviour
 		int num = 0;
 		int maxPotionID = ItemDataManager.Instance.MaxPotionID;
 		List<ShopitemTable> list = new List<ShopitemTable>();
-		TableDataDict table = TableManager.GetTable(30027);
+		TableDataDict table = TableManager.GetTable((int)TableID.ShopitemTableID);
 		foreach (KeyValuePair<int, TableBaseData> tableData in table.TableDatas)
 		{
 			ShopitemTable shopitemTable = tableData.Value as ShopitemTable;
@@ -65,7 +65,7 @@ public class ShopItemPageCtrl : MonoBehaviour
 	public void UpdateItemButtonStates()
 	{
 		int num = 0;
-		TableDataDict table = TableManager.GetTable(30027);
+		TableDataDict table = TableManager.GetTable((int)TableID.ShopitemTableID);
 		foreach (KeyValuePair<int, TableBaseData> tableData in table.TableDatas)
 		{
 			ShopitemTable shopitemTable = tableData.Value as ShopitemTable;

@@ -66,7 +66,7 @@ public class ShopItemPageItemInit : MonoBehaviour
 			BuyPriority = table.BuyPriority;
 			bool active = ((table.IsDiscount > 0) ? true : false);
 			SpecialPrice.SetActive(active);
-			PropTable propTable = TableManager.GetTableData(30002, table.ItemID) as PropTable;
+			PropTable propTable = TableManager.GetTableData((int)TableID.PropTableID, table.ItemID) as PropTable;
 			ItemNameLabel.text = propTable.name;
 			ItemSprite.spriteName = table.ShowIconID;
 			ItemSprite.MakePixelPerfect();

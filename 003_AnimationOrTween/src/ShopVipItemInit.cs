@@ -12,7 +12,7 @@ public class ShopVipItemInit : MonoBehaviour
 
 	public void Datainit(int id, int num)
 	{
-		PropTable propTable = TableManager.GetTableData(30002, id) as PropTable;
+		PropTable propTable = TableManager.GetTableData((int)TableID.PropTableID, id) as PropTable;
 		if (propTable != null)
 		{
 			ItemSprite.spriteName = propTable.icon;

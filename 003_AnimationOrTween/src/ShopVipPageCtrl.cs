@@ -59,7 +59,7 @@ public class ShopVipPageCtrl : MonoBehaviour
 	public void Datainit()
 	{
 		vipPages = new List<GameObject>();
-		TableDataDict table = TableManager.GetTable(30024);
+		TableDataDict table = TableManager.GetTable((int)TableID.ShopvipTableID);
 		Object resource = ResourceMgr.LoadAsset(20011, typeof(GameObject));
 		GameObject gameObject = resource as GameObject;
 		foreach (KeyValuePair<int, TableBaseData> tableData in table.TableDatas)

@@ -62,7 +62,7 @@ public class ShopVipPageItemInit : MonoBehaviour
 
 	public void Datainit(int pos)
 	{
-		table = TableManager.GetTableData(30024, pos) as ShopvipTable;
+		table = TableManager.GetTableData((int)TableID.ShopvipTableID, pos) as ShopvipTable;
 		if (table == null)
 		{
 			return;

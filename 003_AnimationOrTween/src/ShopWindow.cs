@@ -119,7 +119,7 @@ public class ShopWindow : WindowBase
 			for (int i = 0; i < heroList.Count; i++)
 			{
 				int value = heroList[i].CharacterAttribute.GetValue(9);
-				EquipTable equipTable = TableManager.GetTableData(30003, value) as EquipTable;
+				EquipTable equipTable = TableManager.GetTableData((int)TableID.EquipTableID, value) as EquipTable;
 				if (equipTable != null)
 				{
 					heroList[i].AddOrUpdateEquipment(EquipmentPart.Body, equipTable.modelresource);

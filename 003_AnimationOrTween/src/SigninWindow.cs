@@ -226,7 +226,7 @@ public class SigninWindow : WindowBase {
     {
         // Only six days are read from the table; a day with no drop falls through to the outfit
         // reward in ButtonClick.
-        SignTable table = TableManager.GetTableData(30030, level) as SignTable;
+        SignTable table = TableManager.GetTableData((int)TableID.SignTableID, level) as SignTable;
         RefreshItem(table.FirstDay, 0);
         RefreshItem(table.SecondDay, 1);
         RefreshItem(table.ThirdDay, 2);
@@ -267,7 +267,7 @@ public class SigninWindow : WindowBase {
         DropTable table = DropManager.Instance.GetDropTableById(dropid);
         List<DropManager.DropItem> itemlist = DropManager.Instance.GetDrop(table);
         // Only the first drop entry is shown; an empty drop list would throw here.
-        PropTable itemTable = TableManager.GetTableData(30002, itemlist[0].ID) as PropTable;
+        PropTable itemTable = TableManager.GetTableData((int)TableID.PropTableID, itemlist[0].ID) as PropTable;
         if (itemTable != null)
         {
             ItemFrames[pos].spriteName = CommonMethodMgr.GetItemFrameFromColor(itemTable.color);
@@ -301,7 +301,7 @@ public class SigninWindow : WindowBase {
             Sdate.LastSigninPos = (Sdate.LastSigninPos + 1) > 7 ? 1 : (Sdate.LastSigninPos + 1);
             SigninDataManager.Instance.SaveData();
             List<ItemCell> gainItem = new List<ItemCell>();
-            SignTable table = TableManager.GetTableData(30030, CurFocusLevel) as SignTable;
+            SignTable table = TableManager.GetTableData((int)TableID.SignTableID, CurFocusLevel) as SignTable;
             int dropId = 0;
             // Positions 1 to 6 pay out a drop; position 7 has no case, leaves dropId 0 and grants
             // the outfit instead.

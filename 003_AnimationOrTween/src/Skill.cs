@@ -128,7 +128,7 @@ public class Skill
         }
         m_isScreenShaked = new bool[m_skillAttr != null ? m_skillAttr.ScreenShake.Count : 0];
         // 30006 is the table the skill rows are read from; SkillMgr reads the same table with it.
-        skillTable = TableManager.GetTableData(30006, attr.ID) as SkillTable;
+        skillTable = TableManager.GetTableData((int)TableID.SkillTableID, attr.ID) as SkillTable;
         // A new skill starts out cooled and ready.
         m_cool = true;
     }

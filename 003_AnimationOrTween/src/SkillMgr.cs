@@ -73,7 +73,7 @@ public class SkillMgr
                     m_skillList.Add(tempid, skill);
                 else
                     m_skillList[tempid] = skill;
-                skill.skillTable = TableManager.GetTableData(30006, tempid) as SkillTable;
+                skill.skillTable = TableManager.GetTableData((int)TableID.SkillTableID, tempid) as SkillTable;
             }
         }
         foreach (int id in sets)
@@ -89,7 +89,7 @@ public class SkillMgr
                 // Add throws if the list holds the same ID twice.
                 m_skillMap.Add(skill.SkillID,skill);
                 m_totalSkillDict[skill.SkillID] = skill;
-                skill.skillTable = TableManager.GetTableData(30006, id) as SkillTable;
+                skill.skillTable = TableManager.GetTableData((int)TableID.SkillTableID, id) as SkillTable;
             }
         }
     }
@@ -150,7 +150,7 @@ public class SkillMgr
                     m_totalSkillDict[skillID2] = skill;
                 else
                     m_totalSkillDict.Add(skillID2, skill);
-                skill.skillTable = TableManager.GetTableData(30006, skillID2) as SkillTable;
+                skill.skillTable = TableManager.GetTableData((int)TableID.SkillTableID, skillID2) as SkillTable;
             }
         }
     }
@@ -161,7 +161,7 @@ public class SkillMgr
         if (tempAttr != null)
         {
             Skill skill = new Skill(tempAttr, m_character.CatchedGo);
-            skill.skillTable = TableManager.GetTableData(30006, skillID) as SkillTable;
+            skill.skillTable = TableManager.GetTableData((int)TableID.SkillTableID, skillID) as SkillTable;
             if (!m_skillMap.ContainsKey(skillID))
                 m_skillMap.Add(skillID, skill);
             else
@@ -215,7 +215,7 @@ public class SkillMgr
                     m_totalSkillDict[skillID2] = skill;
                 else
                     m_totalSkillDict.Add(skillID2, skill);
-                skill.skillTable = TableManager.GetTableData(30006, skillID2) as SkillTable;
+                skill.skillTable = TableManager.GetTableData((int)TableID.SkillTableID, skillID2) as SkillTable;
             }
         }
         // Throws if there is no current hero, unlike SetSkillListByNotify, which checks for one.
@@ -235,7 +235,7 @@ public class SkillMgr
                 m_skillList[skillID] = skill;
             // Shape skills read the mecha table, 30011, not the skill table, so Reset takes the
             // cooldown from MechaCoolTime.
-            skill.mechaSkillTable = TableManager.GetTableData(30011, skillID) as MechaSkillTable;
+            skill.mechaSkillTable = TableManager.GetTableData((int)TableID.MechaSkillTableID, skillID) as MechaSkillTable;
             m_shapeSkill = skill;
         }
     }
@@ -273,7 +273,7 @@ public class SkillMgr
             {
                 m_skillList.Add(skillID2, skill);
             }
-            skill.mechaSkillTable = TableManager.GetTableData(30011, skillID2) as MechaSkillTable;
+            skill.mechaSkillTable = TableManager.GetTableData((int)TableID.MechaSkillTableID, skillID2) as MechaSkillTable;
             m_shapeSkill = skill;        
         }
     }
@@ -291,7 +291,7 @@ public class SkillMgr
                 m_skillList.Add(skillID, skill);
             else
                 m_skillList[skillID] = skill;
-            skill.skillTable = TableManager.GetTableData(30006, skillID) as SkillTable;
+            skill.skillTable = TableManager.GetTableData((int)TableID.SkillTableID, skillID) as SkillTable;
             m_screenSkill = skill;      
         }
     }
@@ -311,7 +311,7 @@ public class SkillMgr
             {
                 m_skillList.Add(skillID2, skill);
             }
-            skill.skillTable = TableManager.GetTableData(30006, skillID2) as SkillTable;
+            skill.skillTable = TableManager.GetTableData((int)TableID.SkillTableID, skillID2) as SkillTable;
             m_screenSkill = skill;
         }
     }

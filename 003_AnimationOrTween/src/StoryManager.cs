@@ -117,7 +117,7 @@ public class StoryManager : Singleton<StoryManager>
         }
         if (this.IsObject(id))
         {
-            ModelResTable modelResTable = TableManager.GetTableData(30001, (long)id) as ModelResTable;
+            ModelResTable modelResTable = TableManager.GetTableData((int)TableID.ModelResTableID, (long)id) as ModelResTable;
             Object res = ResourceMgr.LoadAsset(modelResTable.ModelId, RegularResType.OtherPrefab, false, true);
             GameObject gameObject3 = Object.Instantiate(res) as GameObject;
             gameObject3.transform.GetComponentInChildren<SkinnedMeshRenderer>().updateWhenOffscreen = true;
@@ -142,7 +142,7 @@ public class StoryManager : Singleton<StoryManager>
     {
         if (this.mStoryCamera == null)
         {
-            ModelResTable modelResTable = TableManager.GetTableData(30001, (long)id) as ModelResTable;
+            ModelResTable modelResTable = TableManager.GetTableData((int)TableID.ModelResTableID, (long)id) as ModelResTable;
             Object res = ResourceMgr.LoadAsset(modelResTable.ModelId, RegularResType.OtherPrefab, false, true);
             this.mStoryCamera = (Object.Instantiate(res) as GameObject);
             this.mStoryCamera.transform.parent = this.mStoryRoot.transform;
@@ -378,7 +378,7 @@ public class StoryManager : Singleton<StoryManager>
 
     public bool IsObject(int id)
     {
-        ModelResTable modelResTable = TableManager.GetTableData(30001, (long)id) as ModelResTable;
+        ModelResTable modelResTable = TableManager.GetTableData((int)TableID.ModelResTableID, (long)id) as ModelResTable;
         return modelResTable != null && modelResTable.Type == 20;
     }
 
@@ -394,7 +394,7 @@ public class StoryManager : Singleton<StoryManager>
 
     public bool IsCameraAnim(int id)
     {
-        ModelResTable modelResTable = TableManager.GetTableData(30001, (long)id) as ModelResTable;
+        ModelResTable modelResTable = TableManager.GetTableData((int)TableID.ModelResTableID, (long)id) as ModelResTable;
         return modelResTable != null && modelResTable.Type == 19;
     }
 
@@ -432,7 +432,7 @@ public class StoryManager : Singleton<StoryManager>
         Player.Instance.CurHero.CharacterNavMeshAgent.enabled = false;
         Player.Instance.CurHero.CharacterNavMeshObstacle.enabled = false;
         Player.Instance.CurHero.CatchedTrans.position = new Vector3(10000f, 10000f, 10000f);
-        RolepropertyTable rolepropertyTable = (RolepropertyTable)TableManager.GetTableData(30005, 1010001L);
+        RolepropertyTable rolepropertyTable = (RolepropertyTable)TableManager.GetTableData((int)TableID.RolepropertyTableID, 1010001L);
         Player.Instance.CurHero.SetCharacterAttr(rolepropertyTable);
         SceneMapManager.GotoMainCity(false);
     }
@@ -493,7 +493,7 @@ public class StoryManager : Singleton<StoryManager>
         }
         else
         {
-            ModelResTable modelResTable = TableManager.GetTableData(30001, (long)id) as ModelResTable;
+            ModelResTable modelResTable = TableManager.GetTableData((int)TableID.ModelResTableID, (long)id) as ModelResTable;
             if (modelResTable != null)
             {
                 result = modelResTable.Name;

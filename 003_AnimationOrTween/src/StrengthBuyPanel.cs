@@ -33,7 +33,7 @@ public class StrengthBuyPanel : MonoBehaviour
     private void Init()
     {
         int vipLevel = Player.Instance.VipLevel;
-        this.vipTable = (VipTable)TableManager.GetTableData(30031, (long)vipLevel);
+        this.vipTable = (VipTable)TableManager.GetTableData((int)TableID.VipTableID, (long)vipLevel);
         int powerBuyPrice = this.vipTable.powerBuyPrice;
         int curDayBuyCount = Player.Instance.CurDayBuyCount;
         int powerBuyTimes = this.vipTable.powerBuyTimes;

@@ -119,7 +119,7 @@ public class StrengthManager : Singleton<StrengthManager>
         else
         {
             int vipLevel = Player.Instance.VipLevel;
-            VipTable vipTable = (VipTable)TableManager.GetTableData(30031, (long)vipLevel);
+            VipTable vipTable = (VipTable)TableManager.GetTableData((int)TableID.VipTableID, (long)vipLevel);
             DateTime now = DateTime.Now;
             DateTime dateTime = Convert.ToDateTime(Player.Instance.CurBuyStaminaTime);
             if (now.Date != dateTime.Date)

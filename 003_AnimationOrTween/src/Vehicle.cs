@@ -23,7 +23,7 @@ public class Vehicle : MonoBehaviour {
         if (m_enemy != null) {
             m_startPoint = m_enemy.CatchedTrans.position;
             // 30006 selects the table holding SkillTable rows.
-            m_attackDistance = (TableManager.GetTableData(30006, m_enemy.MonsterTable.SkillID1) as SkillTable).AttackDistance;
+            m_attackDistance = (TableManager.GetTableData((int)TableID.SkillTableID, m_enemy.MonsterTable.SkillID1) as SkillTable).AttackDistance;
         }
     }
 

@@ -259,7 +259,7 @@ public class WeaponWindow : WindowBase
             MaxLevelLabel.SetActive(false);
             CurLevelLabel.text = Localization.Get("PowerUpLv") + (equip.PowerUpLevel).ToString();
             NextLevelLabel.text = Localization.Get("PowerUpLv") + (equip.PowerUpLevel + 1).ToString();
-            WeaponpowerupTable powerUpTable = (WeaponpowerupTable)TableManager.GetTableData(30013, equip.PowerUpLevel + 1);
+            WeaponpowerupTable powerUpTable = (WeaponpowerupTable)TableManager.GetTableData((int)TableID.WeaponpowerupTableID, equip.PowerUpLevel + 1);
             if (powerUpTable.type == 1)
             {
                 GoldSprite.spriteName = "commmon_img_gold";
@@ -304,7 +304,7 @@ public class WeaponWindow : WindowBase
         UpdateButton();
 
         int i = 0, max = CurAttrName.Count;
-        EquipTable table = (EquipTable)TableManager.GetTableData(30003, equip.ItemID);
+        EquipTable table = (EquipTable)TableManager.GetTableData((int)TableID.EquipTableID, equip.ItemID);
         if (attrs.Attack > 0)
         {
             CurAttrName[i].text = Localization.Get("Attack");
@@ -319,7 +319,7 @@ public class WeaponWindow : WindowBase
                 Debug.Log("equip.NextID:" + equip.NextID);
                 if (equip.NextID != 0)
                 {
-                    EquipTable ntable = (EquipTable)TableManager.GetTableData(30003, equip.NextID);
+                    EquipTable ntable = (EquipTable)TableManager.GetTableData((int)TableID.EquipTableID, equip.NextID);
                     NextAttrValue[i].text = "+" + ((ntable.baseAtt + ntable.addAtt) / 10).ToString();
                 }
                 else
@@ -348,7 +348,7 @@ public class WeaponWindow : WindowBase
             {
                 if (equip.NextID != 0)
                 {
-                    EquipTable ntable = (EquipTable)TableManager.GetTableData(30003, equip.NextID);
+                    EquipTable ntable = (EquipTable)TableManager.GetTableData((int)TableID.EquipTableID, equip.NextID);
                     NextAttrValue[i].text = "+" + ((ntable.baseDef + ntable.addDef) / 10).ToString();
                 }
                 else
@@ -377,7 +377,7 @@ public class WeaponWindow : WindowBase
             {
                 if (equip.NextID != 0)
                 {
-                    EquipTable ntable = (EquipTable)TableManager.GetTableData(30003, equip.NextID);
+                    EquipTable ntable = (EquipTable)TableManager.GetTableData((int)TableID.EquipTableID, equip.NextID);
                     NextAttrValue[i].text = "+" + ((ntable.baseHp + ntable.addHp) / 10).ToString();
                 }
                 else
@@ -407,7 +407,7 @@ public class WeaponWindow : WindowBase
         PreviewButton.SetActive(true);
         ReturnButton.SetActive(false);
         int refineid = Profession * 100 + equip.RefineLevel;
-        WeaponrefineTable curTable = (WeaponrefineTable)TableManager.GetTableData(30014, refineid);
+        WeaponrefineTable curTable = (WeaponrefineTable)TableManager.GetTableData((int)TableID.WeaponrefineTableID, refineid);
         if (curTable.isMaxLevel == 1)
         {
             PowerUpButton.SetActive(false);
@@ -422,7 +422,7 @@ public class WeaponWindow : WindowBase
             MaxLevelLabel.SetActive(false);
             CurLevelLabel.text = Localization.Get("RefineLv") + equip.RefineLevel.ToString();
             NextLevelLabel.text = Localization.Get("RefineLv") + (equip.RefineLevel + 1).ToString();
-            WeaponrefinecostTable nextTable = (WeaponrefinecostTable)TableManager.GetTableData(30015, equip.RefineLevel + 1);
+            WeaponrefinecostTable nextTable = (WeaponrefinecostTable)TableManager.GetTableData((int)TableID.WeaponrefinecostTableID, equip.RefineLevel + 1);
             if (nextTable.type == 1)
             {
                 GoldSprite.spriteName = "commmon_img_gold";
@@ -474,7 +474,7 @@ public class WeaponWindow : WindowBase
             }
         }
         UpdateButton();
-        WeaponrefineTable nextTable2 = (WeaponrefineTable)TableManager.GetTableData(30014, refineid + 1);
+        WeaponrefineTable nextTable2 = (WeaponrefineTable)TableManager.GetTableData((int)TableID.WeaponrefineTableID, refineid + 1);
         CurAttrName[0].text = Localization.Get("Attack");
         NextAttrName[0].text = Localization.Get("Attack");
         CurAttrValue[0].text = "+" + (curTable.addAtt / 10).ToString();
@@ -497,7 +497,7 @@ public class WeaponWindow : WindowBase
             return;
         }
         int refineid = Profession * 100 + equip.RefineLevel;
-        WeaponrefineTable curTable = (WeaponrefineTable)TableManager.GetTableData(30014, refineid);
+        WeaponrefineTable curTable = (WeaponrefineTable)TableManager.GetTableData((int)TableID.WeaponrefineTableID, refineid);
         if (CurPage == PageStates.Refine &&  ReturnButton.activeSelf)
         {
             ButtonsClick(ReturnButton);
@@ -583,7 +583,7 @@ public class WeaponWindow : WindowBase
 
         if ((ButtonState & ButtonStates.NotActived) == ButtonStates.NotActived)
         {
-            RoleskillTable table = (RoleskillTable)TableManager.GetTableData(30012, FocusProfession);
+            RoleskillTable table = (RoleskillTable)TableManager.GetTableData((int)TableID.RoleskillTableID, FocusProfession);
             if (table.buyCurrencyNum > ItemDataManager.Instance.GetPlayerMoneyNum(table.buyCurrencyType))
             {
                 GoldNumLabel.color = Color.red;
@@ -676,7 +676,7 @@ public class WeaponWindow : WindowBase
             LevelSprites[CurPreviwLevel].spriteName = LevelSprites[CurPreviwLevel].spriteName.Substring(0, LevelSprites[CurPreviwLevel].spriteName.Length - 1) + "n";
             LevelProSprites[CurPreviwLevel].spriteName = GetEffectSprite(FocusProfession, 1);
             int refineid = FocusProfession * 100 + CurPreviwLevel * 10; ;
-            WeaponrefineTable curTable = (WeaponrefineTable)TableManager.GetTableData(30014, refineid);
+            WeaponrefineTable curTable = (WeaponrefineTable)TableManager.GetTableData((int)TableID.WeaponrefineTableID, refineid);
             if (curTable != null && curTable.effect >= 0)
             {
                 EquipmentShow show = WeaponObj.GetComponent<EquipmentShow>();
@@ -697,7 +697,7 @@ public class WeaponWindow : WindowBase
         {
             if ((ButtonState & ButtonStates.NotActived) == ButtonStates.NotActived)
             {
-                RoleskillTable table = (RoleskillTable)TableManager.GetTableData(30012, FocusProfession);
+                RoleskillTable table = (RoleskillTable)TableManager.GetTableData((int)TableID.RoleskillTableID, FocusProfession);
                 Singleton<SDKManager>.Instance.PayWay = "arm";
                 if (CommonMethodMgr.UseCoin((MoneyType)table.buyCurrencyType, table.buyCurrencyNum))
                 {
@@ -736,7 +736,7 @@ public class WeaponWindow : WindowBase
             }
             else if ((ButtonState & ButtonStates.NotEnoughMaterial) == ButtonStates.NotEnoughMaterial)
             {
-                ItemgetTable table = (ItemgetTable)TableManager.GetTableData(30034, 1043610);
+                ItemgetTable table = (ItemgetTable)TableManager.GetTableData((int)TableID.ItemgetTableID, 1043610);
                 PopupWindow window = PopupWindow.Open();
                 window.setTile(Localization.Get("NotEnoughMaterial"));
                 window.setContext(Localization.Get("Weapon_NotEnoughMaterial"));
@@ -779,7 +779,7 @@ public class WeaponWindow : WindowBase
 			Singleton<SDKManager>.Instance.doClickEvent(AnalyticsEvent.CLICK_ARM_PREVIEW);
             Equipment equip = ItemDataManager.Instance.GetEquipFromID(CurEquipID);
             int refineid = FocusProfession * 100 + equip.RefineLevel;
-            WeaponrefineTable curTable = (WeaponrefineTable)TableManager.GetTableData(30014, refineid);
+            WeaponrefineTable curTable = (WeaponrefineTable)TableManager.GetTableData((int)TableID.WeaponrefineTableID, refineid);
             int i = 0, max = Levels.Count;
             for (; i < max; i++)
             {
@@ -797,7 +797,7 @@ public class WeaponWindow : WindowBase
             PreviewButton.SetActive(true);
             Equipment equip = ItemDataManager.Instance.GetEquipFromID(CurEquipID);
             int refineid = FocusProfession * 100 + equip.RefineLevel;
-            WeaponrefineTable curTable = (WeaponrefineTable)TableManager.GetTableData(30014, refineid);
+            WeaponrefineTable curTable = (WeaponrefineTable)TableManager.GetTableData((int)TableID.WeaponrefineTableID, refineid);
             if (curTable != null && curTable.effect >= 0)
             {
                 EquipmentShow show = WeaponObj.GetComponent<EquipmentShow>();
