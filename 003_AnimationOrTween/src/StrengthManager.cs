@@ -30,31 +30,31 @@ public class StrengthManager : Singleton<StrengthManager>
         {
             return;
         }
-        int num = CommonMethodMgr.ConvertTimeToSeconds();
-        if (num <= lastStaminaReTime)
+        int now = CommonMethodMgr.ConvertTimeToSeconds();
+        if (now <= lastStaminaReTime)
         {
             return;
         }
-        int num2 = num - lastStaminaReTime;
-        int num3 = num2 / StrengthManager.STRENGTH_UPDATE;
-        int num4 = num2 % StrengthManager.STRENGTH_UPDATE;
-        if (num3 > 0)
+        int elapsed = now - lastStaminaReTime;
+        int refills = elapsed / StrengthManager.STRENGTH_UPDATE;
+        int leftover = elapsed % StrengthManager.STRENGTH_UPDATE;
+        if (refills > 0)
         {
-            int num5 = playerMoneyNum + num3;
-            if (num5 > maxStamina)
+            int gain = playerMoneyNum + refills;
+            if (gain > maxStamina)
             {
-                num5 = maxStamina - playerMoneyNum;
+                gain = maxStamina - playerMoneyNum;
             }
             else
             {
-                num5 = num3;
+                gain = refills;
             }
-            ItemDataManager.Instance.UpdatePlayerMoney(MoneyType.Power, num5);
-            Player.Instance.UpdateLastReTime(num);
+            ItemDataManager.Instance.UpdatePlayerMoney(MoneyType.Power, gain);
+            Player.Instance.UpdateLastReTime(now);
         }
         if (ItemDataManager.Instance.GetPlayerMoneyNum(MoneyType.Power) < maxStamina)
         {
-            Singleton<StrengthManager>.Instance.StartUpdateStrength(num4);
+            Singleton<StrengthManager>.Instance.StartUpdateStrength(leftover);
         }
     }
 
@@ -63,8 +63,8 @@ public class StrengthManager : Singleton<StrengthManager>
         if (!this.isUpdateTime)
         {
             int lastStaminaReTime = Player.Instance.LastStaminaReTime;
-            int num = CommonMethodMgr.ConvertTimeToSeconds();
-            if (num <= lastStaminaReTime)
+            int now = CommonMethodMgr.ConvertTimeToSeconds();
+            if (now <= lastStaminaReTime)
             {
                 return;
             }
@@ -75,8 +75,8 @@ public class StrengthManager : Singleton<StrengthManager>
                 return;
             }
             this.isUpdateTime = true;
-            this.updateTime = num + StrengthManager.STRENGTH_UPDATE;
-            TimerManager.StartTimer(new TimerCallBack(this.UpdateStrength), (float)StrengthManager.STRENGTH_UPDATE);
+            this.updateTime = now + StrengthManager.STRENGTH_UPDATE;
+            TimerManager.StartTimer(new TimerCallBack(this.UpdateStrength), StrengthManager.STRENGTH_UPDATE);
         }
     }
 
@@ -85,9 +85,9 @@ public class StrengthManager : Singleton<StrengthManager>
         if (!this.isUpdateTime)
         {
             this.isUpdateTime = true;
-            int num = CommonMethodMgr.ConvertTimeToSeconds();
-            this.updateTime = num + StrengthManager.STRENGTH_UPDATE - ed;
-            TimerManager.StartTimer(new TimerCallBack(this.UpdateStrength), (float)(StrengthManager.STRENGTH_UPDATE - ed));
+            int now = CommonMethodMgr.ConvertTimeToSeconds();
+            this.updateTime = now + StrengthManager.STRENGTH_UPDATE - ed;
+            TimerManager.StartTimer(new TimerCallBack(this.UpdateStrength), StrengthManager.STRENGTH_UPDATE - ed);
         }
     }
 
@@ -96,14 +96,14 @@ public class StrengthManager : Singleton<StrengthManager>
         this.isUpdateTime = false;
         int playerMoneyNum = ItemDataManager.Instance.GetPlayerMoneyNum(MoneyType.Power);
         int maxStamina = Player.Instance.MaxStamina;
-        int num = playerMoneyNum + 1;
-        if (num > maxStamina)
+        int stamina = playerMoneyNum + 1;
+        if (stamina > maxStamina)
         {
             return;
         }
         Player.Instance.UpdateLastReTime(this.updateTime);
         ItemDataManager.Instance.UpdatePlayerMoney(MoneyType.Power, 1);
-        if (num < maxStamina)
+        if (stamina < maxStamina)
         {
             this.StartUpdateStrength(0);
         }
