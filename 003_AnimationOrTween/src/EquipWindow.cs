@@ -478,17 +478,17 @@ public class EquipWindow : WindowBase {
         int fc = 0;
         if (attrs.Attack > 0)
         {
-            fc += 10 * attrs.Attack / 10;
+            fc += CommonMethodMgr.ATTACKFC * attrs.Attack / 10;
             FCLabel.text = fc.ToString();
         }
         if (attrs.Defense > 0)
         {
-            fc += 10 * attrs.Defense / 10;
+            fc += CommonMethodMgr.DEFENSEFC * attrs.Defense / 10;
             FCLabel.text = fc.ToString();
         }
         if (attrs.Hp > 0)
         {
-            fc += 1 * attrs.Hp / 10;
+            fc += CommonMethodMgr.HPFC * attrs.Hp / 10;
             FCLabel.text = fc.ToString();
         }
 	}

@@ -307,17 +307,17 @@ public class StoryManager : Singleton<StoryManager>
     private void ShowDialogUI(object arg)
     {
         StoryDialogAttr storyDialogAttr = (StoryDialogAttr)arg;
-        string text;
-        string roleAttr = this.GetRoleAttr(storyDialogAttr.RoleID, out text);
+        string head;
+        string name = this.GetRoleAttr(storyDialogAttr.RoleID, out head);
         if (this.mWindow != null)
         {
             if (storyDialogAttr.HeadDirection == 1)
             {
-                this.mWindow.ShowLeftPanel(text, roleAttr, storyDialogAttr.Context);
+                this.mWindow.ShowLeftPanel(head, name, storyDialogAttr.Context);
             }
             else if (storyDialogAttr.HeadDirection == 2)
             {
-                this.mWindow.ShowRightPanel(text, roleAttr, storyDialogAttr.Context);
+                this.mWindow.ShowRightPanel(head, name, storyDialogAttr.Context);
             }
             this.mWindow.SetClick(true);
         }
