@@ -475,21 +475,9 @@ public class EquipWindow : WindowBase {
 			NextAttrValue[attrsize-1].text = string.Empty;
 		}
 
-        int fc = 0;
-        if (attrs.Attack > 0)
+        if (attrs.Attack > 0 || attrs.Defense > 0 || attrs.Hp > 0)
         {
-            fc += CommonMethodMgr.ATTACKFC * attrs.Attack / 10;
-            FCLabel.text = fc.ToString();
-        }
-        if (attrs.Defense > 0)
-        {
-            fc += CommonMethodMgr.DEFENSEFC * attrs.Defense / 10;
-            FCLabel.text = fc.ToString();
-        }
-        if (attrs.Hp > 0)
-        {
-            fc += CommonMethodMgr.HPFC * attrs.Hp / 10;
-            FCLabel.text = fc.ToString();
+            FCLabel.text = (CommonMethodMgr.GetFCFromAttrs(attrs.Attack, attrs.Defense, attrs.Hp) / 10).ToString();
         }
 	}
 
