@@ -373,9 +373,7 @@ public class Hero : CharacterBase
                     m_attribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_MP, m_attribute.AttrMap[(int)ACTOR_ATTR_ID.ACTOR_ATTR_MP] - curSkill.skillTable.CostValue);
                     Messenger.Broadcast((int)MessageID.MSG_BATTLE_UPDATE_MP);
                 }
-                // Rage cost is checked against ten times CostValue but only CostValue is
-                // subtracted. A cost of 5 needs 50 rage in hand and takes away 5.
-                if (curSkill.skillTable.CostType == 2 && m_attribute.AttrMap[(int)ACTOR_ATTR_ID.ACTOR_ATTR_RAGE] >= curSkill.skillTable.CostValue * 10)
+                if (curSkill.skillTable.CostType == 2 && m_attribute.AttrMap[(int)ACTOR_ATTR_ID.ACTOR_ATTR_RAGE] >= curSkill.skillTable.CostValue)
                 {
                     m_attribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_RAGE, m_attribute.AttrMap[(int)ACTOR_ATTR_ID.ACTOR_ATTR_RAGE] - curSkill.skillTable.CostValue);
                 }
@@ -971,7 +969,7 @@ public class Hero : CharacterBase
     {
         // 当前已有目标
         SkillTable curSkillTable = TableManager.GetTableData((int)TableID.SkillTableID, skillID) as SkillTable;
-        if (GameCoreController.Instance.TargetEnemy == null)
+        if (curSkillTable == null || GameCoreController.Instance.TargetEnemy == null)
         {
             return;
         }

@@ -59,7 +59,7 @@ public class BattleTests
     }
 
     [Fact]
-    public void TheJoystickMovesAndTheButtonsHitWithCooldownAndMpCost()
+    public void TheJoystickMovesAndTheButtonsHitWithCooldownAndMpCostAndFullRageTransforms()
     {
         EnterLevel();
         Vector3 start = CurHero.CatchedTrans.position;
@@ -80,6 +80,13 @@ public class BattleTests
         Assert.Equal(enemyHp, Hp(First));
         Engine.RunFor(3f);
         Assert.True(Hp(CurHero) < 1360, "enemies hit back");
+
+        // The shape skill (no skill-table row) with a target at hand: it pays its rage and transforms.
+        CurHero.CharacterAttribute.SetAttribute((int)ACTOR_ATTR_ID.ACTOR_ATTR_RAGE, CurHero.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_ATTR_ANGER_MAX));
+        Tap(W + "Skills/Skill4Btn", 2f);
+        Assert.Equal(0, CurHero.CharacterAttribute.GetValue((int)ACTOR_ATTR_ID.ACTOR_ATTR_RAGE));
+        Assert.True(CurHero.IsShapeChangeing);
+        Assert.Empty(Engine.Exceptions);
     }
 
     [Fact]
