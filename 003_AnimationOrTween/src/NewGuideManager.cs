@@ -741,26 +741,22 @@ public class NewGuideManager : Singleton<NewGuideManager>
             }
             if (levelID <= 0)
             {
-                Singleton<NewGuideManager>.Instance.Check((int)GuideEnum.GO_TO_ELITE, 0, 2);
-                return true;
+                return Singleton<NewGuideManager>.Instance.Check((int)GuideEnum.GO_TO_ELITE, 0, 2);
             }
             else
                 return false;
         }
         else if (mCurGuideId == (int)GuideEnum.tupo)
         {
-            Singleton<NewGuideManager>.Instance.Check((int)GuideEnum.jiuren, 0, 1);
-            return true;
+            return Singleton<NewGuideManager>.Instance.Check((int)GuideEnum.jiuren, 0, 1);
         }
         else if (mCurGuideId == (int)GuideEnum.jiuren)
         {
-            Singleton<NewGuideManager>.Instance.Check((int)GuideEnum.GO_TO_LEVEL_2, 0, 1);
-            return true;
+            return Singleton<NewGuideManager>.Instance.Check((int)GuideEnum.GO_TO_LEVEL_2, 0, 1);
         }
         else if (mCurGuideId == 2)
         {
-            Singleton<NewGuideManager>.Instance.Check((int)GuideEnum.hongbao, 0, 1);
-            return true;
+            return Singleton<NewGuideManager>.Instance.Check((int)GuideEnum.hongbao, 0, 1);
         }
         else if (mCurGuideId == (int)GuideEnum.hongbao)
         {

@@ -81,7 +81,7 @@ public class GiftTests
     }
 
     [Fact]
-    public void TheGuidesOpenInTurnAdvanceOnTheirButtonsAndARestartDoesNotRepeatThem()
+    public void TheGuidesOpenInTurnAdvanceOnTheirButtonsAndARestartDoesNotRepeatThemAndAChainToAFinishedGuideEnds()
     {
         string dataDir = StartInCity(false);
         Assert.Null(Find("SigninWindow(Clone)"));
@@ -106,5 +106,21 @@ public class GiftTests
         }
         Assert.NotNull(Find("SigninWindow(Clone)"));
         Assert.Equal(new[] { 1, 5, 8, 14 }, XmlConvert<Cmd.guideInfo>.GetData("PlayerGuideData").guideList.FindAll(g => g.isFinish).ConvertAll(g => g.guideId));
+
+        // The chest guide chains to the elite guide's second step; with the elite guide done already, the guide ends.
+        GameHarness.Start();
+        SeedProgress(1, 5, 3);
+        SeedGuidesDone();
+        var guides = XmlConvert<Cmd.guideInfo>.GetData("PlayerGuideData");
+        guides.guideList[(int)GuideEnum.AWARD_BOX - 1].isFinish = false;
+        XmlConvert<Cmd.guideInfo>.SaveData(guides, "PlayerGuideData");
+        StartLogo();
+        TapStartButton();
+        Tap("SigninWindow(Clone)/CloseBtn");
+        Tap("MainWindow(Clone)/FightBtn", 1f);
+        Tap("GuideUI(Clone)/AwardBtn(Clone)", 1f);
+        Tap("GuideUI(Clone)/getBtn(Clone)", 1f);
+        Assert.Null(Find("GuideUI(Clone)"));
+        Assert.False(NewGuideManager.Instance.IsGuiding);
     }
 }
