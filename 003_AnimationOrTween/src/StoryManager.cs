@@ -59,6 +59,7 @@ public class StoryManager : Singleton<StoryManager>
         this.mAfterStory = null;
         this.mTriggerStory.Clear();
         this.mBeforeStory = this.LoadStory(this.mLevelTable.levelEnterStoryID);
+        this.mBossStory = this.LoadStory(this.mLevelTable.bossDramaID);
         this.mAfterStory = this.LoadStory(this.mLevelTable.levelOverStoryID);
         for (int i = 0; i < this.mSceneData.Triggers.Count; i++)
         {
