@@ -136,6 +136,10 @@ public static class UIAssetbundleMgr
             }
         }
 		
+        if (isAutoUnload == false && !ExceptionList.Contains(path))
+        {
+            ExceptionList.Add(path);
+        }
         if (asset != null)
         {
             Object obj = asset.LoadAsset(name, type);
@@ -143,10 +147,6 @@ public static class UIAssetbundleMgr
                 return obj;
             else
                 return null;
-        }
-        if (isAutoUnload == false && !ExceptionList.Contains(path))
-        {
-            ExceptionList.Add(path);
         }
         return null;
     }
