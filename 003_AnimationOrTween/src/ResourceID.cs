@@ -19,7 +19,7 @@ public enum ResourceID : int {
     BackGroundMusic = 20016,
     StoryCamera = 20017,
     SkillRangeFang = 20018,
-    SkillRangeYuan = 2019,
+    SkillRangeYuan = 20019,
     PropTip = 20020,
     PropTipInfo = 20021,
     CommonTips = 20022,
